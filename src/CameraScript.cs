@@ -1,0 +1,940 @@
+using UnityEngine;
+using System;
+using System.Collections;
+
+public partial class CameraScript : MonoBehaviour, IRevMobListener {
+	IEnumerator CoUpdate() {
+		if (!Application.isLoadingLevel && !GameIsOver) {
+			
+			AudioDucking();
+			
+			ShowTutorials();
+			
+			if (objectiveVisible && !newObjectAnim.isPlaying)
+			{
+				objectiveVisible = false;
+				NGUITools.SetActive(objectivePopupHolder.gameObject, false);
+			}
+			
+			if (!eyesOpenPanelHid && (!eyesOpenAnims[0].isPlaying && !eyesOpenAnims[1].isPlaying))
+			{
+				NGUITools.SetActive(titanEyesPrefab.gameObject, false);
+				eyesOpenPanelHid = true;
+			}
+			
+			//block drainage/filling
+			if (blockMode == ArmBlockMode.Blocking)
+			{
+				ArmHealth -= 50;
+				ArmHealth = Math.Max(ArmHealth, 0);
+				armShield.material.mainTexture = ShieldTextures[currentShieldFrame];
+				currentShieldFrame++;
+				if (currentShieldFrame > 2)
+					currentShieldFrame = 0;
+			}
+			else if (Time.time - timeUnblocked > 4.0f)
+			{
+				ArmHealth += 25;
+				ArmHealth = Math.Min(PurchaseStorage.MaxCogHealth, ArmHealth);
+			}
+			
+			UpdateArmHealth();
+			
+			//power-ups
+			if (timeToSpawnNextPowerUp != null && Time.timeSinceLevelLoad >= timeToSpawnNextPowerUp)
+			{
+				dropsByClass.PreparePowerUp();
+				timeToSpawnNextPowerUp = null;
+			}
+			bool backToNormalReactor = DisplayPowerUpDepletion();
+			
+			//REACTOR/POWER-UP STORAGE
+			if (hasTriggeredAmbulance && Time.time - timeOfLastTriggeredAmbulance > 15.0f) {
+				hasTriggeredAmbulance = false;
+			}
+			int currentMax = (isBerzerker || hateradeActive || isSuperCharged) ? 50 : 25;
+			
+			if (hateradeActive && PurchaseStorage.HateradeLevel > 0)
+			{
+				hateradeCycles++;
+				if (hateradeCycles >= 2)
+				{
+					AddHealth(1, DTUtility.TagType.ignore);
+					hateradeCycles = 0;
+				}
+			}
+			
+			if (hasNanobot)
+			{
+				AddHealth(1, DTUtility.TagType.ignore);
+			}
+			
+			if (isBerzerker)
+			{
+				//maintain 50
+			}
+			else if (ReactorLevel < currentMax || backToNormalReactor)
+			{
+				float oldReactorLevel = ReactorLevel;
+				if (ReactorLevel < 25.0f)
+				{
+					if (hateradeActive) {
+						ReactorLevel += 2.7f;
+					}
+					else {
+						ReactorLevel += REACTOR_GAIN_ONE_SECOND;
+					}	
+				}
+				else if (cycles > 1)
+				{
+					if (hateradeActive)
+					{
+						ReactorLevel += 2.7f;
+					}
+					else
+					{
+						ReactorLevel += REACTOR_GAIN_ONE_SECOND;
+					}
+					cycles = 0;
+				}
+				
+				ReactorLevel = Math.Min(currentMax, ReactorLevel);
+				
+				if (backToNormalReactor)
+				{
+					oldReactorLevel = 25;
+					ReactorLevel =  25;
+					DeathCylinder.DisableSupersmash();
+				}
+				
+				UpdateSmashMeter(oldReactorLevel);
+			}
+			
+			//HEARTBEAT
+			if (isHeartbeatActive && !IsPaused()) {
+				if (!heartbeatSprite.enabled) {
+					heartbeatSprite.enabled = true;
+				}
+				
+				if (!heartbeatScript.IsAnimating) {
+					MasterAudio.PlaySound(MasterAudio.SoundType.DamageCritical);
+					heartbeatScript.StartAnimating();					
+				}
+				
+				if (!heartbeatAudio.isPlaying) {
+					heartbeatAudio.Play();
+				}
+			}
+			else {
+				DisableHeartbeat();
+			}
+			
+		} else {
+			HandleWrapUpScreen();			
+		}
+		
+		if (wrapUpMode == WrapUpMode.PreGameOver) {
+			yield return new WaitForSeconds(ONE_FRAME_OF_REACTOR_GAIN);
+		} else {
+			yield return new WaitForSeconds(ONE_FRAME_SLOWED_DOWN);
+		}
+		cycles++;
+	}
+		
+	private void ShowTutorials()
+	{
+		switch (LevelSettings.statGameLevel) {
+			case LevelSettings.GameLevel.OWS:
+				if (Time.timeSinceLevelLoad >= 5 && !Tutorials.WatchedEscapeTutorial)
+				{
+					ShowTutorial(Tutorials.TutorialType.Escape);
+				}
+				if (Time.timeSinceLevelLoad >= 17 && !Tutorials.WatchedFistTutorial)
+				{
+					ShowTutorial(Tutorials.TutorialType.Fist);
+				}
+				break;
+			case LevelSettings.GameLevel.Zucati:
+				if (Time.timeSinceLevelLoad >= 3 && !Tutorials.WatchedBeatAdsTutorial)
+				{
+					scoreText.enabled = false;
+					ShowTutorial(Tutorials.TutorialType.BeatTheAds);
+				}
+				if (Time.timeSinceLevelLoad >= 12 && !Tutorials.WatchedZucFistTutorial)
+				{
+					ShowTutorial(Tutorials.TutorialType.ZuccottiFist);
+				}
+				if (Time.timeSinceLevelLoad >= 7 && !Tutorials.WatchedSuitsTutorial)
+				{
+					ShowTutorial(Tutorials.TutorialType.Suits);
+				}
+				if (Time.timeSinceLevelLoad >= 35 && !Tutorials.WatchedCratesTutorial)
+				{
+					ShowTutorial(Tutorials.TutorialType.Crates);
+				}
+				if (Time.timeSinceLevelLoad >= 20 && !Tutorials.WatchedCivilianTutorial)
+				{
+					ShowTutorial(Tutorials.TutorialType.Civilians);
+				}
+				if (Time.timeSinceLevelLoad >= 77 && !Tutorials.WatchedShieldTutorial)
+				{
+					ShowTutorial(Tutorials.TutorialType.Shield);
+				}
+				break;
+			default:
+				break;
+		}
+	}
+	
+	private void AudioDucking()
+	{
+		switch (duckingMode) {
+			case AudioDuckingMode.NotDucking:
+				break;
+			case AudioDuckingMode.SetToDuck:
+				audio.volume = 0.5f * originalMusicVolume;
+				duckingMode = AudioDuckingMode.Ducked;
+				break;
+			case AudioDuckingMode.Ducked:
+				if (Time.time >= timeToFinishUnducking) {
+					audio.volume = 1f * originalMusicVolume;
+					duckingMode = AudioDuckingMode.NotDucking;				
+				}
+				else if (Time.time >= timeToStartUnducking) {
+					audio.volume = ((Time.time - duckTime) / totalDuckTime) * originalMusicVolume;
+				}
+				break;
+			default:
+				break;
+		}
+	}
+	
+	//BEGIN WRAP UP LOGIC!
+	public void HandleWrapUpScreen()
+	{
+		
+		if (isNewHighScore && Time.realtimeSinceStartup - timeOfLastHighScoreToggle > 1)
+		{
+			if (end_score_text.text == NEW_HIGH_SCORE)
+			{
+				UpdateTallyScore();
+			}
+			else
+			{
+				end_score_text.text = NEW_HIGH_SCORE;
+			}
+				
+			timeOfLastHighScoreToggle = Time.realtimeSinceStartup;
+		}
+		
+		switch (wrapUpMode) {
+			case WrapUpMode.PreGameOver:
+			case WrapUpMode.ClosingGate:
+				return;
+			case WrapUpMode.PreScoreTally:
+				//Wait for ad button press
+				if (Application.isEditor) {
+					TallyScore();				
+				} else if (!scoreTallyWaited) {
+					scoreTallyWaited = true;
+					StartCoroutine(WaitForAdPress());				
+				}
+				break;
+			case WrapUpMode.TallyingScore:
+				currentScoreTally = (int)(Score * (Time.realtimeSinceStartup - timeScoreTallyStarted) / 5f);
+				if (Score > 0)
+				{
+					if (currentScoreTally >= Score) {
+						currentScoreTally = Score;
+						wrapUpMode = WrapUpMode.ScoreBonuses;
+					}
+				}
+				else if (Score < 0)
+				{
+					if (currentScoreTally <= Score)
+					{
+						currentScoreTally = Score;
+						wrapUpMode = WrapUpMode.ScoreBonuses;
+					}
+				}
+				else
+				{
+					if (!zeroScoreWaitStarted) {
+						zeroScoreWaitStarted = true;
+						StartCoroutine(WaitForZeroScore());
+					}
+				}
+				UpdateTallyScore();
+				break;
+			case WrapUpMode.ScoreBonuses:
+				if (!hasGoldenPiggyBank)
+				{
+					wrapUpMode = WrapUpMode.CheckForHighScore;
+				}
+				else
+				{
+					if (!goldenPiggyTimerStarted)
+					{
+						goldenPiggyTimerStarted = true;
+						StartCoroutine(ShowGoldenPiggy());
+					}
+				}
+				break;
+			case WrapUpMode.CheckForHighScore:
+				FacebookHelper.FacebookPostScore(Score);
+				if (DTUtility.IsNewHighScore(currentScoreTally)) {
+					DTUtility.HighScore = currentScoreTally;
+					MasterAudio.PlaySound(MasterAudio.SoundType.CrowdWoo);
+					isNewHighScore = true;
+					highScoreScroller.UpdateHighScore();
+					timeOfLastHighScoreToggle = Time.realtimeSinceStartup;
+				}
+				
+				if (youHaveWon) {
+					LevelSettings.RecordLevelScore();
+				}
+				
+				//At this point, we're done with this level, so set to false so we don't block stuff
+				LevelSettings.IsFirstPlay = false;
+				wrapUpMode = WrapUpMode.ScoreObjectives;
+				break;
+			case WrapUpMode.ScoreObjectives:
+				if (!scoreObjectiveTimerStarted) {
+					scoreObjectiveTimerStarted = true;
+					StartCoroutine(FillAllObjectiveStars());
+				}
+				break;
+			case WrapUpMode.ShowRatingPopup:
+				//Show rating 5 star thing if conditions are right
+				DateTime sevenDaysAgo = DateTime.Now.AddDays(-7);
+				if ((LevelSettings.IsOWSLevel || LevelSettings.IsZucotti) && youHaveWon && !DTUtility.HasRated && DTUtility.LastRatePromptDate < sevenDaysAgo)
+				{
+					NGUITools.SetActive(fiveStarRatingPopup.gameObject, true);
+					
+					DTUtility.LastRatePromptDate = DateTime.Now;
+					
+					//Set position to be on top of everything else.
+					Vector3 oldPos = fiveStarRatingPopup.transform.position;
+					oldPos.y = 1090f;
+					fiveStarRatingPopup.position = oldPos;
+					wrapUpMode = WrapUpMode.WaitForRatingPopupClose;
+				}
+				else
+				{
+					wrapUpMode = WrapUpMode.FacebookScores;
+				}				
+				break;
+			case WrapUpMode.WaitForRatingPopupClose:
+				//Just wait till this guy is done.
+				break;
+			case WrapUpMode.FacebookScores:
+				//Show Facebook Scores
+				if (FacebookHelper.IsPlayingLoggedIn())
+				{
+					SpawnFacebookScores();
+					
+					Vector3 newPos = facebookScoresPrefab.transform.position;
+					newPos.x = FACEBOOK_SCORES_ONSCREEN_X;
+					facebookScoresPrefab.transform.position = newPos;
+					
+					wrapUpMode = WrapUpMode.WaitToCloseFacebookScores;
+				}
+				else
+				{
+					wrapUpMode = WrapUpMode.HideOldObjectives;
+				}
+				break;
+			case WrapUpMode.WaitToCloseFacebookScores:
+				//Just wait till this guy is done.
+				break;
+			case WrapUpMode.HideOldObjectives:
+				wrapUpMode = WrapUpMode.Pausing;
+				StartCoroutine(FlyoutOldObjectives());
+				break;
+			case WrapUpMode.Pausing:
+				//just wait
+				break;
+			case WrapUpMode.GetNewObjectives:
+				wrapUpMode = WrapUpMode.Pausing;
+				StartCoroutine(GetNewObjectives());
+				break;
+			case WrapUpMode.Complete:
+				break;				
+		}
+        //wrap-up music
+        if (DTUtility.MusicOn) {
+            if (!audio.isPlaying)
+            {
+                audio.clip = wrapUpIntroMusic;
+                audio.Play();
+            }
+            else if (audio.clip.name != wrapUpLoopMusic.name && audio.clip.length - audio.time < .1f)
+            {
+                audio.Stop();
+                audio.clip = wrapUpLoopMusic;
+                audio.Play();
+            }
+        }
+		
+	}
+	
+	IEnumerator FlyoutOldObjectives()
+	{
+		if (ObjectiveHelper.GetCurrentEasyObjective().completed) {
+			yield return new WaitForSeconds(0.2f);
+			wrapUpObjectiveFlyoutAnims[2].PlayAnimation("wrapup_obj_top_flyout");
+			MasterAudio.PlaySound(MasterAudio.SoundType.PowerUpSlideOut);				
+		}
+		
+		if (ObjectiveHelper.GetCurrentMediumObjective().completed) {
+			yield return new WaitForSeconds(0.2f);
+			wrapUpObjectiveFlyoutAnims[1].PlayAnimation("wrapup_obj_mid_flyout");
+			MasterAudio.PlaySound(MasterAudio.SoundType.PowerUpSlideOut);				
+		}	
+		
+		if (ObjectiveHelper.GetCurrentHardObjective().completed) {
+			yield return new WaitForSeconds(0.2f);
+			wrapUpObjectiveFlyoutAnims[0].PlayAnimation("wrapup_obj_bottom_flyout");
+			MasterAudio.PlaySound(MasterAudio.SoundType.PowerUpSlideOut);				
+		}
+		
+		wrapUpMode = WrapUpMode.GetNewObjectives;
+	}
+	
+	void SetUpNewObjective(int index, string objText)
+	{
+		//enable sprite
+		foreach (UISprite s in newObjectiveSprites[index]) {
+			s.enabled = true;
+		}
+		
+		//set text
+		newObjectiveText[index].transform.localPosition = OBJECTIVE_TEXT_POSITION;
+		newObjectiveText[index].enabled = true;
+		newObjectiveText[index].text = objText;
+	}
+	
+	IEnumerator GetNewObjectives() {
+		if (ObjectiveHelper.GetCurrentEasyObjective().completed) {
+			yield return new WaitForSeconds(0.2f);
+			ObjectiveHelper.GetNewObjective(ObjectiveHelper.ObjectiveDifficulty.Low);
+			SetUpNewObjective(0, ObjectiveHelper.GetCurrentEasyObjective().description);
+			wrapUpNewObjectiveAnims[0].PlayAnimation("wrapup_new_obj_top_flyin");
+			MasterAudio.PlaySound(MasterAudio.SoundType.StatsNewEasyObjective);
+		}
+
+		if (ObjectiveHelper.GetCurrentMediumObjective().completed) {
+			yield return new WaitForSeconds(0.2f);
+			ObjectiveHelper.GetNewObjective(ObjectiveHelper.ObjectiveDifficulty.Medium);
+			SetUpNewObjective(1, ObjectiveHelper.GetCurrentMediumObjective().description);
+			wrapUpNewObjectiveAnims[1].PlayAnimation("wrapup_new_obj_mid_flyin");				
+			MasterAudio.PlaySound(MasterAudio.SoundType.StatsNewMedObjective);
+		}
+
+		if (ObjectiveHelper.GetCurrentHardObjective().completed) {
+			yield return new WaitForSeconds(0.2f);
+			ObjectiveHelper.GetNewObjective(ObjectiveHelper.ObjectiveDifficulty.High);
+			SetUpNewObjective(2, ObjectiveHelper.GetCurrentHardObjective().description);
+			wrapUpNewObjectiveAnims[2].PlayAnimation("wrapup_new_obj_bottom_flyin");				
+			MasterAudio.PlaySound(MasterAudio.SoundType.StatsNewHardObjective);
+		}
+		
+		foreach (UISprite sprite in wrapUpButtons) {
+			sprite.enabled = true;
+		}
+		
+		//enable rebegin button colliders
+		foreach (Collider col in wrapUpButtonColliders) {
+			col.enabled = true;
+		}
+		
+		//enable Play Next Level button if necessary
+		if (youHaveWon && !LevelSettings.IsNYSE) {
+			foreach (UISprite sprite in playNextLevelButtons) {
+				sprite.enabled = true;
+			}
+			playNextLevelText.enabled = true;
+		}
+		
+		wrapUpMode = WrapUpMode.Complete;
+	}
+
+	IEnumerator FillAllObjectiveStars()
+	{
+		bool objectiveHit = false;
+		
+		if (ObjectiveHelper.GetCurrentEasyObjective().completed) {
+			yield return new WaitForSeconds(0.2f);
+			FillObjectiveStars(0);
+			objectiveHit = true;
+		}
+		
+		if (ObjectiveHelper.GetCurrentMediumObjective().completed) {
+			yield return new WaitForSeconds(0.2f);
+			FillObjectiveStars(1);
+			objectiveHit = true;
+		}
+		
+		if (ObjectiveHelper.GetCurrentHardObjective().completed) {
+			yield return new WaitForSeconds(0.2f);
+			FillObjectiveStars(2);
+			objectiveHit = true;
+		}		
+		
+		if (objectiveHit) {
+			yield return new WaitForSeconds(0.2f);
+		}
+		
+		wrapUpMode = WrapUpMode.ShowRatingPopup;
+	}
+	
+	void FillObjectiveStars(int iStarCollectionIndex) {
+		switch (iStarCollectionIndex) {
+			case 0:
+				MasterAudio.PlaySound(MasterAudio.SoundType.StatsObjectiveComplete);
+				break;
+			case 1:
+				MasterAudio.PlaySound(MasterAudio.SoundType.StatsMidObjectiveComplete);
+				break;
+			case 2:
+				MasterAudio.PlaySound(MasterAudio.SoundType.StatsHardObjectiveComplete);
+				break;			
+		}
+		
+		foreach (UISprite star in objectiveStarToFill[iStarCollectionIndex])
+		{
+			star.enabled = true;
+			Vector3 starPos = star.transform.position;
+			starPos.z -= 10f;
+			starPos.y += 10f;
+			DTUtility.SpawnParticlesFromPool(StarParticlePrefab.particleEmitter, starPos, Quaternion.identity);
+		}
+	}
+			
+	public IEnumerator WaitForAdPress() {
+		yield return new WaitForSeconds(0.1f);
+		TallyScore();
+	}
+
+	public IEnumerator WaitForZeroScore() {
+		yield return new WaitForSeconds(0.5f);
+		wrapUpMode = WrapUpMode.ScoreBonuses;
+	}
+	
+	IEnumerator ShowGoldenPiggy() {
+		yield return new WaitForSeconds(0.5f);
+		currentScoreTally = (int)(currentScoreTally * 1.03f); //add 3% to score
+		Score = currentScoreTally;
+		UpdateTallyScore();
+		MasterAudio.PlaySound(MasterAudio.SoundType.ScoreIncrease);
+		wrapUpMode = WrapUpMode.CheckForHighScore;
+	}
+		
+//END WRAP UP LOGIC!
+		
+	public static void CalculateNextPowerUpTime()
+	{
+		timeToSpawnNextPowerUp = Time.timeSinceLevelLoad + UnityEngine.Random.Range(MIN_TIME_TO_SPAWN_POWER_UP, 50);
+	}
+	
+	//methods
+	public static void Reboot()
+	{
+		isRebooting = true;
+		Health = MAX_HEALTH;
+		gameOverMode = GameOverMode.Deactivating;
+		gameOverStarted = Time.realtimeSinceStartup;
+		MasterAudio.StopAllOfSound(MasterAudio.SoundType.GameOver);
+		MasterAudio.PlaySound(MasterAudio.SoundType.Reboot);
+				
+		rebootsUsed++;
+		
+		if (ObjectiveHelper.GetCurrentEasyObjective().ObjType == ObjectiveHelper.ObjectiveType.Reboot) {
+			CompleteObjective(ObjectiveHelper.ObjectiveDifficulty.Low);
+		}
+	}
+		
+	public void PerformReboot()
+	{
+		playerIsDead = false;
+		isRebooting = false;
+		rebootsRemaining--;
+		UpdateScore();
+		
+		Health = MAX_HEALTH;
+		UpdateHealth();
+		
+		ArmHealth = PurchaseStorage.MaxCogHealth;
+		UpdateArmHealth();
+		
+		ReactorLevel = 0;
+		UpdateSmashMeter(0);				
+		
+		Time.timeScale = 1f;
+		rebootTime = Time.time;
+		
+		if (DTUtility.MusicOn) {
+			audio.Play();
+		}
+	}
+	
+	private void DisableHeartbeat() {
+		if (heartbeatScript.IsAnimating) {
+			heartbeatScript.StopAnimating();
+			heartbeatSprite.enabled = false;
+		}
+		if (heartbeatAudio.isPlaying) {
+			heartbeatAudio.Stop();
+		}
+	}
+	
+	private static void UpdateCurrentDropIcon(String spName)
+	{
+		UISprite currDrop;
+		foreach (Transform drop in dropCurrent) {
+			currDrop = (UISprite)drop.GetComponent(typeof(UISprite));
+			currDrop.spriteName = spName;
+		}
+		
+	}
+	
+	private static void UpdateDropLevel()
+	{
+		switch (DropLevel)
+		{
+		case 1:
+			UpdateCurrentDropIcon("ui_loot_coin.png");
+			break;
+		case 2:
+			UpdateCurrentDropIcon("ui_loot_stax.png");
+			break;
+		case 3:
+			UpdateCurrentDropIcon("ui_loot_tophat.png");
+			break;
+		case 4:
+			UpdateCurrentDropIcon("ui_loot_bagocash.png");
+			break;
+		case 5:
+			UpdateCurrentDropIcon("ui_loot_rolex.png");
+			break;
+		case 6:
+			UpdateCurrentDropIcon("ui_loot_barz.png");
+			break;
+		case 7:
+			UpdateCurrentDropIcon("ui_loot_diamond.png");
+			break;
+		case 8:
+			UpdateCurrentDropIcon("ui_loot_deed.png");
+			break;
+		default:
+			break;
+		}
+	}
+	
+	private void UpdateArmHealth() {
+		if (PurchaseStorage.NumberOfCogs == 0) {
+			return;
+		}
+		UpdateCogIndicators();
+		if (blockMode != ArmBlockMode.Blocking) {
+			return;
+		}
+		
+		for (int j = 0; j < cogMaterials.Length; j++) {
+			UpdateCogFrame(j);
+		}
+		
+		if (ArmHealth <= 0) {
+			if (ObjectiveHelper.GetCurrentEasyObjective().ObjType == ObjectiveHelper.ObjectiveType.DepleteShield) {
+				CompleteObjective(ObjectiveHelper.ObjectiveDifficulty.Low);
+			}
+			StartCoroutine(BotUnblock());
+		}
+	}
+	
+	private void UpdateCogIndicators() {
+		for (int i = 0; i < cogIndicators.Length; i++) {
+			int cogHealth = (i + 1) * 1000;
+			UIFilledSprite cogIndicator = cogIndicators[i];
+			bool wasEnabled = cogIndicator.enabled;
+			cogIndicator.enabled = ArmHealth >= cogHealth;
+			
+			if (!wasEnabled && cogIndicator.enabled) {
+				cogRechargedAnimation[i].Play("shield_led_glow_burst");
+			}
+			else if (wasEnabled && !cogIndicator.enabled && i < 3) {				
+				if (i == 2)
+					MasterAudio.PlaySound(MasterAudio.SoundType.Cylinder1Depletion);
+				else if (i == 1)
+					MasterAudio.PlaySound(MasterAudio.SoundType.Cylinder2Depletion);
+				else
+					MasterAudio.PlaySound(MasterAudio.SoundType.Cylinder3Depletion);
+			}
+		}
+	}
+	
+	private void UpdateCogFrame(int cogIndex) {
+		int cogHealth = (cogIndex + 1) * 1000;
+
+		Vector2 tileOffset = Vector2.zero;
+		int numTile = cogTileCount[cogIndex];
+		if (ArmHealth >= cogHealth)
+		{
+			numTile++;
+			if (numTile >= 3)
+			{
+				numTile = 0;
+			}
+			tileOffset.x = BULLET_TIME_SPEED * numTile;
+		}
+		else
+		{
+			if (numTile < 15) {
+				numTile++;
+			}
+			
+			tileOffset.x = (numTile % 4) * BULLET_TIME_SPEED;
+			tileOffset.y = 1f - ((int) (numTile * BULLET_TIME_SPEED) * BULLET_TIME_SPEED);
+		}
+		cogMaterials[cogIndex].mainTextureOffset = tileOffset;
+		cogTileCount[cogIndex] = numTile;
+	}
+	
+	private static void UpdateHealth() {
+		float healthModifier = (float) Health / 500f;
+		float adjustedHealth = (healthModifier * 0.78f) + 0.15f;
+		healthBar.fillAmount = adjustedHealth;
+		isHeartbeatActive = Health <= HEARTBEAT_HEALTH_MAX;
+	}
+	
+	private static void UpdateSmashMeter(float oldReactorLevel) {
+		if (ReactorLevel >= 50)
+		{
+			if (fistShake.IsPlaying("fist_smash_throb"))
+			{
+				fistShake.Stop();
+			}
+			
+			if (!supersmashShake.isPlaying)
+			{
+				supersmashShake.Play();
+			}
+			
+			hud_fist_glow.enabled = true;
+			baseFist.enabled = false;
+			slapMeter.enabled = false;
+			smashMeter.enabled = false;
+			whiteFist.enabled = false;
+			
+			baseFist.transform.localScale = fistOriginalScale;
+			
+			MasterAudio.PlaySound(MasterAudio.SoundType.SupersmashAvailable);
+			EnableSupersmash();
+			
+			supersmashGfx.enabled = true;
+		}
+		else
+		{
+			hud_fist_glow.enabled = false;
+			baseFist.enabled = true;
+			slapMeter.enabled = true;
+			whiteFist.enabled = true;
+			smashMeter.enabled = true;
+			
+			int reactorHitAmount = getReactorHitAmount(false, false);
+			if (ReactorLevel >= reactorHitAmount && oldReactorLevel < reactorHitAmount)
+			{
+				MasterAudio.PlaySound(MasterAudio.SoundType.SmashAvailable);
+			}
+			
+			//Set meter to the 0%-100% of the Fist meter
+			float fistAmount = ReactorLevel / 25f;
+			slapMeter.fillAmount = fistAmount;
+			
+			//Set meter to the 0%-100% of the Supersmash meter
+			smashMeter.fillAmount = (ReactorLevel < 25f) ? 0f : (ReactorLevel - 25f) / 25f;
+			
+			//small glow
+			if (fistAmount >= 1f)
+			{
+				if (!fistShake.IsPlaying("fist_smash_throb"))
+				{
+					fistShake.Play("fist_smash_throb", PlayMode.StopAll);
+				}
+			}
+			else
+			{
+				if (fistShake.IsPlaying("fist_smash_throb"))
+				{
+					fistShake.Stop();
+				}
+			}			
+			
+			if (supersmashShake.isPlaying)
+			{
+				supersmashShake.Stop();
+			}
+			
+			baseFist.transform.localScale = fistOriginalScale * fistAmount;
+				
+			supersmashGfx.enabled = false;
+		}
+		
+	}
+	
+	private void UpdateTallyScore() {
+		end_score_text.text = "SCORE: " + DTUtility.CommafyInt(currentScoreTally);
+	}
+	
+	private static void UpdateScore() {
+		scoreText.text = DTUtility.CommafyInt(Score);
+		
+		if (Score >= 100000)
+		{
+			AchievementHelper.ReportAchievement(AchievementHelper.AchievementType._six_figures);
+		}
+	}
+	
+	private void ScoreReportedToGameCenter(bool success) {
+		if (success) {
+			MasterAudio.PlaySound(MasterAudio.SoundType.LevelUp);
+		} else {
+			MasterAudio.PlaySound(MasterAudio.SoundType.FailedFling);
+		}
+	}
+	
+	//Functions used by LevelWaveManager!
+	public void WaveUp(LevelWave newWave) {
+		//if new wave has different music settings, then change it up!
+		if (DTUtility.MusicOn && !newWave.KeepPreviousMusic) {
+			audio.Stop();
+			audio.clip = newWave.WaveMusic;		
+			audio.Play();
+		}		
+	}
+	
+	public void SetInitialMusic(AudioClip introMusic) {
+		if (DTUtility.MusicOn) {
+			audio.Stop();
+			audio.clip = introMusic;
+			audio.Play();
+		}
+	}
+	
+	//Called when wave is complete by LevelWaveManager
+	public void LevelUp(LevelWave newWave, AudioClip transitionMusic) {
+		if (GameIsOver) {
+			return;
+		}
+		
+		//check if nextWave has same music; if not, then just play transition music
+		if (!newWave.KeepPreviousMusic)
+		{
+			nextMusic = newWave.WaveMusic;
+		}
+		else
+		{
+			nextMusic = audio.clip;
+		}
+		
+		WaveNumber++;
+		
+		timeWaveCompStarted = Time.realtimeSinceStartup;
+		waveCompMode = WaveCompletedMode.Activating;
+		
+		waveUpDismissed = false;
+		
+		NGUITools.SetActive(waveCompParent.gameObject, true);
+		exWaveCompleted.text = string.Format("LEVEL {0} SURVIVED!", WaveNumber);
+
+		//Play transition Music
+		if (DTUtility.MusicOn)
+		{
+			audio.Stop();
+			audio.clip = transitionMusic;
+			audio.Play();
+		}
+		
+		MasterAudio.PlaySound(MasterAudio.SoundType.LevelUp);
+		
+		DropLevel++;
+		
+		if (DropLevel == 4 && ObjectiveHelper.GetCurrentMediumObjective().ObjType == ObjectiveHelper.ObjectiveType.SurvivePastLevel3) {
+			CompleteObjective(ObjectiveHelper.ObjectiveDifficulty.Medium);
+		}
+		else if (DropLevel == 7 && ObjectiveHelper.GetCurrentMediumObjective().ObjType == ObjectiveHelper.ObjectiveType.SurvivePastLevel6) {
+			CompleteObjective(ObjectiveHelper.ObjectiveDifficulty.Medium);
+		}
+		
+		UpdateDropLevel();
+	}
+	
+	public void Win() {
+		if (IsBlocking) {
+			StartCoroutine(BotUnblock());
+		}
+
+		YouWinSounds();
+
+		Score += LevelSettings.PointsToBeatLevel();
+		Score += 500000 * rebootsRemaining;
+
+		HidePauseScreen();
+		youHaveWon = true;
+		waveCompMode = WaveCompletedMode.Activating;
+		timeWaveCompStarted = Time.realtimeSinceStartup;
+		NGUITools.SetActive(youWinText.gameObject, true);
+		
+		if (AchievementHelper.FoodEaten == 0)
+		{
+			AchievementHelper.ReportAchievement(AchievementHelper.AchievementType._feed_me_seymour);
+		}
+		
+		if (AchievementHelper.UserFriendlyCiviliansKilled <= 20)
+		{
+			AchievementHelper.ReportAchievement(AchievementHelper.AchievementType._user_friendly);
+		}
+				
+		if (LevelSettings.IsNYSE)
+		{
+			if (suitsEscaped == 0)
+			{
+				AchievementHelper.ReportAchievement(AchievementHelper.AchievementType._flawless_victory);
+			}			
+		}
+		else if (LevelSettings.IsOWSLevel)
+		{
+			if (ObjectiveHelper.GetCurrentHardObjective().ObjType == ObjectiveHelper.ObjectiveType.WinOWSLevel) {
+				CompleteObjective(ObjectiveHelper.ObjectiveDifficulty.High);
+			}
+		}
+		else if (LevelSettings.IsZucotti)
+		{
+			if (AchievementHelper.TreesHarmed == 0)
+			{
+				AchievementHelper.ReportAchievement(AchievementHelper.AchievementType._going_green);
+			}
+		}
+		
+		if (!AchievementHelper.HasTankDamage)
+		{
+			AchievementHelper.TankMePassed(LevelSettings.CurrentLevelEnum);			
+		}
+	}
+	
+	private void HidePauseScreen() {
+		if (pauseMode != PauseMode.Unpaused) {			
+			pauseMode = PauseMode.Unpaused;
+			pauseScreen.position = new Vector3(pauseScreen.position.x, 905f, pauseScreen.position.z);
+			audio.volume = originalMusicVolume;
+			ambienceAudio.volume = 0.2f;
+			Time.timeScale = 1f;
+		}
+	}
+	
+	private Transform CurrentGameOverScreen {
+		get {
+			return (rebootsRemaining <= 0) ? gameOverNoRebootsScreen : gameOverScreen;
+		}
+	}
+}

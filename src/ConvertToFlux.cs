@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ConvertToFlux : MonoBehaviour 
+{
+	void OnClick()
+	{
+		DTCurrency.ConvertDarkTokenToFlux();
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DropWaveSpawner : WavePrefabSpawner {
+
+	public GameObject[] drops;
+	
+	protected override Transform GetRandomSpawnable() {
+        int rando = Random.Range(0, this.drops.Length);
+        GameObject droppable = this.drops[rando];
+        return droppable.transform;
+    }
+}

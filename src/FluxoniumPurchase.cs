@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class FluxoniumPurchase : MonoBehaviour {
+	
+    public DTPurchasesMono.MilkmanPurchaseType milkmanPurchaseType;
+
+    void OnClick(){
+        DTPurchasesMono.PurchaseFluxoniumProduct(milkmanPurchaseType);
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LevelLoader : MonoBehaviour {
+	void Awake(){
+        Resources.UnloadUnusedAssets();
+		Application.LoadLevel (DTUtility.LevelToLoad);
+	}
+}

@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using DarkTonic.MasterAudio;
+using UnityEngine;
+
+public class PeopleByClass : MonoBehaviour {
+	public SpawnChoiceWithWeight[] suitPeople;
+	public SpawnChoiceWithWeight[] civPeople;
+	public SpawnChoiceWithWeight[] policePeople;
+	public SpawnChoiceWithWeight[] militaryPeople;
+	public SpawnChoiceWithWeight[] owsPeople;
+
+	Dictionary<DTUtility.PersonClass, Transform[]> peopleByClassMap;
+
+    private static List<string> allCivilianTags = new List<string>();
+
+
+
+    void Awake() {
+        peopleByClassMap = new Dictionary<DTUtility.PersonClass, Transform[]>();
+        AddPeopleOfType(DTUtility.PersonClass.Civilian, civPeople);
+        AddPeopleOfType(DTUtility.PersonClass.Suit, suitPeople);
+        AddPeopleOfType(DTUtility.PersonClass.Police, policePeople);
+        AddPeopleOfType(DTUtility.PersonClass.Military, militaryPeople);
+        AddPeopleOfType(DTUtility.PersonClass.OWS, owsPeople);
+        allCivilianTags.Add(DTUtility.TagType.civperson.ToString());
+        allCivilianTags.Add(DTUtility.TagType.policeperson.ToString());
+        allCivilianTags.Add(DTUtility.TagType.armyperson.ToString());
+        allCivilianTags.Add(DTUtility.TagType.suitperson.ToString());
+        allCivilianTags.Add(DTUtility.TagType.owsperson.ToString());
+    }
+
+	void AddPeopleOfType(DTUtility.PersonClass pClass, SpawnChoiceWithWeight[] people) {
+		int peopleIndex = 0;
+
+		List<Transform> transList = new List<Transform>();
+
+		foreach (SpawnChoiceWithWeight person in people) {
+            if (person.Inactive)
+            {
+                continue;
+            }
+
+            if (person.weight < 1) {
+				Debug.Log("weight is less than 1 for prefab: " + person.prefabToSpawn.name); 
+				return;	
+			}
+
+			for (int i = 0; i < person.weight; i++) {
+				transList.Add(person.prefabToSpawn);
+			}
+
+			peopleIndex++;
+        }
+
+        peopleByClassMap.Add(pClass, transList.ToArray());
+	}
+	
+	public Transform GetRandomPersonOfClass(DTUtility.PersonClass pClass) {
+		Transform[] ts = peopleByClassMap[pClass];
+
+		return ts[(int) UnityEngine.Random.Range(0, ts.Length - .01f)].transform;
+	}
+
+    public static bool IsPersonTag(DTUtility.TagType tag)
+    {
+        return IsPersonTag(tag.ToString());
+    }
+
+    public static bool IsPersonTag(string tag)
+    {
+        return allCivilianTags.Contains(tag);
+    }
+}
