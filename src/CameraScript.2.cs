@@ -2,9 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using exDouche.EXtensions;
-using ex2D;
-using ex2D.Interaction;
 
 /// <summary>
 /// The main class for the gameplay interface.  This class orchestrates taps - squish or blocking -
@@ -21,7 +18,7 @@ public partial class CameraScript: MonoBehaviour, IRevMobListener {
 		lastFrameTime = currentFrameTime;
 
 		if (Health <= 0) {
-			if (!this.playerIsDead) {
+			if (!playerIsDead) {
 				LogAnalyticEvent(AnalyticEvents.PlayerDied);
 				if (IsBlocking) {
 					StartCoroutine(BotUnblock());
@@ -73,7 +70,7 @@ public partial class CameraScript: MonoBehaviour, IRevMobListener {
 		}
 		
 		AnimatePauseMenu();
-		if (!this.playerIsDead) {
+		if (!playerIsDead) {
 			AnimatedWaveCompletedMenu();
 			AnimatePowerUpFlyIn();
 		}

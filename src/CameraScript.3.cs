@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using TagType = DTUtility.TagType;
 using UnityEngine;
 
-public class CameraScript : MonoBehaviour, IRevMobListener {
+public partial class CameraScript : MonoBehaviour, IRevMobListener {
 	
 	public static void AlertSuitsToLoot(Transform loot) {
 		

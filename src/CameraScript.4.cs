@@ -160,7 +160,7 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 	}
 
 	public static void ShowPowerUpTutorial(DTUtility.TagType puTagType) {
-		if (puFlyInMode != PowerUpFlyInMode.Null) {
+		if (puFlyInMode != PowerUpFlyInMode.Offscreen) {
 			return;
 		}
 

@@ -109,7 +109,7 @@ public class CyclicSyncroPrefabSpawner : MonoBehaviour {
         return pos;
     }
     protected void AfterSpawn(Transform spawnedTrans) {
-        if (this.personPathMode != Person.PathMode.None) {
+        if (this.personPathMode != Person.PathMode.UseWaypoints) {
             Person p = spawnedTrans.GetComponent<Person>();
             p.SetAttackWindow(this.personPathMode, this.distanceToWindow);
         }

@@ -1,6 +1,5 @@
 using System.Collections;
 using System;
-using DarkTonic.MasterAudio;
 using UnityEngine;
 
 [AddComponentMenu("DarkTonic/Killables/Killable")]

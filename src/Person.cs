@@ -370,7 +370,7 @@ public class Person : Killable {
 			}
 
 			// if has a particle emitter for the firing gun, this SHOULD be it
-			if (ProjectileParticlePrefab != null || ProjectileSoundType != MasterAudio.Sounds.NoSound) {
+			if (ProjectileParticlePrefab != null || ProjectileSoundType != MasterAudio.SoundType.None) {
 				SpawnOrAnimateReticle();
 
 				if (ProjectileParticlePrefab != null) {
