@@ -221,7 +221,7 @@ public partial class CameraScript : MonoBehaviour , IRevMobListener
             case "pwicon_garagesale":
                 garageSaleDepletionIndex--;
                 break;
-            case "pwicon_emp":
+            case "pwicon_EMP":
                 EMPDepletionIndex--;
                 break;
             case "pwicon_pepperspray":

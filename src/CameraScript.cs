@@ -1,8 +1,396 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using System.Collections.Generic;
 
 public partial class CameraScript : MonoBehaviour, IRevMobListener {
+	#region fields and start-up
+
+	// Constants.
+	private const int MAX_HEALTH = 500;						// UpdateHealth shows Health / 500
+	private const int FREE_AMBULANCE_HEALTH_LEVEL = 100;	// also the range of the percentage rolls
+	private const int HEARTBEAT_HEALTH_MAX = 150;			// 30%: the heartbeat warns before the free ambulance comes
+	private const int SQUISH_REACTOR_MISS_DECREASE = 10;	// a missed tap costs 10 of the 25 a smash needs
+	private const int RETIREMENT_BONUS_PERCENTAGE = 75;		// also a tank shell's damage, above a helicopter missile's 50
+	private const int MIN_TIME_TO_SPAWN_POWER_UP = 30;		// a power-up every 30 to 49 seconds
+	private const float BULLET_TIME_SPEED = 0.25f;			// also the tile step of the 4 by 4 cog sheet
+	private const float ONE_FRAME_OF_REACTOR_GAIN = 0.1f;	// CoUpdate's period in play
+	// The same period in real time under bullet time.
+	private const float ONE_FRAME_SLOWED_DOWN = ONE_FRAME_OF_REACTOR_GAIN * BULLET_TIME_SPEED;
+	private const float REACTOR_GAIN_ONE_SECOND = 2.5f;		// ten periods refill a smash's 25 in one second
+	private const float DOUBLE_SMASH_TIME_WINDOW = 1f;		// smashes less than a second apart pay in full
+	private const float FREAK_OUT_DISTANCE = 2500f;			// a squared distance: 50 units, two and a half fist widths
+	private const string NEW_HIGH_SCORE = "NEW HIGH SCORE!";
+	// HUD x positions: the middle of the 960 wide HUD, and one HUD width to its right.
+	private const float POWER_UP_FLY_IN_ONSCREEN_X = 480f;
+	private const float FACEBOOK_SCORES_ONSCREEN_X = 480f;
+	private const float FACEBOOK_SCORES_OFFSCREEN_X = 1440f;
+	private const float PAUSE_SCREEN_OBJECTIVE_ONSCREEN_X = 480f;
+	private const float PAUSE_SCREEN_OBJECTIVE_OFFSCREEN_X = 1440f;
+	// Texts go back to the middle of their parent, one unit in front of its sprite.
+	private static readonly Vector3 OBJECTIVE_TEXT_POSITION = new Vector3(0f, 0f, -1f);
+	private static readonly Vector3 COMPLETED_OBJECTIVE_TEXT_POSITION = new Vector3(0f, 0f, -1f);
+	private static readonly Vector3 NEW_OBJECTIVE_PAUSE_SCREEN_TEXT_POSITION = new Vector3(0f, 0f, -1f);
+	private static readonly Vector3 END_SCORE_TEXT_POSITION = new Vector3(0f, 0f, -1f);
+	private static readonly Vector3 SCORE_SCROLLER_POSITION = new Vector3(0f, 0f, -1f);
+
+	// Inspector references read by instance code.
+	public AudioSource ambienceAudio;
+	public AudioClip wrapUpIntroMusic;
+	public AudioClip wrapUpLoopMusic;
+	public Animation hudCameraIntro;
+	public Animation[] eyesOpenAnims;
+	public Transform titanEyesPrefab;
+	public Heartbeat heartbeatScript;
+	public Renderer heartbeatSprite;
+	public Texture[] ShieldTextures;
+	public Material[] cogMaterials;
+	public UIFilledSprite[] cogIndicators;
+	public Animation[] cogRechargedAnimation;
+	public Transform pauseScreen;
+	public ZeroAnimation[] pauseScreenAnims;
+	public UISprite[][] pauseScreenObjectiveStars;
+	public Transform waveCompParent;
+	public Transform waveCompletedShadow;
+	public Transform waveCompletedText;
+	public exSpriteFont exWaveCompleted;
+	public Transform youWinShadow;
+	public Transform youWinText;
+	public Transform gameOverScreen;
+	public Transform gameOverNoRebootsScreen;
+	public exSpriteFont exRebootsLeft;
+	public Transform powerupFlyIn;
+	public Transform powerUpArrow;
+	public Transform tutorialArrow;
+	public Transform objectivePopupHolder;
+	public Transform fiveStarRatingPopup;
+	public Transform facebookScoresPrefab;
+	public exSpriteFont end_score_text;
+	public GameObject StarParticlePrefab;
+	public UISprite[][] objectiveStarToFill;
+	public ZeroAnimation[] wrapUpObjectiveFlyoutAnims;
+	public ZeroAnimation[] wrapUpNewObjectiveAnims;
+	public UISprite[][] newObjectiveSprites;
+	public exSpriteFont[] newObjectiveText;
+	public UISprite[] wrapUpButtons;
+	public Collider[] wrapUpButtonColliders;
+	public UISprite[] playNextLevelButtons;
+	public Renderer playNextLevelText;
+	// Inspector references that Awake turns into static state.
+	public UIFilledSprite[] powerUpBgSprites;
+	public UIFilledSprite[] powerUpDepletionSprites;
+	public ZeroAnimation[] powerupFlyInZeroAnims;
+	public string[] powerupFlyInAnimNames;					// the clip each of powerupFlyInZeroAnims plays
+	public Transform healthFlySpotTrans;
+	public Transform lootFlySpotTrans;
+	public Transform powerupFlySpotTrans;
+	// Inspector references read by static code: Awake copies each to the static of the same name
+	// that starts in lower case.
+	public UIFilledSprite HealthBar;
+	public Animation HealthHighlightAnim;
+	public ParticleEmitter HealthEmitter;
+	public AudioSource HeartbeatAudio;
+	public Animation AnimLeftHit;
+	public Animation AnimRightHit;
+	public Animation CameraShakeAnim;
+	public UIFilledSprite SlapMeter;
+	public UIFilledSprite SmashMeter;
+	public Renderer BaseFist;
+	public Renderer WhiteFist;
+	public Renderer Hud_fist_glow;
+	public Renderer SupersmashGfx;
+	public Animation FistShake;
+	public Animation SupersmashShake;
+	public exSpriteFont ScoreText;
+	public Transform[] DropCurrent;
+	public ParticleEmitter LootEmitter;
+	public Animation BotArmAnims;
+	public Renderer[] BotArmLights;
+	public ParticleEmitter BotArmShield;
+	public Renderer ArmShield;
+	public ShieldArm ShieldArm;
+	public TriggeredPrefabSpawner AmbulanceSpawner;
+	public TriggeredPrefabSpawner[] SwatSpawner;
+	public Transform GrenadeTarget;
+	public Transform[] MissileTargets;
+	public exSpriteFont Powerup_Name;
+	public exSpriteFont Powerup_Description;
+	public Transform[] PauseScreenObjectives;
+	public exSpriteFont[] PauseScreenObjectiveTexts;
+	public Animation NewObjectAnim;
+	public exSpriteFont ObjectiveCompleteText;
+	public UISprite[] ObjectiveComplete2ndStar;
+	public UISprite[] ObjectiveComplete3rdStar;
+	public Behaviour WrapUpHolder;
+	public Transform WrapUpTop;
+	public Transform WrapUpBottom;
+	public ZeroAnimation[] WrapUpSlamAnims;
+	public exSpriteFont[] ObjectiveText;
+	public LocalHighScore HighScoreScroller;
+	public Renderer Button_facebook;
+	public Transform FacebookScorePrefab;
+	// Tuning and test switches.
+	public int rebootsRemaining = 1;
+	public bool hasGoldenPiggyBank;
+	public bool triggerSuddenDeath;
+	public bool triggerYouWin;
+
+	// Static copies of the inspector references.
+	private static UIFilledSprite healthBar;
+	private static Animation healthHighlightAnim;
+	private static ParticleEmitter healthEmitter;
+	private static AudioSource heartbeatAudio;
+	private static Animation animLeftHit;
+	private static Animation animRightHit;
+	private static Animation cameraShakeAnim;
+	private static UIFilledSprite slapMeter;
+	private static UIFilledSprite smashMeter;
+	private static Renderer baseFist;
+	private static Renderer whiteFist;
+	private static Renderer hud_fist_glow;
+	private static Renderer supersmashGfx;
+	private static Animation fistShake;
+	private static Animation supersmashShake;
+	private static exSpriteFont scoreText;
+	private static Transform[] dropCurrent;
+	private static ParticleEmitter lootEmitter;
+	private static Animation botArmAnims;
+	private static Renderer[] botArmLights;
+	private static ParticleEmitter botArmShield;
+	private static Renderer armShield;
+	private static ShieldArm shieldArm;
+	private static TriggeredPrefabSpawner ambulanceSpawner;
+	private static TriggeredPrefabSpawner[] swatSpawner;
+	private static Transform grenadeTarget;
+	private static Transform[] missileTargets;
+	private static exSpriteFont powerup_Name;
+	private static exSpriteFont powerup_Description;
+	private static Transform[] pauseScreenObjectives;
+	private static exSpriteFont[] pauseScreenObjectiveTexts;
+	private static Animation newObjectAnim;
+	private static exSpriteFont objectiveCompleteText;
+	private static UISprite[] objectiveComplete2ndStar;
+	private static UISprite[] objectiveComplete3rdStar;
+	private static Behaviour wrapUpHolder;
+	private static Transform wrapUpTop;
+	private static Transform wrapUpBottom;
+	private static ZeroAnimation[] wrapUpSlamAnims;
+	private static exSpriteFont[] objectiveText;
+	private static LocalHighScore highScoreScroller;
+	private static Renderer button_facebook;
+	private static Transform facebookScorePrefab;
+	private static GameObject statPauseScreen;
+	private static Transform statPowerupFlyIn;
+	private static Transform statPowerUpArrow;
+	private static Transform statTutorialArrow;
+	private static Transform statObjectivePopupHolder;
+	private static Transform statFiveStarRatingPopup;
+	private static Transform statFacebookScoresPrefab;
+	private static Transform scoreScroller;
+	private static Transform endScoreTextTrans;
+	private static Vector3 fistOriginalScale;
+	private static Vector3 cameraPosition;
+	private static Vector3 healthFlySpot;
+	private static Vector3 lootFlySpot;
+	private static Vector3 powerupFlySpot;
+	private static PowerUpDisplay[] powerUpDisplays;
+	private static Dictionary<ZeroAnimation, string> powerupFlyInAnims;
+	private static DropsByClass dropsByClass;
+	private static PeopleByClass peopleByClass;
+	private static VehiclesByClass vehiclesByClass;
+	private static MiscPrefabs miscPrefabs;
+	private static RevMob revmob;
+	private static RevMobBanner banner;
+
+	// Level state.
+	private static int Health;
+	private static int Score;
+	private static float ReactorLevel;
+	private static int ArmHealth;
+	private static int DropLevel;
+	private static bool playerIsDead, youHaveWon, isRebooting, restartClicked, isSuperCharged, hasTriggeredAmbulance,
+		isHeartbeatActive, isWaitingToBlock, isWaitingToUnblock, objectiveVisible, tutorialDismissed, waveUpDismissed;
+	private static int rebootsUsed, hitsBlocked, tanksSmashed, suitsEscaped, swatSpawnerIndex, smashesAtHalfInARow,
+		healthLostInOneSecond, currentScoreTally, currentShieldFrame;
+	private static float deltaTime, rebootTime, restartClickTime, gameOverStarted, timePauseStarted, tutorialPauseTime,
+		timeOfLastHit, timeOfLastSmash, timeOfLastTriggeredAmbulance, timeSinceLastSwatTruckSpawn, timeUnblocked,
+		timeScoreTallyStarted, duckTime, totalDuckTime, timeToStartUnducking, timeToFinishUnducking;
+	private static float? timeToSpawnNextPowerUp;
+	private static ArmBlockMode blockMode;
+	private static AudioDuckingMode duckingMode;
+	private static GameOverMode gameOverMode;
+	private static PauseMode pauseMode;
+	private static PowerUpFlyInMode puFlyInMode;
+	private static WaveCompletedMode waveCompMode;
+	private static WrapUpMode wrapUpMode;
+	private static Tutorials.TutorialType lastTutorialIndex;
+	private static Dictionary<int, Transform> currentVehicles;
+	private static Dictionary<int, List<int>> lootBeingChased;
+	private static Dictionary<int, ObjectWithChasers> donutBeingChased;
+	private static List<int> orderedDonutIds;
+	private static List<int> suitsOnscreen;
+	private static List<GroundVehicle> sirenVehicles;
+	// Power-ups: whether each runs, when it started, and its slot in powerUpDisplays (-1: none).
+	// hasVacuutron has no power-up that sets it; the vacuutron drop sets hasMiniVacuum.
+	private static bool hateradeActive, corporateStandstillActive, isFrequentFlyer, cashCowActive, isMilitaryBudgetCut,
+		lotteryTicketActive, retirementBonusActive, magnetronActive, isBerzerker, missileRepellentActive, joggingSuitActive,
+		hasPiggyBank, hasCaltrops, stockMarketCrashActive, hasGarageSale, hasEMP, hasPepper, hasMiniVacuum, hasKevlon,
+		hasNanobot, hasVacuutron;
+	private static float hateradeStartTime, corporateStandstillStartTime, frequentFlyerStartTime, cashCowStartTime,
+		militaryBudgetCutStartTime, lotteryTicketStartTime, retirementBonusStartTime, magnetronStartTime, berzerkerStarted,
+		missileRepellentStartTime, joggingSuitStartTime, piggyBankStartTime, caltropsStartTime, stockMarketCrashStartTime,
+		garageSaleStartTime, EMPStartTime, PepperStartTime, miniVacuumStartTime, kevlonStartTime, nanobotStartTime;
+	private static int hateradeDepletionIndex, standstillDepletionIndex, freqFlyerDepletionIndex, cashCowDepletionIndex,
+		budgetCutDepletionIndex, lottoDepletionIndex, retirementDepletionIndex, magnetronDepletionIndex,
+		berzerkerDepletionIndex, radarDepletionIndex, joggingDepletionIndex, piggyDepletionIndex, caltropsDepletionIndex,
+		garageSaleDepletionIndex, EMPDepletionIndex, PepperDepletionIndex, stockMarketCrashDepletionIndex,
+		vacuumDepletionIndex, kevlonDepletionIndex, nanobotDepletionIndex;
+	private static Drop grabbedPowerUp;
+	private static DTUtility.TagType powerupActivatedTag;
+	private static DTUtility.TagType powerupFlyInTag;
+	private static Transform powerupFlownInTrans;
+	private static Vector3 magnetronPosition;
+	private static Vector3 pepperLocation;
+
+	// Instance state.
+	private bool startupCompleted;
+	private float currentFrameTime, lastFrameTime;
+	private int cycles, hateradeCycles, WaveNumber;
+	private int[] cogTileCount;
+	private float originalMusicVolume, audioLevel;
+	private bool eyesOpenPanelHid;
+	private float timeWaveCompStarted, powerUpFlyinFreezeTime;
+	private Vector3 powerupFlyInInitialPosition;
+	private AudioClip nextMusic;
+	private bool isNewHighScore, scoreTallyWaited, zeroScoreWaitStarted, goldenPiggyTimerStarted, scoreObjectiveTimerStarted;
+	private float timeOfLastHighScoreToggle;
+
+	void Awake() {
+		GameInit.InitGameIfNeverDone();
+
+		Health = MAX_HEALTH;
+		Score = 0;
+		ReactorLevel = 0;
+		ArmHealth = PurchaseStorage.MaxCogHealth;
+		DropLevel = 1;
+		playerIsDead = youHaveWon = isRebooting = restartClicked = isSuperCharged = hasTriggeredAmbulance = isHeartbeatActive
+			= isWaitingToBlock = isWaitingToUnblock = objectiveVisible = tutorialDismissed = waveUpDismissed = false;
+		rebootsUsed = hitsBlocked = tanksSmashed = suitsEscaped = swatSpawnerIndex = smashesAtHalfInARow
+			= healthLostInOneSecond = currentScoreTally = currentShieldFrame = 0;
+		timeOfLastHit = timeOfLastSmash = timeSinceLastSwatTruckSpawn = 0;
+		tutorialPauseTime = -1;
+		blockMode = ArmBlockMode.Idle;
+		duckingMode = AudioDuckingMode.NotDucking;
+		gameOverMode = GameOverMode.None;
+		pauseMode = PauseMode.Unpaused;
+		puFlyInMode = PowerUpFlyInMode.Offscreen;
+		waveCompMode = WaveCompletedMode.Inactive;
+		wrapUpMode = WrapUpMode.PreGameOver;
+		lastTutorialIndex = Tutorials.TutorialType.None;
+		hateradeActive = corporateStandstillActive = isFrequentFlyer = cashCowActive = isMilitaryBudgetCut = lotteryTicketActive
+			= retirementBonusActive = magnetronActive = isBerzerker = missileRepellentActive = joggingSuitActive = hasPiggyBank
+			= hasCaltrops = stockMarketCrashActive = hasGarageSale = hasEMP = hasPepper = hasMiniVacuum = hasKevlon = hasNanobot
+			= hasVacuutron = false;
+		hateradeDepletionIndex = standstillDepletionIndex = freqFlyerDepletionIndex = cashCowDepletionIndex
+			= budgetCutDepletionIndex = lottoDepletionIndex = retirementDepletionIndex = magnetronDepletionIndex
+			= berzerkerDepletionIndex = radarDepletionIndex = joggingDepletionIndex = piggyDepletionIndex = caltropsDepletionIndex
+			= garageSaleDepletionIndex = EMPDepletionIndex = PepperDepletionIndex = stockMarketCrashDepletionIndex
+			= vacuumDepletionIndex = kevlonDepletionIndex = nanobotDepletionIndex = -1;
+		currentVehicles = new Dictionary<int, Transform>();
+		lootBeingChased = new Dictionary<int, List<int>>();
+		donutBeingChased = new Dictionary<int, ObjectWithChasers>();
+		orderedDonutIds = new List<int>();
+		suitsOnscreen = new List<int>();
+		sirenVehicles = new List<GroundVehicle>();
+
+		healthBar = HealthBar;
+		healthHighlightAnim = HealthHighlightAnim;
+		healthEmitter = HealthEmitter;
+		heartbeatAudio = HeartbeatAudio;
+		animLeftHit = AnimLeftHit;
+		animRightHit = AnimRightHit;
+		cameraShakeAnim = CameraShakeAnim;
+		slapMeter = SlapMeter;
+		smashMeter = SmashMeter;
+		baseFist = BaseFist;
+		whiteFist = WhiteFist;
+		hud_fist_glow = Hud_fist_glow;
+		supersmashGfx = SupersmashGfx;
+		fistShake = FistShake;
+		supersmashShake = SupersmashShake;
+		scoreText = ScoreText;
+		dropCurrent = DropCurrent;
+		lootEmitter = LootEmitter;
+		botArmAnims = BotArmAnims;
+		botArmLights = BotArmLights;
+		botArmShield = BotArmShield;
+		armShield = ArmShield;
+		shieldArm = ShieldArm;
+		ambulanceSpawner = AmbulanceSpawner;
+		swatSpawner = SwatSpawner;
+		grenadeTarget = GrenadeTarget;
+		missileTargets = MissileTargets;
+		powerup_Name = Powerup_Name;
+		powerup_Description = Powerup_Description;
+		pauseScreenObjectives = PauseScreenObjectives;
+		pauseScreenObjectiveTexts = PauseScreenObjectiveTexts;
+		newObjectAnim = NewObjectAnim;
+		objectiveCompleteText = ObjectiveCompleteText;
+		objectiveComplete2ndStar = ObjectiveComplete2ndStar;
+		objectiveComplete3rdStar = ObjectiveComplete3rdStar;
+		wrapUpHolder = WrapUpHolder;
+		wrapUpTop = WrapUpTop;
+		wrapUpBottom = WrapUpBottom;
+		wrapUpSlamAnims = WrapUpSlamAnims;
+		objectiveText = ObjectiveText;
+		highScoreScroller = HighScoreScroller;
+		button_facebook = Button_facebook;
+		facebookScorePrefab = FacebookScorePrefab;
+		statPauseScreen = pauseScreen.gameObject;
+		statPowerupFlyIn = powerupFlyIn;
+		statPowerUpArrow = powerUpArrow;
+		statTutorialArrow = tutorialArrow;
+		statObjectivePopupHolder = objectivePopupHolder;
+		statFiveStarRatingPopup = fiveStarRatingPopup;
+		statFacebookScoresPrefab = facebookScoresPrefab;
+		scoreScroller = HighScoreScroller.transform;
+		endScoreTextTrans = end_score_text.transform;
+		fistOriginalScale = BaseFist.transform.localScale;
+		cameraPosition = transform.position;
+		healthFlySpot = healthFlySpotTrans.position;
+		lootFlySpot = lootFlySpotTrans.position;
+		powerupFlySpot = powerupFlySpotTrans.position;
+		powerupFlyInInitialPosition = powerupFlyIn.position;
+		cogTileCount = new int[cogMaterials.Length];
+		audioLevel = originalMusicVolume = audio.volume;
+		lastFrameTime = Time.realtimeSinceStartup;
+
+		powerUpDisplays = new PowerUpDisplay[powerUpBgSprites.Length];
+		for (int i = 0; i < powerUpDisplays.Length; i++) {
+			powerUpDisplays[i] = new PowerUpDisplay(powerUpBgSprites[i], powerUpDepletionSprites[i], DTUtility.TagType.ignore);
+		}
+		powerupFlyInAnims = new Dictionary<ZeroAnimation, string>();
+		for (int i = 0; i < powerupFlyInZeroAnims.Length; i++) {
+			powerupFlyInAnims.Add(powerupFlyInZeroAnims[i], powerupFlyInAnimNames[i]);
+		}
+
+		dropsByClass = GetComponent<DropsByClass>();
+		peopleByClass = GetComponent<PeopleByClass>();
+		vehiclesByClass = GetComponent<VehiclesByClass>();
+		miscPrefabs = GetComponent<MiscPrefabs>();
+		revmob = new RevMob(this);
+		CalculateNextPowerUpTime();
+	}
+
+	IEnumerator Start() {
+		startupCompleted = true;
+		while (true) {
+			yield return StartCoroutine(CoUpdate());
+		}
+	}
+
+	#endregion
+
 	IEnumerator CoUpdate() {
 		if (!Application.isLoadingLevel && !GameIsOver) {
 			

@@ -1,0 +1,10 @@
+/*
+ * Button that closes the wave-completed banner.
+ */
+using UnityEngine;
+public class DismissWaveUpButton : MonoBehaviour {
+	
+	void OnClick(){
+      CameraScript.DismissWaveUp();
+    }
+}
