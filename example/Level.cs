@@ -239,6 +239,11 @@ public static partial class Scenes {
 		script.wrapUpLoopMusic = new AudioClip("wrapup_loop", 8);
 		Blanks(script, hud);
 		Hud(script);
+		foreach (Type button in new[] { typeof(PauseIcon), typeof(Unpause), typeof(RestartButton), typeof(RebootButton), typeof(HideGameOverButton),
+			typeof(DismissTutorialButton), typeof(DismissWaveUpButton), typeof(DismissPowerupFlyinPanelButton), typeof(HideRatingPopupButton),
+			typeof(HideFacebookScoresButton) }) { // the HUD's buttons, named after what they do ("click Reboot")
+			Make(button.Name.Replace("Button", ""), hud, "ignore", HudOrigin, typeof(UISprite), button);
+		}
 
 		// The fist: it follows the finger on its plane, 513.5 above the ground, and kills what stands on the ground
 		// where the finger points (its collider is a column from below the ground to 500 up, 613 ahead of it).
@@ -254,6 +259,16 @@ public static partial class Scenes {
 
 		MasterAudioOf(MasterAudio.MasterAudioMode.GameLevel);
 		LevelAndSpawners(gameLevel, civ, suit, cop, rambo, dolph, grenadier, protester, heli, crate);
+
+		// Loot, food and power-ups come down at set times of the level; the ground stops what falls or is thrown.
+		List<GameObject> powerUps = new List<GameObject>();
+		foreach (string field in PowerUpTags.Keys) {
+			powerUps.Add((GameObject)typeof(DropsByClass).GetField(field).GetValue(drops));
+		}
+		DropWaves<DropWaveSpawner>("PowerUpDrops", new Vector3(-40, 0, -20), powerUps.ToArray(), 8, 28, 48, 68, 88);
+		DropWaves<FruitWaveSpawner>("FoodDrops", new Vector3(60, 0, 20), new[] { health[0], health[1], health[2], health[3], doughnut }, 12, 32, 52, 72);
+		DropWaves<DropWaveSpawner>("LootDrops", new Vector3(-60, 0, 20), new[] { loot[0], loot[1], loot[2] }, 5, 20, 40, 60, 80);
+		Set<BoxCollider>(Make("Ground", null, Tag.groundplane.ToString(), Vector3.zero), c => { c.center = new Vector3(0, -0.5f, 0); c.size = new Vector3(2000, 1, 2000); });
 	}
 
 	static readonly Dictionary<string, Tag> PowerUpTags = new Dictionary<string, Tag> {
@@ -317,13 +332,23 @@ public static partial class Scenes {
 			settings.tents = new[] { MakeTent(-40, 70), MakeTent(40, 70) };
 		}
 		Blanks(settings, Make("TutorialPanels", null, null, HudOrigin).transform);
+		foreach (Tutorials.TutorialTip tip in settings.tutorialTips) {
+			tip.panel.gameObject.active = tip.altPanel.gameObject.active = false;
+		}
 		LevelWaves(settings, gameLevel, civ, suit, cop, rambo, dolph, grenadier, protester, heli, crate);
 	}
 
 	static Tent MakeTent(float x, float z) {
-		GameObject go = Box("Tent", null, Tag.tent.ToString(), new Vector3(x, 0, z), new Vector3(16, 10, 16), 5, typeof(Tent));
-		go.GetComponent<Tent>().isStationary = true;
-		return go.GetComponent<Tent>();
+		return (Tent)Prop("Tent", Tag.tent, new Vector3(x, 0, z), new Vector3(16, 10, 16), typeof(Tent));
+	}
+
+	// A standing killable of the scene (tree, tent): it does not move or fall.
+	static Killable Prop(string name, Tag tag, Vector3 pos, Vector3 size, Type type = null) {
+		GameObject go = Box(name, null, tag.ToString(), pos, size, 1, type ?? typeof(Killable));
+		go.rigidbody.isKinematic = true;
+		Killable k = go.GetComponent<Killable>();
+		k.isStationary = true;
+		return k;
 	}
 
 	// Three levels of two 15 s waves; each wave row of a spawner: level, wave, delay, min, max, seconds to spawn them,
@@ -366,8 +391,8 @@ public static partial class Scenes {
 		waves.cyclicSpawners = new[] { window };
 		if (gameLevel == LevelSettings.GameLevel.Zucati) {
 			foreach (float x in new[] { -90f, 90f }) {
-				Box("TreeTrunk", null, Tag.treetrunk.ToString(), new Vector3(x, 0, 100), new Vector3(4, 20, 4), 1, typeof(Killable)).GetComponent<Killable>().isStationary = true;
-				Box("TreeCanopy", null, Tag.treecanopy.ToString(), new Vector3(x, 20, 100), new Vector3(20, 16, 20), 1, typeof(Killable)).GetComponent<Killable>().isStationary = true;
+				Prop("TreeTrunk", Tag.treetrunk, new Vector3(x, 0, 100), new Vector3(4, 20, 4));
+				Prop("TreeCanopy", Tag.treecanopy, new Vector3(x, 20, 100), new Vector3(20, 16, 20));
 			}
 		}
 		GameObject block = Make("CityBlock", null, "ignore", new Vector3(0, 0, 200), typeof(MeshMerger));
@@ -375,6 +400,14 @@ public static partial class Scenes {
 		for (int i = 0; i < 3; i++) {
 			Make("Building" + i, block.transform, "ignore", new Vector3(-80 + 80 * i, 20, 200), typeof(MeshFilter), typeof(MeshRenderer)).transform.localScale = new Vector3(60, 40, 40);
 		}
+	}
+
+	static void DropWaves<T>(string name, Vector3 pos, GameObject[] drops, params int[] seconds) where T : DropWaveSpawner {
+		T spawner = Make(name, null, null, pos, typeof(T)).GetComponent<T>();
+		spawner.drops = drops;
+		spawner.waveStartSpawnSeconds = seconds;
+		spawner.spawnScaredPercentage = 0;
+		spawner.X_RandomOffsetMax = spawner.Z_RandomOffsetMax = 10;
 	}
 
 	static T Spawner<T>(string name, float x, float y, float z, float xStep, float zStep, params WaveSpecifics[] waves) where T : WaveSyncroPrefabSpawner {

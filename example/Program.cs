@@ -133,14 +133,14 @@ public static class Program {
 			return head + " tokens " + Scenes.Text("darkTokenLabel") + " flux " + Scenes.Text("fluxCubeLabel")
 				+ " | upgrades " + string.Join(" ", Scenes.UpgradeLevels().Select(kv => kv.Key + "=" + kv.Value));
 		}
-		if (Scenes.Find("scoreText") == null) {
+		if (Scenes.Find("ScoreText") == null) {
 			return head + " " + string.Join(" | ", Scenes.Labels());
 		}
 		List<GameObject> live = Host.Objects.Where(o => o.active).ToList();
-		return head + " score " + Scenes.Text("scoreText")
+		return head + " score \"" + Scenes.Text("ScoreText") + "\""
 			+ string.Format(CultureInfo.InvariantCulture, " health {0:0.00} fist {1:0.00} smash {2:0.00} cogs {3}",
-				Scenes.Fill("healthBar"), Scenes.Fill("slapMeter"), Scenes.Fill("smashMeter"), Scenes.CogsLit())
-			+ " | " + Scenes.Banner()
+				Scenes.Fill("HealthBar"), Scenes.Fill("SlapMeter"), Scenes.Fill("SmashMeter"), Scenes.CogsLit())
+			+ " | " + Scenes.Banner() + " | music " + Scenes.Music()
 			+ " | power-ups [" + string.Join(" ", Scenes.PowerUpIcons()) + "]"
 			+ " | people " + live.Count(o => PeopleByClass.IsPersonTag(o.tag))
 			+ " vehicles " + live.Count(o => VehiclesByClass.CheckIfVehicleTagIncludingParked(o.tag) || VehiclesByClass.CheckIfAirVehicleTag(o.tag))

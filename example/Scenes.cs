@@ -20,6 +20,9 @@ public static partial class Scenes {
 	public static IEnumerable<string> Names { get { return Levels.Concat(new[] { "Milkman", "LevelLoader", "MainMenu" }); } }
 
 	public static void RegisterAll() {
+		foreach (MasterAudio.MasterAudioMode mode in System.Enum.GetValues(typeof(MasterAudio.MasterAudioMode))) {
+			SoundsOf(mode);
+		}
 		foreach (string level in Levels) {
 			Host.RegisterScene(level, () => Level((LevelSettings.GameLevel)System.Enum.Parse(typeof(LevelSettings.GameLevel), level)));
 		}
@@ -103,10 +106,10 @@ public static partial class Scenes {
 
 	// Gives every inspector reference of the component that the builder left empty a blank object of its type,
 	// named after the field, under parent (the way a designer drops placeholder art into the slots).
-	public static void Blanks(object c, Transform parent) {
+	public static void Blanks(object c, Transform parent, string prefix = "") {
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
 			if (f.DeclaringType.Assembly != typeof(Object).Assembly && !f.IsInitOnly && IsEmpty(f.GetValue(c))) {
-				object v = Blank(f.FieldType, f.Name, parent);
+				object v = Blank(f.FieldType, prefix + f.Name, parent);
 				if (v != null) {
 					f.SetValue(c, v);
 				}
@@ -115,7 +118,7 @@ public static partial class Scenes {
 	}
 
 	static bool IsEmpty(object v) {
-		return v == null || (v is Object && !(Object)v) || (v is System.Array && ((System.Array)v).Length == 0);
+		return v == null || (v is Object && !(Object)v);
 	}
 
 	static object Blank(Type t, string name, Transform parent) {
@@ -142,7 +145,7 @@ public static partial class Scenes {
 		if (!typeof(Object).IsAssignableFrom(t)) {
 			if (t.IsClass && t.IsSerializable) { // a nested settings object: blank its references too
 				object o = System.Activator.CreateInstance(t);
-				Blanks(o, parent);
+				Blanks(o, parent, name + ".");
 				return o;
 			}
 			return null;
@@ -186,7 +189,8 @@ public static partial class Scenes {
 		}
 	}
 
-	// What sounds a mode needs is MasterAudio's own list: a MasterAudio woken in that mode outside any scene shows it.
+	// What sounds a mode needs is MasterAudio's own list: a MasterAudio woken in that mode outside any scene shows it
+	// (RegisterAll asks before any scene is built).
 	static readonly Dictionary<MasterAudio.MasterAudioMode, Dictionary<SoundType, int>> soundsByMode = new Dictionary<MasterAudio.MasterAudioMode, Dictionary<SoundType, int>>();
 	static Dictionary<SoundType, int> SoundsOf(MasterAudio.MasterAudioMode mode) {
 		if (!soundsByMode.ContainsKey(mode)) {
@@ -254,11 +258,19 @@ public static partial class Scenes {
 		if (wrap.active) {
 			shown.Add("wrap-up \"" + Text("end_score_text") + "\"");
 		}
+		foreach (GameObject tip in Host.Objects.Where(o => o.name.StartsWith("tutorialTips") && o.name.EndsWith(".panel") && o.active)) {
+			shown.Add("tutorial " + (Tutorials.TutorialType)int.Parse(tip.name.Substring(12, tip.name.Length - 18)));
+		}
 		GameObject flyIn = Find("powerupFlyIn");
 		if (flyIn.active) {
 			shown.Add("power-up panel \"" + Text("Powerup_Name") + "\"");
 		}
 		return shown.Count == 0 ? "-" : string.Join(", ", shown);
+	}
+
+	public static string Music() {
+		AudioSource music = Camera.main.audio;
+		return music.isPlaying ? music.clip.name : "-";
 	}
 
 	// The depletion icons of the active power-ups: sprite name and how full.

@@ -31,7 +31,7 @@ public class Drop : Killable {
 	private Vector3 flyStart;
 	private Vector3 flyEnd;
 	private float flyStartTime;
-	private float spawnTime;
+	private float lyingSince;
 	private Vector3 originalSize;
 	private Transform levelReticle;
 
@@ -43,7 +43,7 @@ public class Drop : Killable {
 		isFlying = false;
 		spinAway = true;
 		isFromPowerUpSpawnPool = false; // the power-up pool sets it again after the spawn
-		spawnTime = Time.time;
+		lyingSince = Time.time;
 		originalSize = trans.localScale;
 		levelReticle = null;
 	}
@@ -170,6 +170,7 @@ public class Drop : Killable {
 
 	public void Enlarge() {
 		trans.localScale = originalSize * ENLARGE_FACTOR;
+		lyingSince = Time.time; // picked up by a drag: not forgotten
 	}
 
 	public void RestoreOriginalSize() {
@@ -225,7 +226,7 @@ public class Drop : Killable {
 	}
 
 	private void SpinAwayIfForgotten() {
-		float spun = (Time.time - spawnTime - SECONDS_BEFORE_SPIN_AWAY) / SPIN_AWAY_SECONDS;
+		float spun = (Time.time - lyingSince - SECONDS_BEFORE_SPIN_AWAY) / SPIN_AWAY_SECONDS;
 		if (spun <= 0f) {
 			return;
 		}

@@ -85,7 +85,6 @@ namespace UnityEngine {
 	[Serializable]
 	public class AnimationState {
 		internal string name;
-		internal float speed = 1;
 		[NonSerialized] internal float time;
 		[NonSerialized] internal bool playing;
 
@@ -142,7 +141,7 @@ namespace UnityEngine {
 		internal void Advance(float dt) {
 			foreach (AnimationState s in states) {
 				if (s.playing) {
-					s.time += dt * s.speed;
+					s.time += dt;
 					if (s.time >= s.length) {
 						s.Stop();
 					}
@@ -314,14 +313,13 @@ namespace UnityEngine {
 	}
 
 	public class SphereCollider : Collider {
-		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
 
 		public override Bounds bounds {
 			get {
 				Vector3 s = transform.lossyScale.Abs();
 				float r = radius * Math.Max(s.x, Math.Max(s.y, s.z));
-				return new Bounds(transform.TransformPoint(center), Vector3.one * (2 * r));
+				return new Bounds(transform.position, Vector3.one * (2 * r));
 			}
 		}
 	}

@@ -101,10 +101,9 @@ namespace UnityEngine {
 			return (float)(d < 0 ? d + 360 : d);
 		}
 
-		public static Quaternion Euler(float x, float y, float z) {
-			return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
+		internal static Quaternion Euler(Vector3 e) {
+			return AngleAxis(e.y, Vector3.up) * AngleAxis(e.x, Vector3.right) * AngleAxis(e.z, Vector3.forward);
 		}
-		public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 
 		internal static Quaternion AngleAxis(float degrees, Vector3 axis) {
 			Vector3 n = axis.normalized;
@@ -166,7 +165,7 @@ namespace UnityEngine {
 	}
 
 	public struct Matrix4x4 {
-		public float m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33;
+		internal float m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33;
 
 		public static Matrix4x4 identity {
 			get { return new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 }; }
@@ -176,7 +175,7 @@ namespace UnityEngine {
 	public struct Color {
 		public float r, g, b, a;
 
-		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		internal Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
 		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		public static Color yellow { get { return new Color(1, 0.92156863f, 0.015686275f, 1); } }
@@ -187,10 +186,9 @@ namespace UnityEngine {
 	}
 
 	public struct Bounds {
-		public Vector3 center;
-		internal Vector3 extents;
+		internal Vector3 center, extents;
 
-		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
+		internal Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
 
 		public Vector3 size { get { return extents * 2; } }
 		public Vector3 min { get { return center - extents; } }
@@ -211,9 +209,9 @@ namespace UnityEngine {
 	}
 
 	public struct Ray {
-		public Vector3 origin, direction;
+		internal Vector3 origin, direction;
 
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+		internal Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 
 		public Vector3 GetPoint(float distance) { return origin + direction * distance; }
 	}

@@ -296,14 +296,14 @@ namespace UnityEngine {
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute {
-		public string componentMenu;
+		internal string componentMenu;
 		public AddComponentMenu(string menuName) { componentMenu = menuName; }
 	}
 
 	// AddComponent also adds the components the class requires.
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute {
-		public Type[] types;
+		internal Type[] types;
 		public RequireComponent(Type requiredComponent) { types = new[] { requiredComponent }; }
 		public RequireComponent(Type requiredComponent, Type requiredComponent2) { types = new[] { requiredComponent, requiredComponent2 }; }
 	}
