@@ -51,6 +51,7 @@ public static partial class Scenes {
 
 	static GameObject Vehicle(string name, Tag tag, Type type, PC people, int minPeople, int maxPeople, GameObject wreck, GameObject explosion) {
 		GameObject go = Prefab(name, tag, new Vector3(20, 6, 10), 3, type, typeof(PathWalker));
+		go.rigidbody.drag = 1.5f; // a thrown car comes down within the street
 		Set<GroundVehicle>(go, v => {
 			v.innerPersonClass = people;
 			v.minOccupants = minPeople;
@@ -117,6 +118,8 @@ public static partial class Scenes {
 		pintoWreck.transform.localScale = new Vector3(20, 5, 10);
 		Set<SphereCollider>(pintoWreck, s => s.radius = 1.5f);
 		Set<Killable>(pintoWreck, k => k.isStationary = true);
+		GameObject blast = Effect("Blast", 1, typeof(MeshRenderer), typeof(SphereCollider), typeof(ExplosionThrowCaller)); // throws the people near it
+		blast.transform.localScale = new Vector3(30, 30, 30);
 		GameObject smash = Effect("Smash", 1, typeof(ScaleOut)), superSmash = Effect("SuperSmash", 1.5f, typeof(ScaleOut)), smallSmash = Effect("SmallSmash", 0.5f);
 		foreach (GameObject s in new[] { smash, superSmash }) {
 			Set<ScaleOut>(s, o => { o.InitialScale = new Vector3(40, 1, 40); o.minShowTime = o.maxShowTime = 0.5f; o.DespawnAtEnd = true; });
@@ -204,6 +207,8 @@ public static partial class Scenes {
 				f.SetValue(drops, pu);
 				if (f.Name == "DoughnutBoxObject") {
 					pu.GetComponent<Drop>().deathPrefab = doughnut;
+				} else if (f.Name == "PlastiqueObject") {
+					pu.GetComponent<Drop>().deathPrefab = blast;
 				}
 			}
 		}
@@ -303,6 +308,9 @@ public static partial class Scenes {
 			sprite.enabled = false;
 		}
 		s.HighScoreScroller.scroll = false;
+		foreach (Transform icon in s.DropCurrent) { // the current loot's icon
+			icon.gameObject.AddComponent<UISprite>().spriteName = "ui_loot_coin.png";
+		}
 	}
 
 	// LevelSettings with the level's points, the waves, and the spawners the waves drive.
@@ -359,7 +367,7 @@ public static partial class Scenes {
 		waves.levels = new LevelSpecifics[3];
 		for (int l = 0; l < 3; l++) {
 			waves.levels[l] = new LevelSpecifics { TransitionMusic = new AudioClip("level_transition", 3), WaveSettings = new[] {
-				new LevelWave { WaveDuration = 15, WaveMusic = new AudioClip("level" + (l + 1) + "_music", 30) },
+				new LevelWave { WaveDuration = 15, WaveMusic = new AudioClip("level" + (l + 1) + "_music", 600) },
 				new LevelWave { WaveDuration = 15, KeepPreviousMusic = true } } };
 		}
 		PC locals = gameLevel == LevelSettings.GameLevel.OWS ? PC.OWS : PC.Civilian;

@@ -26,15 +26,19 @@ public static class Program {
 		Host.Reset(Path.Combine(AppContext.BaseDirectory, "playerprefs.txt"), 1);
 		Scenes.RegisterAll();
 		Host.LoadScene(args[0]);
-		int frames = (int)Math.Round(seconds / 0.02f);
-		for (int f = 1; f <= frames; f++) {
+		Run(input, seconds, true);
+		return 0;
+	}
+
+	// Steps the player loop, feeding the input due at each frame; with print, a status line each second.
+	public static void Run(InputScript input, float seconds, bool print) {
+		for (int f = (int)Math.Round(seconds / 0.02f); f > 0; f--) {
 			input.Feed(Host.Frame);
 			Host.Step();
-			if (f % 50 == 0) {
-				Console.WriteLine(Status(f * 0.02f));
+			if (print && Host.Frame % 50 == 0) {
+				Console.WriteLine(Status(Host.Frame * 0.02f));
 			}
 		}
-		return 0;
 	}
 
 	// The input file, turned into what the touch screen does frame by frame.
@@ -42,11 +46,16 @@ public static class Program {
 		readonly SortedDictionary<int, List<System.Action>> byFrame = new SortedDictionary<int, List<System.Action>>();
 
 		public InputScript(IEnumerable<string> lines) {
-			foreach (string raw in lines) {
-				string line = raw.Split('#')[0].Trim();
-				if (line.Length > 0) {
-					Add(line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
-				}
+			foreach (string line in lines) {
+				Add(line);
+			}
+		}
+
+		// One line of the input file: TIME (seconds from the start) ACTION ARGS; '#' starts a comment.
+		public void Add(string line) {
+			string[] words = line.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length > 0) {
+				Add(words);
 			}
 		}
 

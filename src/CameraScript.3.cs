@@ -444,6 +444,9 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 	
 	public static void ActivatePlastique() {
 		grabbedPowerUp.HitPoints = 0;
+		if (PurchaseStorage.IsSuperPlastique) {
+			ActivateSuperPlastique();
+		}
 	}
 	
 	public static int Activate3rdCaltrops() {

@@ -133,6 +133,19 @@ public class Drop : Killable {
 		return HealthPoints;
 	}
 
+	// the donut box opens into as many doughnuts as its upgrade level gives, a step apart
+	public override void AfterDeathSpawn(Transform deadTransform, Transform deathSpawn) {
+		base.AfterDeathSpawn(deadTransform, deathSpawn);
+
+		if (getTagType() != DTUtility.TagType.donutbox) {
+			return;
+		}
+
+		for (int i = 1; i < PurchaseStorage.DonutsToSpawn; i++) {
+			DTUtility.SpawnFromPool(deathPrefab.transform, deathSpawn.position + new Vector3(5 * i, 0, 5 * i), deathSpawn.rotation);
+		}
+	}
+
 	public void FlyToLocation() {
 		if (hasBeenCollected) {
 			return;

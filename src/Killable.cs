@@ -745,6 +745,9 @@ public class Killable : MonoBehaviour {
             {
                 ShowExplosion();
                 Transform deathObject = MaybeSpawnDeathPrefab(isSupersmash);
+                if (tagType == DTUtility.TagType.crate) {
+                    CameraScript.SpawnRandomDrop(trans.position);
+                }
                 DeathCylinder.RemoveColliderFromKillZone(collider);
 
                 PreKill(deathObject);
