@@ -4,6 +4,7 @@
  * the prefabs (inactive under "Prefabs", as prefabs are not in a scene) that the pool copies.
  */
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Tag = DTUtility.TagType;
 using PC = DTUtility.PersonClass;
@@ -75,6 +76,9 @@ public static partial class Scenes {
 		GameObject spinner = (tag == Tag.pepperspray || tag == Tag.magnetron || tag == Tag.donutbox || tag == Tag.plastique) ? Make(name + "Model", go.transform, null, Vector3.zero) : go;
 		Clips(spinner, 1, "DropSpin");
 		spinner.AddComponent<ZeroAnimation>();
+		if (tag == Tag.magnetron) {
+			go.AddComponent<TimedDestruction>(); // it pulls for its time, then goes
+		}
 		return go;
 	}
 
@@ -263,7 +267,7 @@ public static partial class Scenes {
 		});
 
 		MasterAudioOf(MasterAudio.MasterAudioMode.GameLevel);
-		LevelAndSpawners(gameLevel, civ, suit, cop, rambo, dolph, grenadier, protester, heli, crate);
+		LevelAndSpawners(gameLevel, civ, suit, cop, rambo, dolph, grenadier, protester, heli, crate, limo);
 
 		// Loot, food and power-ups come down at set times of the level; the ground stops what falls or is thrown.
 		List<GameObject> powerUps = new List<GameObject>();
@@ -301,6 +305,12 @@ public static partial class Scenes {
 		s.powerupFlyIn.position = new Vector3(1440, 0, 0);
 		s.fiveStarRatingPopup.position = new Vector3(480, 1200, 0);
 		s.facebookScoresPrefab.position = new Vector3(1440, 0, 0);
+		foreach (UISprite sprite in s.wrapUpButtons.Concat(s.playNextLevelButtons)) { // shown when the wrap-up is done
+			sprite.enabled = false;
+		}
+		foreach (Collider button in s.wrapUpButtonColliders) {
+			button.enabled = false;
+		}
 		foreach (UISprite sprite in s.powerUpBgSprites) {
 			sprite.enabled = false;
 		}
@@ -315,13 +325,13 @@ public static partial class Scenes {
 
 	// LevelSettings with the level's points, the waves, and the spawners the waves drive.
 	static void LevelAndSpawners(LevelSettings.GameLevel gameLevel, GameObject civ, GameObject suit, GameObject cop, GameObject rambo,
-			GameObject dolph, GameObject grenadier, GameObject protester, GameObject heli, GameObject crate) {
+			GameObject dolph, GameObject grenadier, GameObject protester, GameObject heli, GameObject crate, GameObject limo) {
 		Transform points = Make("LevelPoints", null, null, Vector3.zero).transform;
 		LevelSettings settings = Make("LevelSettings", null, null, Vector3.zero, typeof(LevelSettings)).GetComponent<LevelSettings>();
 		settings.gameLevel = gameLevel;
 		settings.pickupPoints = new Transform[4];
 		string[] exits = { "North", "South", "East", "West" };
-		float[] exitXZ = { 0, 140, 0, -140, 150, 0, -150, 0 };
+		float[] exitXZ = { 0, 130, 0, -130, 125, 0, -125, 0 }; // just out of sight
 		for (int i = 0; i < 4; i++) {
 			settings.pickupPoints[i] = Point(exits[i] + "PickupPoint", points, exitXZ[2 * i], exitXZ[2 * i + 1]).transform;
 			Clips(settings.pickupPoints[i].gameObject, 1, "escape");
@@ -343,7 +353,7 @@ public static partial class Scenes {
 		foreach (Tutorials.TutorialTip tip in settings.tutorialTips) {
 			tip.panel.gameObject.active = tip.altPanel.gameObject.active = false;
 		}
-		LevelWaves(settings, gameLevel, civ, suit, cop, rambo, dolph, grenadier, protester, heli, crate);
+		LevelWaves(settings, gameLevel, civ, suit, cop, rambo, dolph, grenadier, protester, heli, crate, limo);
 	}
 
 	static Tent MakeTent(float x, float z) {
@@ -362,7 +372,7 @@ public static partial class Scenes {
 	// Three levels of two 15 s waves; each wave row of a spawner: level, wave, delay, min, max, seconds to spawn them,
 	// percent spawned scared (armed), class, prefab (null: one of the class).
 	static void LevelWaves(LevelSettings settings, LevelSettings.GameLevel gameLevel, GameObject civ, GameObject suit, GameObject cop,
-			GameObject rambo, GameObject dolph, GameObject grenadier, GameObject protester, GameObject heli, GameObject crate) {
+			GameObject rambo, GameObject dolph, GameObject grenadier, GameObject protester, GameObject heli, GameObject crate, GameObject limo) {
 		LevelWaveManager waves = Make("LevelWaveManager", null, null, Vector3.zero, typeof(LevelWaveManager)).GetComponent<LevelWaveManager>();
 		waves.levels = new LevelSpecifics[3];
 		for (int l = 0; l < 3; l++) {
@@ -382,7 +392,7 @@ public static partial class Scenes {
 				Wave(0, 0, 2, 1, 1, 2, 0, PC.None, null), Wave(0, 1, 0, 1, 2, 6, 0, PC.None, null), Wave(1, 0, 0, 2, 2, 8, 20, PC.None, null),
 				Wave(1, 1, 0, 2, 2, 8, 0, PC.None, null), Wave(2, 0, 0, 2, 3, 8, 20, PC.None, null), Wave(2, 1, 0, 2, 2, 8, 0, PC.None, null)),
 			Spawner<VehicleSyncroWaveSpawner>("TrafficEast", 150, 0, 40, 0, 0,
-				Wave(0, 0, 6, 1, 1, 2, 0, PC.None, null), Wave(0, 1, 3, 1, 1, 2, 0, PC.None, null), Wave(1, 0, 4, 1, 2, 8, 0, PC.None, null),
+				Wave(0, 0, 6, 1, 1, 2, 0, PC.None, limo), Wave(0, 1, 3, 1, 1, 2, 0, PC.None, null), Wave(1, 0, 4, 1, 2, 8, 0, PC.None, null),
 				Wave(1, 1, 0, 1, 2, 8, 20, PC.None, null), Wave(2, 0, 0, 2, 2, 8, 0, PC.None, null), Wave(2, 1, 0, 1, 2, 8, 20, PC.None, null)),
 			Spawner<VehicleSyncroWaveSpawner>("Helipad", 60, 50, 40, 0, 0,
 				Wave(0, 1, 5, 1, 1, 1, 100, PC.None, heli), Wave(1, 1, 0, 1, 1, 1, 100, PC.None, heli), Wave(2, 0, 5, 1, 1, 1, 100, PC.None, heli)),

@@ -1,17 +1,9 @@
 /*
- * Shared helpers of the game. It names the tags and the classes of people, enemies and vehicles,
- * maps a tag string to its TagType and enemy class, measures speeds and collision damage, formats
- * scores, keeps the player's settings and records in PlayerPrefs, says which level the loader
- * scene loads, and runs the object pools.
- *
- * Pools: a level has one object named "Pool" carrying a DTUtility.SpawnPool component. The level
- * builder makes it first, before the objects whose Awake asks spawnPoolExists; in a scene without
- * one, the first spawn makes it. It holds four groups of copies: the main pool (SpawnFromPool),
- * the particle pool (SpawnParticlesFromPool) and the power-up pool (SpawnFromPUPool) make their
- * copies under the "Pool" object, while the Facebook score pool makes its rows beside their
- * prefab, under the prefab's own parent, so a row's localPosition places it in the scores panel.
- * A copy is made with Object.Instantiate the first time and reused once despawned into the same
- * group. Loading a level destroys the "Pool" object with every copy, so each level starts empty.
+ * Shared helpers of the game: the tags and the classes of people, enemies and vehicles, speeds and
+ * collision damage, score formatting, the player's settings and records in PlayerPrefs, the level
+ * the loader scene loads, and the object pools. The pools keep their copies under the scene's
+ * "Pool" object (made on first use when the level has none), but for the Facebook score rows,
+ * which stay beside their prefab in the scores panel; loading a level destroys them all.
  */
 using System;
 using System.Collections;
@@ -183,7 +175,6 @@ public static class DTUtility {
 		}
 		set {
 			PlayerPrefs.SetInt(HIGH_SCORE_KEY, value);
-			Debug.Log("new high score: " + value);
 		}
 	}
 

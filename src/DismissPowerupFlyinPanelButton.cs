@@ -5,6 +5,6 @@ using UnityEngine;
 public class DismissPowerupFlyinPanelButton : MonoBehaviour {
 	
 	void OnClick(){
-      CameraScript.DismissPowerupFlyinPanel();
-    }
+		CameraScript.DismissPowerupFlyinPanel();
+	}
 }

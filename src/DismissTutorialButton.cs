@@ -5,6 +5,6 @@ using UnityEngine;
 public class DismissTutorialButton : MonoBehaviour {
 	
 	void OnClick(){
-      CameraScript.DismissTutorial();
-    }
+		CameraScript.DismissTutorial();
+	}
 }

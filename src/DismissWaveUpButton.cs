@@ -5,6 +5,6 @@ using UnityEngine;
 public class DismissWaveUpButton : MonoBehaviour {
 	
 	void OnClick(){
-      CameraScript.DismissWaveUp();
-    }
+		CameraScript.DismissWaveUp();
+	}
 }

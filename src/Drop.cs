@@ -1,12 +1,8 @@
 /*
- * Loot, food, cogs and power-ups lying on the ground. Collected (FlyToLocation) by a tap, a drag
- * or the vacuutron, a drop flies to its HUD spot (loot, health or power-up) and gives its effect on
- * arrival: its points, raised by the cash cow, its health, or its power-up. The power-ups used
- * where they lie (EMP grenade, pepper spray, caltrops, magnetron, donut box, plastique) take effect
- * at once instead. Suits run for loot and cops for doughnuts, and take them if they get there
- * first (LootStolen). A power-up shows its tutorial panel and the reticle of its upgrade level when
- * it comes on screen. A drop nobody takes spins away after a while, unless spinAway is cleared
- * (the copy shown in the power-up panel).
+ * Loot, food, cogs and power-ups on the ground. Collected (FlyToLocation) by a tap, a drag or the
+ * vacuutron, a drop flies to its HUD spot and on arrival gives its points (raised by the cash cow),
+ * health or power-up; the drag power-ups act where they lie. Suits run for loot and cops for
+ * doughnuts (LootStolen). A drop nobody takes spins away after a while unless spinAway is cleared.
  */
 using UnityEngine;
 
@@ -81,9 +77,7 @@ public class Drop : Killable {
 			Transform reticlePrefab = CameraScript.GetPowerUpReticle(getTagType());
 			if (reticlePrefab != null) {
 				levelReticle = DTUtility.SpawnFromPool(reticlePrefab, trans.position, reticlePrefab.rotation);
-				if (levelReticle != null) {
-					levelReticle.parent = trans;
-				}
+				levelReticle.parent = trans;
 			}
 		}
 	}

@@ -5,6 +5,6 @@ using UnityEngine;
 public class HideFacebookScoresButton : MonoBehaviour {
 	
 	void OnClick(){
-      CameraScript.HideFacebookScores();
-    }
+		CameraScript.HideFacebookScores();
+	}
 }

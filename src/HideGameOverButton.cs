@@ -5,6 +5,6 @@ using UnityEngine;
 public class HideGameOverButton : MonoBehaviour {
 	
 	void OnClick(){
-      CameraScript.HideGameOver();
-    }
+		CameraScript.HideGameOver();
+	}
 }

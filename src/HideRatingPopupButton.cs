@@ -5,6 +5,6 @@ using UnityEngine;
 public class HideRatingPopupButton : MonoBehaviour {
 	
 	void OnClick(){
-      CameraScript.HideRatingPopup();
-    }
+		CameraScript.HideRatingPopup();
+	}
 }

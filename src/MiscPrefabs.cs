@@ -9,9 +9,6 @@ public class MiscPrefabs : MonoBehaviour {
 
 	public Reticle SpawnReticle(Transform myKillable) {
 		Transform reticle = DTUtility.SpawnFromPool(reticlePrefab, myKillable.position, Quaternion.identity);
-		if (reticle == null) {
-			return null;
-		}
 		return (Reticle)reticle.GetComponent(typeof(Reticle));
 	}
 }

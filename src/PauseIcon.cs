@@ -8,7 +8,7 @@ public class PauseIcon : MonoBehaviour {
 	public static bool InsidePauseIcon;
 
 	void OnClick(){//Click Pause for pause functionality
-      CameraScript.PauseGame();
-      InsidePauseIcon = true;
-    }
+		CameraScript.PauseGame();
+		InsidePauseIcon = true;
+	}
 }

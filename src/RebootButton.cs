@@ -5,6 +5,6 @@ using UnityEngine;
 public class RebootButton : MonoBehaviour {
 	
 	void OnClick(){
-      CameraScript.Reboot();
-    }
+		CameraScript.Reboot();
+	}
 }

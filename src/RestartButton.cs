@@ -5,6 +5,6 @@ using UnityEngine;
 public class RestartButton : MonoBehaviour {
 	
 	void OnClick(){
-      CameraScript.RestartClicked();
-    }
+		CameraScript.RestartClicked();
+	}
 }

@@ -25,7 +25,6 @@ public abstract class WaveSyncroPrefabSpawner : MonoBehaviour {
 
 	void Awake() {
 		trans = transform;
-		waveReady = false;
 	}
 
 	public void WaveChange() {
@@ -42,9 +41,6 @@ public abstract class WaveSyncroPrefabSpawner : MonoBehaviour {
 
 		if (CanSpawnOne()) {
 			Transform newObj = DTUtility.SpawnFromPool(prefabToSpawn, spawnPosition, GetSpawnRotation(prefabToSpawn));
-			if (newObj == null) {
-				return; // try the same slot again next frame
-			}
 			AfterSpawn(newObj);
 
 			if (ShouldAllSpawnScared() || Random.Range(0, 100) < currentWave.spawnScaredPercentage) {

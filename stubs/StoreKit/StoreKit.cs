@@ -1,5 +1,5 @@
 /*
- * Stand-in for the StoreKit billing plugin (Prime31), which is not rebuilt: there is no App Store
+ * Stand-in for the StoreKit billing plugin, which is not rebuilt: there is no App Store
  * here, so the device cannot make payments, and every product request or purchase is answered with
  * StoreKitManager's failure events. Nothing makes it pay.
  */

@@ -175,7 +175,7 @@ namespace UnityEngine {
 				}
 				objects.Remove(go);
 			} else if (o is Component) {
-				((Component)o).gameObject.components.Remove((Component)o);
+				((Component)o).owner.components.Remove((Component)o);
 			}
 			o.destroyed = true;
 			StopCoroutines(c => c.owner.destroyed);
@@ -735,9 +735,7 @@ namespace UnityEngine {
 
 	// There is no network: a request is done at once, with an error and no data.
 	public class WWW {
-		internal readonly string url;
-
-		public WWW(string url) { this.url = url; }
+		public WWW(string url) { }
 
 		// Without data Unity leaves the 8x8 question-mark image in the texture.
 		public void LoadImageIntoTexture(Texture2D tex) {

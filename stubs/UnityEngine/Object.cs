@@ -117,7 +117,6 @@ namespace UnityEngine {
 		public Component AddComponent(Type componentType) { return Host.AddComponent(this, componentType); }
 		public T AddComponent<T>() where T : Component { return (T)Host.AddComponent(this, typeof(T)); }
 
-		public void SendMessage(string methodName, object value = null) { Host.SendMessage(this, methodName, value); }
 		public void BroadcastMessage(string methodName, object value = null) {
 			foreach (GameObject go in Host.Tree(this)) {
 				Host.SendMessage(go, methodName, value);
@@ -138,10 +137,13 @@ namespace UnityEngine {
 	public class Component : Object {
 		[NonSerialized] internal GameObject owner;
 
-		public GameObject gameObject { get { return owner; } }
-		public Transform transform { get { return owner.transform; } }
+		// Using a destroyed component throws, as in Unity.
+		GameObject Owner { get { if (destroyed) throw new MissingReferenceException(GetType().Name + " has been destroyed"); return owner; } }
+
+		public GameObject gameObject { get { return Owner; } }
+		public Transform transform { get { return Owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
-		public string tag { get { return owner.tag; } }
+		public string tag { get { return Owner.tag; } }
 
 		public Rigidbody rigidbody { get { return owner.GetComponent<Rigidbody>(); } }
 		public Renderer renderer { get { return owner.GetComponent<Renderer>(); } }
@@ -150,8 +152,8 @@ namespace UnityEngine {
 		public Animation animation { get { return owner.GetComponent<Animation>(); } }
 		public ParticleEmitter particleEmitter { get { return owner.GetComponent<ParticleEmitter>(); } }
 
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public T GetComponent<T>() { return owner.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return Owner.GetComponent(type); }
+		public T GetComponent<T>() { return Owner.GetComponent<T>(); }
 
 		// Components of the type on this object and its children that are active.
 		public Component[] GetComponentsInChildren(Type type) {
@@ -168,8 +170,11 @@ namespace UnityEngine {
 			return found.ToArray();
 		}
 
-		public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
 		public void BroadcastMessage(string methodName, object value = null) { owner.BroadcastMessage(methodName, value); }
+	}
+
+	public class MissingReferenceException : Exception {
+		public MissingReferenceException(string message) : base(message) { }
 	}
 
 	public class Behaviour : Component {
@@ -296,8 +301,7 @@ namespace UnityEngine {
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute {
-		internal string componentMenu;
-		public AddComponentMenu(string menuName) { componentMenu = menuName; }
+		public AddComponentMenu(string menuName) { }
 	}
 
 	// AddComponent also adds the components the class requires.
