@@ -1,7 +1,9 @@
 /*
- * A level scene (OWS, Zucati, NYSE): the ground around the origin, the camera with CameraScript, its HUD and the
- * level's prefab lists, the fist, MasterAudio, the pool, LevelSettings with its points and waves, the spawners, and
- * the prefabs (inactive under "Prefabs", as prefabs are not in a scene) that the pool copies.
+ * A level scene (OWS, Zucati, NYSE): the ground around the origin (the camera sees x -120..120, z -124..124), the camera
+ * with CameraScript, its HUD, buttons and the level's prefab lists, the fist, MasterAudio, the pool, LevelSettings with
+ * its points, the wave manager and the spawners its waves drive (people from the west and east, traffic on a south
+ * lane going east and a north lane going west, a helicopter, crates), the loot, food and power-ups that come down at
+ * set times, and the prefabs (inactive under "Prefabs", as prefabs are not in a scene) that the pool copies.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -188,12 +190,11 @@ public static partial class Scenes {
 		GameObject crate = Prefab("Crate", Tag.crate, new Vector3(6, 6, 6), 1, typeof(Killable));
 		Set<Killable>(crate, k => { k.deathPrefab = cog; k.isStationary = true; k.explosionPrefab = explosion; k.ExplosionSoundType = SoundType.CrateSmash; });
 
-		DropsByClass drops = null;
 		GameObject cam = Make("Main Camera", null, "MainCamera", -FistToGround.normalized * CameraDistance, typeof(Camera), typeof(AudioSource),
 			typeof(CameraScript), typeof(DropsByClass), typeof(PeopleByClass), typeof(VehiclesByClass), typeof(MiscPrefabs));
 		cam.transform.forward = FistToGround;
 		cam.GetComponent<Camera>().orthographicSize = ViewHalfHeight;
-		drops = Set<DropsByClass>(cam, d => {
+		DropsByClass drops = Set<DropsByClass>(cam, d => {
 			d.SuitDrops = loot;
 			d.HealthDrops = health;
 			d.BoxCommando = crate;

@@ -1,8 +1,10 @@
 /*
  * The start: does the engine's part for one run. It registers the scene builders, loads the
  * scene named on the command line, steps the player loop for the given seconds, feeds the input
- * file's events to the stand-in engine, and prints a status line once a second read from the HUD
- * objects the host built (Debug lines are printed by the stand-in itself).
+ * file's events to the stand-in engine, and prints a status line each second of the run (it goes
+ * on while the game is paused; the line shows the game time too), read from the HUD objects the
+ * host built. Debug lines are printed by the stand-in itself. Progress (PlayerPrefs) is kept in
+ * playerprefs.txt beside the built program, as on a device.
  *   dotnet run --project example -- SCENE [SECONDS] [INPUT-FILE]
  * Input lines: TIME ACTION ARGS, with tap X Y, drag X1 Y1 X2 Y2, block, unblock, click OBJECT,
  * pause, load SCENE (X and Y in screen pixels, 960x640, origin bottom left).

@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using Tag = DTUtility.TagType;
 using SoundType = MasterAudio.SoundType;
 using Type = System.Type;
 
@@ -102,7 +101,8 @@ public static partial class Scenes {
 	static readonly Dictionary<string, int> ArraySizes = new Dictionary<string, int> {
 		{ "MissileTargets", 8 }, { "eyesOpenAnims", 2 }, { "BotArmLights", 2 }, { "SwatSpawner", 2 }, { "cogIndicators", 5 },
 		{ "cogMaterials", 5 }, { "cogRechargedAnimation", 5 }, { "powerUpBgSprites", 4 }, { "powerUpDepletionSprites", 4 },
-		{ "DropCurrent", 1 }, { "powerupFlyInZeroAnims", 1 }, { "powerupFlyInAnimNames", 1 }, { "tutorialTips", 9 } };
+		{ "DropCurrent", 1 }, { "powerupFlyInZeroAnims", 1 }, { "powerupFlyInAnimNames", 1 },
+		{ "tutorialTips", System.Enum.GetValues(typeof(Tutorials.TutorialType)).Length } };
 
 	// Gives every inspector reference of the component that the builder left empty a blank object of its type,
 	// named after the field, under parent (the way a designer drops placeholder art into the slots).
@@ -130,7 +130,7 @@ public static partial class Scenes {
 			}
 			return a;
 		}
-		if (t == typeof(string)) {
+		if (t == typeof(string)) { // a clip name (powerupFlyInAnimNames): one every blank animation has
 			return "powerup_flyin";
 		}
 		if (t == typeof(AudioClip)) {

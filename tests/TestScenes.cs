@@ -13,11 +13,7 @@ public class Play {
 
 	// A fresh device (PlayerPrefs in memory only); a returning player has watched the tutorials.
 	public Play(string scene, bool returning = false) {
-		// The fist keeps its drag and its kill zone in statics across scenes; start as a fresh launch would (the
-		// colliders of the old scene leave the kill zone, as their OnTriggerExit would say).
-		foreach (GameObject go in Host.Objects.Where(o => o.GetComponent<Collider>() != null)) {
-			DeathCylinder.RemoveColliderFromKillZone(go.GetComponent<Collider>());
-		}
+		// The fist keeps its drag in statics across scenes; start as a fresh launch would.
 		DeathCylinder.CancelDrag();
 		Host.Reset(null, 1);
 		Scenes.RegisterAll();
@@ -75,9 +71,9 @@ public class Play {
 		return Live.FirstOrDefault(o => o.tag == tag && Visible(o.transform.position));
 	}
 
-	public static bool Visible(Vector3 world) {
+	public static bool Visible(Vector3 world, float margin = 80) {
 		Vector3 p = Camera.main.WorldToScreenPoint(new Vector3(world.x, 0, world.z));
-		return p.x > 80 && p.x < 880 && p.y > 80 && p.y < 560;
+		return p.x > margin && p.x < 960 - margin && p.y > margin && p.y < 640 - margin;
 	}
 
 	public static int Count(Func<GameObject, bool> what) { return Live.Count(what); }

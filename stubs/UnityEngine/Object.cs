@@ -105,10 +105,13 @@ namespace UnityEngine {
 			}
 			return default(T);
 		}
+		// The script named, or one derived from it.
 		public Component GetComponent(string type) {
 			foreach (Component c in components) {
-				if (c.GetType().Name == type) {
-					return c;
+				for (Type t = c.GetType(); t != null; t = t.BaseType) {
+					if (t.Name == type) {
+						return c;
+					}
 				}
 			}
 			return null;
