@@ -49,6 +49,7 @@ public class JobTests {
 		Assert.Equal("0", Scenes.Text("darkTokenLabel"));
 		p.In("click Buy_bux1000").In("click ConvertToFlux").Run(0.1f);
 		Assert.Equal("0", Scenes.Text("darkTokenLabel"));
+		Assert.Equal("0", Scenes.Text("fluxCubeLabel"));
 		Play.Find("Purchases").GetComponent<DTPurchasesMono>().PurchaseSuccessful(new StoreKitTransaction { productIdentifier = "_bux1000" });
 		Assert.Equal("4", Scenes.Text("darkTokenLabel"));
 		p.In("click ConvertToFlux").Run(0.1f);

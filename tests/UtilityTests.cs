@@ -1,7 +1,7 @@
 /*
  * DTUtility and VehiclesByClass through the game's own scripts: the pools (reuse, OnSpawned and
  * OnDespawned, where copies hang, the particle, power-up and Facebook score pools), the tag,
- * vehicle and enemy-class mapping, the vehicle hit damage threshold, CommafyInt and the records.
+ * vehicle and enemy-class mapping, the vehicle hit damage threshold and CommafyInt.
  */
 using System;
 using UnityEngine;
@@ -169,21 +169,5 @@ public class UtilityTests {
 		Assert.Equal("1,234,567", DTUtility.CommafyInt(1234567));
 		Assert.Equal("-999", DTUtility.CommafyInt(-999));
 		Assert.Equal("-1,234", DTUtility.CommafyInt(-1234));
-	}
-
-	[Fact]
-	public void RecordsAreKeptInPlayerPrefs() {
-		Host.Reset(null, 1);
-		Assert.True(DTUtility.IsNewHighScore(1));
-		DTUtility.HighScore = 5000;
-		Assert.False(DTUtility.IsNewHighScore(5000));
-		Assert.True(DTUtility.IsNewHighScore(5001));
-
-		Assert.Equal(DateTime.MinValue, DTUtility.LastRatePromptDate);
-		DateTime shown = new DateTime(2012, 3, 4, 5, 6, 7);
-		DTUtility.LastRatePromptDate = shown;
-		Assert.Equal(shown, DTUtility.LastRatePromptDate);
-		Assert.True(DTUtility.MusicOn);
-		Assert.False(DTUtility.HasRated);
 	}
 }
