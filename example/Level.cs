@@ -171,7 +171,6 @@ public static partial class Scenes {
 		Make("AmbulanceLights", ambulance.transform, null, Vector3.zero, typeof(MeshRenderer));
 		Sound(ambulance, "siren", 2);
 		GameObject limo = Vehicle("Limo", Tag.limo, typeof(LimoVIP), PC.Suit, 1, 3, wreck, explosion);
-		Set<Limo>(limo, l => { l.paintTextureTile2 = new Vector2(0.5f, 0); l.paintTextureTile3 = new Vector2(0, 0.5f); l.paintTextureTile4 = new Vector2(0.5f, 0.5f); });
 		GameObject heli = Prefab("Helicopter", Tag.heli, new Vector3(16, 6, 16), 3, typeof(Helicopter));
 		Set<Helicopter>(heli, h => { h.Projectile_Prefab = heliMissile; h.ProjectileSoundType = SoundType.HeliShooting; h.explosionPrefab = explosion; h.deathPrefab = wreck; h.isStationary = true; });
 		Set<exSpriteAnimation>(Make("rotor", heli.transform, null, Vector3.zero), a => a.animations = new List<exSpriteAnimClip> { new exSpriteAnimClip { name = "spin" } });
@@ -268,7 +267,7 @@ public static partial class Scenes {
 		});
 
 		MasterAudioOf(MasterAudio.MasterAudioMode.GameLevel);
-		LevelAndSpawners(gameLevel, civ, suit, cop, rambo, dolph, grenadier, protester, heli, crate, limo);
+		LevelAndSpawners(gameLevel, rambo, grenadier, heli, crate, limo);
 
 		// Loot, food and power-ups come down at set times of the level; the ground stops what falls or is thrown.
 		List<GameObject> powerUps = new List<GameObject>();
@@ -320,13 +319,12 @@ public static partial class Scenes {
 		}
 		s.HighScoreScroller.scroll = false;
 		foreach (Transform icon in s.DropCurrent) { // the current loot's icon
-			icon.gameObject.AddComponent<UISprite>().spriteName = "ui_loot_coin.png";
+			icon.gameObject.AddComponent<UISprite>();
 		}
 	}
 
 	// LevelSettings with the level's points, the waves, and the spawners the waves drive.
-	static void LevelAndSpawners(LevelSettings.GameLevel gameLevel, GameObject civ, GameObject suit, GameObject cop, GameObject rambo,
-			GameObject dolph, GameObject grenadier, GameObject protester, GameObject heli, GameObject crate, GameObject limo) {
+	static void LevelAndSpawners(LevelSettings.GameLevel gameLevel, GameObject rambo, GameObject grenadier, GameObject heli, GameObject crate, GameObject limo) {
 		Transform points = Make("LevelPoints", null, null, Vector3.zero).transform;
 		LevelSettings settings = Make("LevelSettings", null, null, Vector3.zero, typeof(LevelSettings)).GetComponent<LevelSettings>();
 		settings.gameLevel = gameLevel;
@@ -354,7 +352,7 @@ public static partial class Scenes {
 		foreach (Tutorials.TutorialTip tip in settings.tutorialTips) {
 			tip.panel.gameObject.active = tip.altPanel.gameObject.active = false;
 		}
-		LevelWaves(settings, gameLevel, civ, suit, cop, rambo, dolph, grenadier, protester, heli, crate, limo);
+		LevelWaves(gameLevel, rambo, grenadier, heli, crate, limo);
 	}
 
 	static Tent MakeTent(float x, float z) {
@@ -372,8 +370,7 @@ public static partial class Scenes {
 
 	// Three levels of two 15 s waves; each wave row of a spawner: level, wave, delay, min, max, seconds to spawn them,
 	// percent spawned scared (armed), class, prefab (null: one of the class).
-	static void LevelWaves(LevelSettings settings, LevelSettings.GameLevel gameLevel, GameObject civ, GameObject suit, GameObject cop,
-			GameObject rambo, GameObject dolph, GameObject grenadier, GameObject protester, GameObject heli, GameObject crate, GameObject limo) {
+	static void LevelWaves(LevelSettings.GameLevel gameLevel, GameObject rambo, GameObject grenadier, GameObject heli, GameObject crate, GameObject limo) {
 		LevelWaveManager waves = Make("LevelWaveManager", null, null, Vector3.zero, typeof(LevelWaveManager)).GetComponent<LevelWaveManager>();
 		waves.levels = new LevelSpecifics[3];
 		for (int l = 0; l < 3; l++) {

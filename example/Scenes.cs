@@ -99,7 +99,7 @@ public static partial class Scenes {
 
 	// How many elements a blank array gets, where the game indexes a fixed number of them (3 otherwise).
 	static readonly Dictionary<string, int> ArraySizes = new Dictionary<string, int> {
-		{ "MissileTargets", 8 }, { "eyesOpenAnims", 2 }, { "BotArmLights", 2 }, { "SwatSpawner", 2 }, { "cogIndicators", 5 },
+		{ "eyesOpenAnims", 2 }, { "BotArmLights", 2 }, { "cogIndicators", 5 },
 		{ "cogMaterials", 5 }, { "cogRechargedAnimation", 5 }, { "powerUpBgSprites", 4 }, { "powerUpDepletionSprites", 4 },
 		{ "DropCurrent", 1 }, { "powerupFlyInZeroAnims", 1 }, { "powerupFlyInAnimNames", 1 },
 		{ "tutorialTips", System.Enum.GetValues(typeof(Tutorials.TutorialType)).Length } };
@@ -143,7 +143,7 @@ public static partial class Scenes {
 			return Make(name, parent, "ignore", parent.position, typeof(MeshRenderer)).renderer.material;
 		}
 		if (!typeof(Object).IsAssignableFrom(t)) {
-			if (t.IsClass && t.IsSerializable) { // a nested settings object: blank its references too
+			if (t.IsClass && t.IsDefined(typeof(System.SerializableAttribute), false)) { // a nested settings object: blank its references too
 				object o = System.Activator.CreateInstance(t);
 				Blanks(o, parent, name + ".");
 				return o;

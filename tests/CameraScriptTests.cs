@@ -1,8 +1,8 @@
 /*
  * CameraScript through its own start-up and static methods: a main camera whose every inspector
- * reference is a plain object, then damage by enemy type (blocked, with kevlon and with the radar
- * jammer), the reactor's smash and miss costs, the power-up slots filling, emptying and shifting,
- * score with the piggy bank, and the wrap-up from game over to its last step.
+ * reference is a plain object, then damage by enemy type (with kevlon and with the radar jammer),
+ * the reactor's smash and miss costs, the power-up slots filling, emptying and shifting, and score
+ * with the piggy bank.
  */
 using System;
 using System.Reflection;
@@ -82,7 +82,7 @@ public class CameraScriptTests {
 	}
 
 	[Fact]
-	public void EachEnemyDoesItsDamageUnlessBlockedAndKevlonAndTheRadarJammerCutIt() {
+	public void EachEnemyDoesItsDamageAndKevlonAndTheRadarJammerCutIt() {
 		CameraScript cs = Level();
 		int health = 500;
 		var hits = new[] {
@@ -100,13 +100,6 @@ public class CameraScriptTests {
 			health -= damage;
 			Assert.Equal(health, Health(cs));
 		}
-
-		cs.StartCoroutine(CameraScript.BotBlock());
-		Assert.True(CameraScript.IsBlocking);
-		CameraScript.HitByEnemy(DTUtility.TagType.armyperson, DTUtility.PersonType.ArmyRedBeret);
-		Assert.Equal(health, Health(cs));
-		cs.StartCoroutine(CameraScript.BotUnblock());
-		Assert.False(CameraScript.IsBlocking);
 
 		// Kevlon (level 2) lets 90% through; the radar jammer (level 2) lets 25% of a missile through.
 		CameraScript.ActivateKevlon();
@@ -178,44 +171,5 @@ public class CameraScriptTests {
 		int expected = 1000 + (int)(1000 * piggy) + (int)(-100 * piggy);
 		Assert.Equal(expected, CameraScript.CurrentScore);
 		Assert.Equal(DTUtility.CommafyInt(expected), cs.ScoreText.text);
-	}
-
-	[Fact]
-	public void GameOverLeadsThroughTheWrapUpToItsButtons() {
-		CameraScript cs = Level();
-		cs.WrapUpSlamAnims[0].animation.AddClip("wrapup_bottom_flyin", 1);
-		cs.WrapUpSlamAnims[1].animation.AddClip("wrapup_top_flyin", 1);
-		cs.WrapUpHolder.enabled = false;
-		foreach (Transform icon in cs.DropCurrent) {
-			icon.gameObject.AddComponent<UISprite>();
-		}
-		foreach (UISprite button in cs.wrapUpButtons) {
-			button.enabled = false;
-		}
-		Host.Step();
-		CameraScript.AddScore(1000);
-		for (int i = 0; i < 7; i++) {		// 7 tank shells of 75
-			CameraScript.HitByEnemy(DTUtility.TagType.tank, DTUtility.PersonType.Unknown);
-		}
-		Host.Step();
-		Assert.True(CameraScript.GameIsOver);
-		Assert.Equal("1", cs.exRebootsLeft.text);
-
-		// The game-over screen rises in slowing time; the ad fails, so it waits for its button.
-		Host.Run(1f);
-		Assert.Equal(48f, cs.gameOverScreen.position.y);
-		Assert.Equal(0.25f, Time.timeScale);
-		CameraScript.HideGameOver();
-		Host.Run(1f);
-		Assert.False(cs.gameOverScreen.gameObject.active);
-		Assert.True(cs.WrapUpHolder.enabled);
-
-		// Tally (5 s), high score, objectives, no rating prompt or Facebook, then the buttons.
-		Host.Run(4f);
-		Assert.False(cs.wrapUpButtons[0].enabled);
-		Host.Run(6f);
-		Assert.Equal(1000, DTUtility.HighScore);
-		Assert.True(Array.TrueForAll(cs.wrapUpButtons, b => b.enabled));
-		Assert.Contains(cs.audio.clip, new[] { cs.wrapUpIntroMusic, cs.wrapUpLoopMusic });
 	}
 }

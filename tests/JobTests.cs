@@ -246,6 +246,8 @@ public class JobTests {
 	[Fact]
 	public void GameOverRebootAndWrapUp() {
 		Play p = new Play("OWS", returning: true);
+		Assert.True(p.RunUntil(() => Play.OnScreen("suitperson") != null && Play.Fist == 1, 15));
+		p.Tap(Play.OnScreen("suitperson").transform.position);
 		Play.Find("Main Camera").GetComponent<CameraScript>().triggerSuddenDeath = true;
 		Assert.True(p.RunUntil(() => Play.Banner.Contains("GAME OVER (reboots 1)"), 20));
 		p.Run(2);
@@ -258,6 +260,9 @@ public class JobTests {
 		Assert.True(p.RunUntil(() => Play.Find("wrapUpButtons0").GetComponent<UISprite>().enabled, 30));
 		Assert.StartsWith("SCORE:", Scenes.Text("end_score_text"));
 		Assert.Equal("Use your shield", Scenes.Text("ObjectiveText0"));
+		Assert.True(CameraScript.CurrentScore > 0);
+		Assert.Equal(CameraScript.CurrentScore, DTUtility.HighScore);
+		Assert.Contains(Scenes.Music(), new[] { "wrapup_intro", "wrapup_loop" });
 		p.In("click Restart").Run(4);
 		Assert.Equal("OWS", Application.loadedLevelName);
 		Assert.Equal(1f, Time.timeScale);

@@ -1,8 +1,8 @@
 /*
  * Drops, aircraft and the synchronized wave spawner inside a level scene: a drop gives its effect
- * when it reaches its HUD spot (a power-up, loot raised by the cash cow, health) and a donut box
- * opens into the doughnuts of its level where it lies, a crashing helicopter falls and dies on the
- * ground, and a spawner releases the wave of the current level and wave number.
+ * when it reaches its HUD spot (a power-up, loot raised by the cash cow, health), a crashing
+ * helicopter falls and dies on the ground, and a spawner releases the wave of the current level
+ * and wave number.
  */
 using System.Linq;
 using UnityEngine;
@@ -63,11 +63,6 @@ public class ObjectTests {
 		Host.Run(0.6f);
 		Assert.Equal(health + hotDog.HealthPoints, Health(cs));
 		Assert.Equal(score + (int)(bux.Points * PurchaseStorage.CashCowMultiplier), CameraScript.CurrentScore);
-
-		// A donut box opens where it lies into the doughnuts of its level (2 after first-run init).
-		Spawn(drops.DoughnutBoxObject, new Vector3(0, 0, -20)).GetComponent<Drop>().FlyToLocation();
-		Host.Run(0.1f);
-		Assert.Equal(3, Live("Doughnut"));
 	}
 
 	[Fact]

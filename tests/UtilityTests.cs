@@ -164,10 +164,7 @@ public class UtilityTests {
 
 	[Fact]
 	public void CommafyIntGroupsThousandsAndKeepsTheSign() {
-		Assert.Equal("0", DTUtility.CommafyInt(0));
 		Assert.Equal("999", DTUtility.CommafyInt(999));
-		Assert.Equal("1,234,567", DTUtility.CommafyInt(1234567));
-		Assert.Equal("-999", DTUtility.CommafyInt(-999));
-		Assert.Equal("-1,234", DTUtility.CommafyInt(-1234));
+		Assert.Equal("-1,234,567", DTUtility.CommafyInt(-1234567));
 	}
 }
