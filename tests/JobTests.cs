@@ -22,7 +22,7 @@ public class JobTests {
 		Assert.Equal(1f, Play.Fist);
 	}
 
-	// 2. A tap smashes what is under the fist: score, floater, body; a crate leaves a drop; a miss costs reactor.
+	// 2. A tap smashes what is under the fist: score, floater, body; a crate leaves its cog and a random drop; a miss costs reactor.
 	[Fact]
 	public void TapToSmash() {
 		Play p = new Play("OWS", returning: true);
@@ -32,8 +32,10 @@ public class JobTests {
 		Assert.Contains(Play.Live, o => o.name == "ScoreFloater(Clone)");
 		Assert.Contains(Play.Live, o => o.name == "DeadPerson(Clone)");
 		p.Run(1.5f);
+		int drops = Play.Count(o => o.GetComponent<Drop>() != null);
 		p.Tap(Play.OnScreen("crate").transform.position);
 		Assert.Contains(Play.Live, o => o.name == "ShieldCog(Clone)");
+		Assert.Equal(drops + 2, Play.Count(o => o.GetComponent<Drop>() != null)); // the cog and a random drop
 		p.Run(1.5f);
 		p.Tap(new Vector3(100, 0, -100));
 		p.Run(0.1f);
