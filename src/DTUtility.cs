@@ -187,9 +187,6 @@ public static class DTUtility {
 		get {
 			return GetBool(HAS_RATED_KEY, false);
 		}
-		set {
-			SetBool(HAS_RATED_KEY, value);
-		}
 	}
 
 	private const string LAST_RATE_PROMPT_KEY = "~lastRatePromptDate~";
@@ -210,9 +207,6 @@ public static class DTUtility {
 		get {
 			return GetBool(MUSIC_ON_KEY, true);
 		}
-		set {
-			SetBool(MUSIC_ON_KEY, value);
-		}
 	}
 
 	private const string POWER_UP_INFO_ON_KEY = "~powerUpInfoOn~";
@@ -223,18 +217,12 @@ public static class DTUtility {
 		get {
 			return GetBool(POWER_UP_INFO_ON_KEY, true);
 		}
-		set {
-			SetBool(POWER_UP_INFO_ON_KEY, value);
-		}
 	}
 
 	private const string SHOULD_SHOW_ADS_KEY = "~shouldShowAds~";
 	public static bool ShouldShowAds {
 		get {
 			return GetBool(SHOULD_SHOW_ADS_KEY, true);
-		}
-		set {
-			SetBool(SHOULD_SHOW_ADS_KEY, value);
 		}
 	}
 
@@ -243,10 +231,6 @@ public static class DTUtility {
 	/// </summary>
 	private static bool GetBool(string key, bool defaultValue) {
 		return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetInt(key) == 1 : defaultValue;
-	}
-
-	private static void SetBool(string key, bool value) {
-		PlayerPrefs.SetInt(key, value ? 1 : 0);
 	}
 
 	#endregion settings_and_records
