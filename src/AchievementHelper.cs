@@ -46,9 +46,27 @@ public static class AchievementHelper {
 	private static int[] counts = new int[(int)AchievementType._tank_me_nyse + 1];
 	private static int treesAtStart;
 
-	public static int FoodEaten { get; private set; }
-	public static int UserFriendlyCiviliansKilled { get; private set; }
-	public static bool HasTankDamage { get; private set; }
+	private static int foodEaten;
+	private static int userFriendlyCiviliansKilled;
+	private static bool hasTankDamage;
+
+	public static int FoodEaten {
+		get {
+			return foodEaten;
+		}
+	}
+
+	public static int UserFriendlyCiviliansKilled {
+		get {
+			return userFriendlyCiviliansKilled;
+		}
+	}
+
+	public static bool HasTankDamage {
+		get {
+			return hasTankDamage;
+		}
+	}
 
 	// Trees of the level smashed away since it started.
 	public static int TreesHarmed {
@@ -57,9 +75,9 @@ public static class AchievementHelper {
 
 	public static void LevelStarted() {
 		counts = new int[counts.Length];
-		FoodEaten = 0;
-		UserFriendlyCiviliansKilled = 0;
-		HasTankDamage = false;
+		foodEaten = 0;
+		userFriendlyCiviliansKilled = 0;
+		hasTankDamage = false;
 		treesAtStart = CountTrees();
 	}
 
@@ -85,16 +103,16 @@ public static class AchievementHelper {
 
 	#region events
 	public static void CivKilled() {
-		UserFriendlyCiviliansKilled++;
+		userFriendlyCiviliansKilled++;
 	}
 
 	// Food (or any healing but a first-aid kit) filled the health bar.
 	public static void FoodFullHeal() {
-		FoodEaten++;
+		foodEaten++;
 	}
 
 	public static void TakeTankDamage() {
-		HasTankDamage = true;
+		hasTankDamage = true;
 	}
 
 	// Won the level without tank damage.

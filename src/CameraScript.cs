@@ -7,27 +7,24 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 	#region fields and start-up
 
 	// Constants.
-	private const int MAX_HEALTH = 500;						// UpdateHealth shows Health / 500
-	private const int FREE_AMBULANCE_HEALTH_LEVEL = 100;	// also the range of the percentage rolls
-	private const int HEARTBEAT_HEALTH_MAX = 150;			// 30%: the heartbeat warns before the free ambulance comes
-	private const int SQUISH_REACTOR_MISS_DECREASE = 10;	// a missed tap costs 10 of the 25 a smash needs
-	private const int RETIREMENT_BONUS_PERCENTAGE = 75;		// also a tank shell's damage, above a helicopter missile's 50
-	private const int MIN_TIME_TO_SPAWN_POWER_UP = 30;		// a power-up every 30 to 49 seconds
-	private const float BULLET_TIME_SPEED = 0.25f;			// also the tile step of the 4 by 4 cog sheet
-	private const float ONE_FRAME_OF_REACTOR_GAIN = 0.1f;	// CoUpdate's period in play
-	// The same period in real time under bullet time.
+	private const int MAX_HEALTH = 500;
+	private const int FREE_AMBULANCE_HEALTH_LEVEL = 100;
+	private const int HEARTBEAT_HEALTH_MAX = 150;
+	private const int SQUISH_REACTOR_MISS_DECREASE = 10;
+	private const int RETIREMENT_BONUS_PERCENTAGE = 75;
+	private const int MIN_TIME_TO_SPAWN_POWER_UP = 30; // seconds
+	private const float BULLET_TIME_SPEED = 0.25f; // time scale
+	private const float ONE_FRAME_OF_REACTOR_GAIN = 0.1f; // seconds
 	private const float ONE_FRAME_SLOWED_DOWN = ONE_FRAME_OF_REACTOR_GAIN * BULLET_TIME_SPEED;
-	private const float REACTOR_GAIN_ONE_SECOND = 2.5f;		// ten periods refill a smash's 25 in one second
-	private const float DOUBLE_SMASH_TIME_WINDOW = 1f;		// smashes less than a second apart pay in full
-	private const float FREAK_OUT_DISTANCE = 2500f;			// a squared distance: 50 units, two and a half fist widths
+	private const float REACTOR_GAIN_ONE_SECOND = 2.5f;
+	private const float DOUBLE_SMASH_TIME_WINDOW = 1f; // seconds
+	private const float FREAK_OUT_DISTANCE = 2500f; // squared distance
 	private const string NEW_HIGH_SCORE = "NEW HIGH SCORE!";
-	// HUD x positions: the middle of the 960 wide HUD, and one HUD width to its right.
 	private const float POWER_UP_FLY_IN_ONSCREEN_X = 480f;
 	private const float FACEBOOK_SCORES_ONSCREEN_X = 480f;
 	private const float FACEBOOK_SCORES_OFFSCREEN_X = 1440f;
 	private const float PAUSE_SCREEN_OBJECTIVE_ONSCREEN_X = 480f;
 	private const float PAUSE_SCREEN_OBJECTIVE_OFFSCREEN_X = 1440f;
-	// Texts go back to the middle of their parent, one unit in front of its sprite.
 	private static readonly Vector3 OBJECTIVE_TEXT_POSITION = new Vector3(0f, 0f, -1f);
 	private static readonly Vector3 COMPLETED_OBJECTIVE_TEXT_POSITION = new Vector3(0f, 0f, -1f);
 	private static readonly Vector3 NEW_OBJECTIVE_PAUSE_SCREEN_TEXT_POSITION = new Vector3(0f, 0f, -1f);
@@ -84,8 +81,7 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 	public Transform healthFlySpotTrans;
 	public Transform lootFlySpotTrans;
 	public Transform powerupFlySpotTrans;
-	// Inspector references read by static code: Awake copies each to the static of the same name
-	// that starts in lower case.
+	// Inspector references that Awake copies to statics.
 	public UIFilledSprite HealthBar;
 	public Animation HealthHighlightAnim;
 	public ParticleEmitter HealthEmitter;
@@ -208,13 +204,43 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 	private static float ReactorLevel;
 	private static int ArmHealth;
 	private static int DropLevel;
-	private static bool playerIsDead, youHaveWon, isRebooting, restartClicked, isSuperCharged, hasTriggeredAmbulance,
-		isHeartbeatActive, isWaitingToBlock, isWaitingToUnblock, objectiveVisible, tutorialDismissed, waveUpDismissed;
-	private static int rebootsUsed, hitsBlocked, tanksSmashed, suitsEscaped, swatSpawnerIndex, smashesAtHalfInARow,
-		healthLostInOneSecond, currentScoreTally, currentShieldFrame;
-	private static float deltaTime, rebootTime, restartClickTime, gameOverStarted, timePauseStarted, tutorialPauseTime,
-		timeOfLastHit, timeOfLastSmash, timeOfLastTriggeredAmbulance, timeSinceLastSwatTruckSpawn, timeUnblocked,
-		timeScoreTallyStarted, duckTime, totalDuckTime, timeToStartUnducking, timeToFinishUnducking;
+	private static bool playerIsDead;
+	private static bool youHaveWon;
+	private static bool isRebooting;
+	private static bool restartClicked;
+	private static bool isSuperCharged;
+	private static bool hasTriggeredAmbulance;
+	private static bool isHeartbeatActive;
+	private static bool isWaitingToBlock;
+	private static bool isWaitingToUnblock;
+	private static bool objectiveVisible;
+	private static bool tutorialDismissed;
+	private static bool waveUpDismissed;
+	private static int rebootsUsed;
+	private static int hitsBlocked;
+	private static int tanksSmashed;
+	private static int suitsEscaped;
+	private static int swatSpawnerIndex;
+	private static int smashesAtHalfInARow;
+	private static int healthLostInOneSecond;
+	private static int currentScoreTally;
+	private static int currentShieldFrame;
+	private static float deltaTime;
+	private static float rebootTime;
+	private static float restartClickTime;
+	private static float gameOverStarted;
+	private static float timePauseStarted;
+	private static float tutorialPauseTime;
+	private static float timeOfLastHit;
+	private static float timeOfLastSmash;
+	private static float timeOfLastTriggeredAmbulance;
+	private static float timeSinceLastSwatTruckSpawn;
+	private static float timeUnblocked;
+	private static float timeScoreTallyStarted;
+	private static float duckTime;
+	private static float totalDuckTime;
+	private static float timeToStartUnducking;
+	private static float timeToFinishUnducking;
 	private static float? timeToSpawnNextPowerUp;
 	private static ArmBlockMode blockMode;
 	private static AudioDuckingMode duckingMode;
@@ -230,21 +256,68 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 	private static List<int> orderedDonutIds;
 	private static List<int> suitsOnscreen;
 	private static List<GroundVehicle> sirenVehicles;
-	// Power-ups: whether each runs, when it started, and its slot in powerUpDisplays (-1: none).
-	// hasVacuutron has no power-up that sets it; the vacuutron drop sets hasMiniVacuum.
-	private static bool hateradeActive, corporateStandstillActive, isFrequentFlyer, cashCowActive, isMilitaryBudgetCut,
-		lotteryTicketActive, retirementBonusActive, magnetronActive, isBerzerker, missileRepellentActive, joggingSuitActive,
-		hasPiggyBank, hasCaltrops, stockMarketCrashActive, hasGarageSale, hasEMP, hasPepper, hasMiniVacuum, hasKevlon,
-		hasNanobot, hasVacuutron;
-	private static float hateradeStartTime, corporateStandstillStartTime, frequentFlyerStartTime, cashCowStartTime,
-		militaryBudgetCutStartTime, lotteryTicketStartTime, retirementBonusStartTime, magnetronStartTime, berzerkerStarted,
-		missileRepellentStartTime, joggingSuitStartTime, piggyBankStartTime, caltropsStartTime, stockMarketCrashStartTime,
-		garageSaleStartTime, EMPStartTime, PepperStartTime, miniVacuumStartTime, kevlonStartTime, nanobotStartTime;
-	private static int hateradeDepletionIndex, standstillDepletionIndex, freqFlyerDepletionIndex, cashCowDepletionIndex,
-		budgetCutDepletionIndex, lottoDepletionIndex, retirementDepletionIndex, magnetronDepletionIndex,
-		berzerkerDepletionIndex, radarDepletionIndex, joggingDepletionIndex, piggyDepletionIndex, caltropsDepletionIndex,
-		garageSaleDepletionIndex, EMPDepletionIndex, PepperDepletionIndex, stockMarketCrashDepletionIndex,
-		vacuumDepletionIndex, kevlonDepletionIndex, nanobotDepletionIndex;
+	// Power-ups: flags, start times and slots in powerUpDisplays (-1: none).
+	private static bool hateradeActive;
+	private static bool corporateStandstillActive;
+	private static bool isFrequentFlyer;
+	private static bool cashCowActive;
+	private static bool isMilitaryBudgetCut;
+	private static bool lotteryTicketActive;
+	private static bool retirementBonusActive;
+	private static bool magnetronActive;
+	private static bool isBerzerker;
+	private static bool missileRepellentActive;
+	private static bool joggingSuitActive;
+	private static bool hasPiggyBank;
+	private static bool hasCaltrops;
+	private static bool stockMarketCrashActive;
+	private static bool hasGarageSale;
+	private static bool hasEMP;
+	private static bool hasPepper;
+	private static bool hasMiniVacuum;
+	private static bool hasKevlon;
+	private static bool hasNanobot;
+	private static bool hasVacuutron;
+	private static float hateradeStartTime;
+	private static float corporateStandstillStartTime;
+	private static float frequentFlyerStartTime;
+	private static float cashCowStartTime;
+	private static float militaryBudgetCutStartTime;
+	private static float lotteryTicketStartTime;
+	private static float retirementBonusStartTime;
+	private static float magnetronStartTime;
+	private static float berzerkerStarted;
+	private static float missileRepellentStartTime;
+	private static float joggingSuitStartTime;
+	private static float piggyBankStartTime;
+	private static float caltropsStartTime;
+	private static float stockMarketCrashStartTime;
+	private static float garageSaleStartTime;
+	private static float EMPStartTime;
+	private static float PepperStartTime;
+	private static float miniVacuumStartTime;
+	private static float kevlonStartTime;
+	private static float nanobotStartTime;
+	private static int hateradeDepletionIndex;
+	private static int standstillDepletionIndex;
+	private static int freqFlyerDepletionIndex;
+	private static int cashCowDepletionIndex;
+	private static int budgetCutDepletionIndex;
+	private static int lottoDepletionIndex;
+	private static int retirementDepletionIndex;
+	private static int magnetronDepletionIndex;
+	private static int berzerkerDepletionIndex;
+	private static int radarDepletionIndex;
+	private static int joggingDepletionIndex;
+	private static int piggyDepletionIndex;
+	private static int caltropsDepletionIndex;
+	private static int garageSaleDepletionIndex;
+	private static int EMPDepletionIndex;
+	private static int PepperDepletionIndex;
+	private static int stockMarketCrashDepletionIndex;
+	private static int vacuumDepletionIndex;
+	private static int kevlonDepletionIndex;
+	private static int nanobotDepletionIndex;
 	private static Drop grabbedPowerUp;
 	private static DTUtility.TagType powerupActivatedTag;
 	private static DTUtility.TagType powerupFlyInTag;
@@ -254,15 +327,24 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 
 	// Instance state.
 	private bool startupCompleted;
-	private float currentFrameTime, lastFrameTime;
-	private int cycles, hateradeCycles, WaveNumber;
+	private float currentFrameTime;
+	private float lastFrameTime;
+	private int cycles;
+	private int hateradeCycles;
+	private int WaveNumber;
 	private int[] cogTileCount;
-	private float originalMusicVolume, audioLevel;
+	private float originalMusicVolume;
+	private float audioLevel;
 	private bool eyesOpenPanelHid;
-	private float timeWaveCompStarted, powerUpFlyinFreezeTime;
+	private float timeWaveCompStarted;
+	private float powerUpFlyinFreezeTime;
 	private Vector3 powerupFlyInInitialPosition;
 	private AudioClip nextMusic;
-	private bool isNewHighScore, scoreTallyWaited, zeroScoreWaitStarted, goldenPiggyTimerStarted, scoreObjectiveTimerStarted;
+	private bool isNewHighScore;
+	private bool scoreTallyWaited;
+	private bool zeroScoreWaitStarted;
+	private bool goldenPiggyTimerStarted;
+	private bool scoreObjectiveTimerStarted;
 	private float timeOfLastHighScoreToggle;
 
 	void Awake() {
@@ -273,11 +355,30 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 		ReactorLevel = 0;
 		ArmHealth = PurchaseStorage.MaxCogHealth;
 		DropLevel = 1;
-		playerIsDead = youHaveWon = isRebooting = restartClicked = isSuperCharged = hasTriggeredAmbulance = isHeartbeatActive
-			= isWaitingToBlock = isWaitingToUnblock = objectiveVisible = tutorialDismissed = waveUpDismissed = false;
-		rebootsUsed = hitsBlocked = tanksSmashed = suitsEscaped = swatSpawnerIndex = smashesAtHalfInARow
-			= healthLostInOneSecond = currentScoreTally = currentShieldFrame = 0;
-		timeOfLastHit = timeOfLastSmash = timeSinceLastSwatTruckSpawn = 0;
+		playerIsDead = false;
+		youHaveWon = false;
+		isRebooting = false;
+		restartClicked = false;
+		isSuperCharged = false;
+		hasTriggeredAmbulance = false;
+		isHeartbeatActive = false;
+		isWaitingToBlock = false;
+		isWaitingToUnblock = false;
+		objectiveVisible = false;
+		tutorialDismissed = false;
+		waveUpDismissed = false;
+		rebootsUsed = 0;
+		hitsBlocked = 0;
+		tanksSmashed = 0;
+		suitsEscaped = 0;
+		swatSpawnerIndex = 0;
+		smashesAtHalfInARow = 0;
+		healthLostInOneSecond = 0;
+		currentScoreTally = 0;
+		currentShieldFrame = 0;
+		timeOfLastHit = 0;
+		timeOfLastSmash = 0;
+		timeSinceLastSwatTruckSpawn = 0;
 		tutorialPauseTime = -1;
 		blockMode = ArmBlockMode.Idle;
 		duckingMode = AudioDuckingMode.NotDucking;
@@ -287,15 +388,47 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 		waveCompMode = WaveCompletedMode.Inactive;
 		wrapUpMode = WrapUpMode.PreGameOver;
 		lastTutorialIndex = Tutorials.TutorialType.None;
-		hateradeActive = corporateStandstillActive = isFrequentFlyer = cashCowActive = isMilitaryBudgetCut = lotteryTicketActive
-			= retirementBonusActive = magnetronActive = isBerzerker = missileRepellentActive = joggingSuitActive = hasPiggyBank
-			= hasCaltrops = stockMarketCrashActive = hasGarageSale = hasEMP = hasPepper = hasMiniVacuum = hasKevlon = hasNanobot
-			= hasVacuutron = false;
-		hateradeDepletionIndex = standstillDepletionIndex = freqFlyerDepletionIndex = cashCowDepletionIndex
-			= budgetCutDepletionIndex = lottoDepletionIndex = retirementDepletionIndex = magnetronDepletionIndex
-			= berzerkerDepletionIndex = radarDepletionIndex = joggingDepletionIndex = piggyDepletionIndex = caltropsDepletionIndex
-			= garageSaleDepletionIndex = EMPDepletionIndex = PepperDepletionIndex = stockMarketCrashDepletionIndex
-			= vacuumDepletionIndex = kevlonDepletionIndex = nanobotDepletionIndex = -1;
+		hateradeActive = false;
+		corporateStandstillActive = false;
+		isFrequentFlyer = false;
+		cashCowActive = false;
+		isMilitaryBudgetCut = false;
+		lotteryTicketActive = false;
+		retirementBonusActive = false;
+		magnetronActive = false;
+		isBerzerker = false;
+		missileRepellentActive = false;
+		joggingSuitActive = false;
+		hasPiggyBank = false;
+		hasCaltrops = false;
+		stockMarketCrashActive = false;
+		hasGarageSale = false;
+		hasEMP = false;
+		hasPepper = false;
+		hasMiniVacuum = false;
+		hasKevlon = false;
+		hasNanobot = false;
+		hasVacuutron = false;
+		hateradeDepletionIndex = -1;
+		standstillDepletionIndex = -1;
+		freqFlyerDepletionIndex = -1;
+		cashCowDepletionIndex = -1;
+		budgetCutDepletionIndex = -1;
+		lottoDepletionIndex = -1;
+		retirementDepletionIndex = -1;
+		magnetronDepletionIndex = -1;
+		berzerkerDepletionIndex = -1;
+		radarDepletionIndex = -1;
+		joggingDepletionIndex = -1;
+		piggyDepletionIndex = -1;
+		caltropsDepletionIndex = -1;
+		garageSaleDepletionIndex = -1;
+		EMPDepletionIndex = -1;
+		PepperDepletionIndex = -1;
+		stockMarketCrashDepletionIndex = -1;
+		vacuumDepletionIndex = -1;
+		kevlonDepletionIndex = -1;
+		nanobotDepletionIndex = -1;
 		currentVehicles = new Dictionary<int, Transform>();
 		lootBeingChased = new Dictionary<int, List<int>>();
 		donutBeingChased = new Dictionary<int, ObjectWithChasers>();
@@ -362,7 +495,8 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 		powerupFlySpot = powerupFlySpotTrans.position;
 		powerupFlyInInitialPosition = powerupFlyIn.position;
 		cogTileCount = new int[cogMaterials.Length];
-		audioLevel = originalMusicVolume = audio.volume;
+		originalMusicVolume = audio.volume;
+		audioLevel = originalMusicVolume;
 		lastFrameTime = Time.realtimeSinceStartup;
 
 		powerUpDisplays = new PowerUpDisplay[powerUpBgSprites.Length];

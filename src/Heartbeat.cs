@@ -6,20 +6,26 @@ using UnityEngine;
 
 [RequireComponent(typeof(Animation))]
 public class Heartbeat : MonoBehaviour {
-	public bool IsAnimating { get; private set; }
+	private bool isAnimating;
+
+	public bool IsAnimating {
+		get {
+			return isAnimating;
+		}
+	}
 
 	public void StartAnimating() {
-		IsAnimating = true;
+		isAnimating = true;
 		animation.Play();
 	}
 
 	public void StopAnimating() {
-		IsAnimating = false;
+		isAnimating = false;
 		animation.Stop();
 	}
 
 	void Update() {
-		if (IsAnimating && !animation.isPlaying) {
+		if (isAnimating && !animation.isPlaying) {
 			animation.Play();
 		}
 	}

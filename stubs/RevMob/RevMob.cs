@@ -1,7 +1,7 @@
 /*
  * Stand-in for the RevMob ads plugin, which is not rebuilt: there is no ad network here, so a
- * full-screen ad is never received and the session reports AdDidFail to its listener at once, and
- * a banner's Show displays nothing.
+ * full-screen ad is never received and the RevMob object reports AdDidFail to its listener at
+ * once, and a banner's Show displays nothing.
  */
 
 public interface IRevMobListener {
