@@ -66,6 +66,29 @@ public static partial class Scenes {
 		return go;
 	}
 
+	// A vehicle's wreck: a smashed one of its own class (isSmashed stays true) that stands still, fades and sheds tires.
+	static GameObject Wreck(string name, Type type, GameObject explosion, GameObject tire) {
+		GameObject go = Prefab(name, Tag.deadvehicle, new Vector3(20, 5, 10), 3, type, typeof(FadeOut), typeof(Debris));
+		Set<Killable>(go, k => { k.isStationary = true; k.explosionPrefab = explosion; });
+		Set<FadeOut>(go, f => { f.minShowTime = 4; f.maxShowTime = 5; f.DespawnAtEnd = true; f.FramesToFade = 25; });
+		Set<Debris>(go, d => { d.Debris_Prefab = tire; d.Number_To_Spawn = 2; d.SpawnInFourCorners = true; });
+		return go;
+	}
+
+	// The same paint tiles on painted vehicles and their wrecks: tile i is the i-th quarter of the sheet.
+	static void Paint(params GameObject[] vehicles) {
+		Vector2[] tiles = { new Vector2(0, 0), new Vector2(0.25f, 0), new Vector2(0.5f, 0), new Vector2(0.75f, 0), new Vector2(0, 0.25f), new Vector2(0.25f, 0.25f), new Vector2(0.5f, 0.25f) };
+		foreach (GameObject go in vehicles) {
+			Killable k = go.GetComponent<Killable>();
+			foreach (System.Reflection.FieldInfo f in k.GetType().GetFields().Where(f => f.Name.StartsWith("paintTextureTile"))) {
+				f.SetValue(k, tiles[int.Parse(f.Name.Substring(16)) - 1]);
+			}
+			if (k is BillboardTruck) {
+				((BillboardTruck)k).adPaintOptions = tiles.Take(3).ToArray();
+			}
+		}
+	}
+
 	static GameObject Drop(string name, Tag tag, int points, int health, SoundType grab, GameObject grabParticles) {
 		GameObject go = Prefab(name, tag, new Vector3(4, 4, 4), 1, typeof(Drop));
 		Set<Drop>(go, d => { d.Points = points; d.HealthPoints = health; d.GrabSoundType = grab; d.GrabParticlePrefab = grabParticles; d.isStationary = true; });
@@ -116,11 +139,11 @@ public static partial class Scenes {
 		GameObject tire = Effect("Tire", 3, typeof(MeshRenderer), typeof(CarTire));
 		GameObject deadPerson = Effect("DeadPerson", 0, typeof(MeshRenderer), typeof(DeadBody));
 		deadPerson.tag = Tag.deadperson.ToString();
-		GameObject wreck = Prefab("Wreck", Tag.deadvehicle, new Vector3(20, 5, 10), 3, typeof(Killable), typeof(FadeOut), typeof(Debris));
-		Set<Killable>(wreck, k => { k.isStationary = true; k.explosionPrefab = explosion; });
-		Set<FadeOut>(wreck, f => { f.minShowTime = 4; f.maxShowTime = 5; f.DespawnAtEnd = true; f.FramesToFade = 25; });
-		Set<Debris>(wreck, d => { d.Debris_Prefab = tire; d.Number_To_Spawn = 2; d.SpawnInFourCorners = true; });
-		GameObject pintoWreck = Make("PintoWreck", prefabs, Tag.deadpinto.ToString(), Vector3.zero, typeof(MeshRenderer), typeof(SphereCollider), typeof(Rigidbody), typeof(Killable), typeof(ExplosionThrowCaller), typeof(FlickerOut));
+		GameObject wreck = Wreck("Wreck", typeof(GroundVehicle), explosion, tire), limoWreck = Wreck("LimoWreck", typeof(LimoVIP), explosion, tire);
+		GameObject jeepWreck = Wreck("JeepWreck", typeof(Jeep), explosion, tire), mclarenWreck = Wreck("McLarenWreck", typeof(Mclaren), explosion, tire);
+		GameObject billboardWreck = Wreck("BillboardTruckWreck", typeof(BillboardTruck), explosion, tire);
+		Set<LimoVIP>(limoWreck, v => { v.innerPersonClass = PC.Suit; v.minOccupants = 1; v.maxOccupants = 3; }); // the VIPs stay inside
+		GameObject pintoWreck = Make("PintoWreck", prefabs, Tag.deadpinto.ToString(), Vector3.zero, typeof(MeshRenderer), typeof(SphereCollider), typeof(Rigidbody), typeof(Pinto), typeof(ExplosionThrowCaller), typeof(FlickerOut));
 		pintoWreck.transform.localScale = new Vector3(20, 5, 10);
 		Set<SphereCollider>(pintoWreck, s => s.radius = 1.5f);
 		Set<Killable>(pintoWreck, k => k.isStationary = true);
@@ -170,9 +193,15 @@ public static partial class Scenes {
 		GameObject ambulance = Vehicle("Ambulance", Tag.ambulance, typeof(Ambulance), PC.Civilian, 1, 1, firstAid, explosion);
 		Make("AmbulanceLights", ambulance.transform, null, Vector3.zero, typeof(MeshRenderer));
 		Sound(ambulance, "siren", 2);
-		GameObject limo = Vehicle("Limo", Tag.limo, typeof(LimoVIP), PC.Suit, 1, 3, wreck, explosion);
-		GameObject heli = Prefab("Helicopter", Tag.heli, new Vector3(16, 6, 16), 3, typeof(Helicopter));
-		Set<Helicopter>(heli, h => { h.Projectile_Prefab = heliMissile; h.ProjectileSoundType = SoundType.HeliShooting; h.explosionPrefab = explosion; h.deathPrefab = wreck; h.isStationary = true; });
+		GameObject limo = Vehicle("Limo", Tag.limo, typeof(LimoVIP), PC.Suit, 1, 3, limoWreck, explosion);
+		GameObject jeep = Vehicle("Jeep", Tag.jeep, typeof(Jeep), PC.Civilian, 1, 2, jeepWreck, explosion);
+		GameObject mclaren = Vehicle("McLaren", Tag.mclaren, typeof(Mclaren), PC.Civilian, 1, 1, mclarenWreck, explosion);
+		GameObject billboard = Vehicle("BillboardTruck", Tag.billboardtruck, typeof(BillboardTruck), PC.Civilian, 1, 1, billboardWreck, explosion);
+		Paint(limo, limoWreck, jeep, jeepWreck, mclaren, mclarenWreck, billboard, billboardWreck);
+		GameObject heli = Prefab("Helicopter", Tag.heli, new Vector3(16, 6, 16), 3, typeof(Helicopter)), corsair = Prefab("Corsair", Tag.heli, new Vector3(16, 6, 16), 3, typeof(Corsair));
+		foreach (GameObject air in new[] { heli, corsair }) {
+			Set<AirVehicle>(air, h => { h.Projectile_Prefab = heliMissile; h.ProjectileSoundType = SoundType.HeliShooting; h.explosionPrefab = explosion; h.deathPrefab = wreck; h.isStationary = true; });
+		}
 		Set<exSpriteAnimation>(Make("rotor", heli.transform, null, Vector3.zero), a => a.animations = new List<exSpriteAnimClip> { new exSpriteAnimClip { name = "spin" } });
 
 		// Drops and power-ups.
@@ -223,7 +252,8 @@ public static partial class Scenes {
 			p.militaryPeople = Choices(rambo, 2, dolph, 1, grenadier, 1);
 			p.owsPeople = Choices(protester, 1);
 		});
-		Set<VehiclesByClass>(cam, v => v.civilianGroundVehicles = Choices(sedan, 3, taxi, 2, pinto, 1, policeCar, 1, limo, 1));
+		Set<VehiclesByClass>(cam, v => v.civilianGroundVehicles = Choices(sedan, 3, taxi, 2, pinto, 1, policeCar, 1, limo, 1,
+			jeep, 1, mclaren, 1, billboard, 1));
 		cam.GetComponent<MiscPrefabs>().reticlePrefab = reticle.transform;
 		CameraScript script = cam.GetComponent<CameraScript>();
 		Transform hud = Make("HUD", null, null, HudOrigin).transform;
@@ -248,11 +278,15 @@ public static partial class Scenes {
 		script.wrapUpLoopMusic = new AudioClip("wrapup_loop", 8);
 		Blanks(script, hud);
 		Hud(script);
-		foreach (Type button in new[] { typeof(PauseIcon), typeof(Unpause), typeof(RestartButton), typeof(RebootButton), typeof(HideGameOverButton),
-			typeof(DismissTutorialButton), typeof(DismissWaveUpButton), typeof(DismissPowerupFlyinPanelButton), typeof(HideRatingPopupButton),
-			typeof(HideFacebookScoresButton) }) { // the HUD's buttons, named after what they do ("click Reboot")
-			Make(button.Name.Replace("Button", ""), hud, "ignore", HudOrigin, typeof(UISprite), button);
-		}
+		Button(typeof(PauseIcon), hud);
+		Button(typeof(Unpause), script.pauseScreen);
+		Button(typeof(RestartButton), script.WrapUpHolder.transform);
+		Button(typeof(RebootButton), script.gameOverScreen);
+		Button(typeof(HideGameOverButton), script.gameOverScreen, script.gameOverNoRebootsScreen);
+		Button(typeof(DismissWaveUpButton), script.waveCompParent);
+		Button(typeof(DismissPowerupFlyinPanelButton), script.powerupFlyIn);
+		Button(typeof(HideRatingPopupButton), script.fiveStarRatingPopup);
+		Button(typeof(HideFacebookScoresButton), script.facebookScoresPrefab);
 
 		// The fist: it follows the finger on its plane, 513.5 above the ground, and kills what stands on the ground
 		// where the finger points (its collider is a column from below the ground to 500 up, 613 ahead of it).
@@ -267,7 +301,7 @@ public static partial class Scenes {
 		});
 
 		MasterAudioOf(MasterAudio.MasterAudioMode.GameLevel);
-		LevelAndSpawners(gameLevel, rambo, grenadier, heli, crate, limo);
+		LevelAndSpawners(gameLevel, rambo, grenadier, heli, corsair, crate, limo);
 
 		// Loot, food and power-ups come down at set times of the level; the ground stops what falls or is thrown.
 		List<GameObject> powerUps = new List<GameObject>();
@@ -290,10 +324,18 @@ public static partial class Scenes {
 		{ "EMPObject", Tag.empgrenade }, { "VacuutronObject", Tag.vacuutron }, { "PlastiqueObject", Tag.plastique },
 		{ "KevlonObject", Tag.kevlon }, { "NanobotObject", Tag.nanobot } };
 
+	// A HUD button, named after what it does ("click Reboot"), on each panel that shows it: it can be pressed only while one is.
+	static void Button(Type type, params Transform[] panels) {
+		foreach (Transform panel in panels) {
+			Make(type.Name.Replace("Button", ""), panel, "ignore", panel.position, typeof(UISprite), type);
+		}
+	}
+
 	// Where the HUD's pieces rest, in HUD pixels: the panels that slide in start off screen.
 	static void Hud(CameraScript s) {
 		foreach (Transform t in new[] { s.pauseScreen, s.gameOverScreen, s.gameOverNoRebootsScreen, s.waveCompParent, s.youWinText, s.powerupFlyIn,
-			s.powerUpArrow, s.tutorialArrow, s.objectivePopupHolder, s.titanEyesPrefab, s.WrapUpHolder.transform, s.FacebookScorePrefab }) {
+			s.powerUpArrow, s.tutorialArrow, s.objectivePopupHolder, s.titanEyesPrefab, s.WrapUpHolder.transform, s.FacebookScorePrefab,
+			s.fiveStarRatingPopup, s.facebookScoresPrefab }) {
 			t.gameObject.active = false;
 		}
 		s.pauseScreen.position = new Vector3(480, 905, 0);
@@ -324,7 +366,7 @@ public static partial class Scenes {
 	}
 
 	// LevelSettings with the level's points, the waves, and the spawners the waves drive.
-	static void LevelAndSpawners(LevelSettings.GameLevel gameLevel, GameObject rambo, GameObject grenadier, GameObject heli, GameObject crate, GameObject limo) {
+	static void LevelAndSpawners(LevelSettings.GameLevel gameLevel, GameObject rambo, GameObject grenadier, GameObject heli, GameObject corsair, GameObject crate, GameObject limo) {
 		Transform points = Make("LevelPoints", null, null, Vector3.zero).transform;
 		LevelSettings settings = Make("LevelSettings", null, null, Vector3.zero, typeof(LevelSettings)).GetComponent<LevelSettings>();
 		settings.gameLevel = gameLevel;
@@ -351,8 +393,9 @@ public static partial class Scenes {
 		Blanks(settings, Make("TutorialPanels", null, null, HudOrigin).transform);
 		foreach (Tutorials.TutorialTip tip in settings.tutorialTips) {
 			tip.panel.gameObject.active = tip.altPanel.gameObject.active = false;
+			Button(typeof(DismissTutorialButton), tip.panel.transform);
 		}
-		LevelWaves(gameLevel, rambo, grenadier, heli, crate, limo);
+		LevelWaves(gameLevel, rambo, grenadier, heli, corsair, crate, limo);
 	}
 
 	static Tent MakeTent(float x, float z) {
@@ -370,7 +413,7 @@ public static partial class Scenes {
 
 	// Three levels of two 15 s waves; each wave row of a spawner: level, wave, delay, min, max, seconds to spawn them,
 	// percent spawned scared (armed), class, prefab (null: one of the class).
-	static void LevelWaves(LevelSettings.GameLevel gameLevel, GameObject rambo, GameObject grenadier, GameObject heli, GameObject crate, GameObject limo) {
+	static void LevelWaves(LevelSettings.GameLevel gameLevel, GameObject rambo, GameObject grenadier, GameObject heli, GameObject corsair, GameObject crate, GameObject limo) {
 		LevelWaveManager waves = Make("LevelWaveManager", null, null, Vector3.zero, typeof(LevelWaveManager)).GetComponent<LevelWaveManager>();
 		waves.levels = new LevelSpecifics[3];
 		for (int l = 0; l < 3; l++) {
@@ -393,7 +436,7 @@ public static partial class Scenes {
 				Wave(0, 0, 6, 1, 1, 2, 0, PC.None, limo), Wave(0, 1, 3, 1, 1, 2, 0, PC.None, null), Wave(1, 0, 4, 1, 2, 8, 0, PC.None, null),
 				Wave(1, 1, 0, 1, 2, 8, 20, PC.None, null), Wave(2, 0, 0, 2, 2, 8, 0, PC.None, null), Wave(2, 1, 0, 1, 2, 8, 20, PC.None, null)),
 			Spawner<VehicleSyncroWaveSpawner>("Helipad", 60, 50, 40, 0, 0,
-				Wave(0, 1, 5, 1, 1, 1, 100, PC.None, heli), Wave(1, 1, 0, 1, 1, 1, 100, PC.None, heli), Wave(2, 0, 5, 1, 1, 1, 100, PC.None, heli)),
+				Wave(0, 1, 5, 1, 1, 1, 100, PC.None, heli), Wave(1, 0, 5, 1, 1, 1, 100, PC.None, corsair), Wave(1, 1, 0, 1, 1, 1, 100, PC.None, heli), Wave(2, 0, 5, 1, 1, 1, 100, PC.None, heli)),
 			Spawner<PersonSyncroWaveSpawner>("Crates", -20, 0, 30, 40, 0,
 				Wave(0, 0, 3, 1, 1, 1, 0, PC.None, crate), Wave(1, 0, 3, 1, 1, 1, 0, PC.None, crate), Wave(2, 0, 3, 1, 1, 1, 0, PC.None, crate)) };
 		waves.waveSpawners[2].GetComponent<VehicleSyncroWaveSpawner>().useCustomRotation = true;

@@ -167,7 +167,7 @@ public partial class CameraScript: MonoBehaviour, IRevMobListener {
 				} else {
 					CurrentGameOverScreen.position = new Vector3(CurrentGameOverScreen.position.x, -70f, CurrentGameOverScreen.position.z);
 					gameOverMode = GameOverMode.Finished;
-					NGUITools.SetActive(gameOverScreen.gameObject, false);
+					NGUITools.SetActive(CurrentGameOverScreen.gameObject, false);
 					if (FacebookHelper.IsPlayingLoggedIn()) {
 					}
 

@@ -518,6 +518,9 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 
 	IEnumerator Start() {
 		startupCompleted = true;
+		UpdateScore();
+		UpdateHealth();
+		UpdateDropLevel();
 		while (true) {
 			yield return StartCoroutine(CoUpdate());
 		}

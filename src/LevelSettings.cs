@@ -218,7 +218,7 @@ public class LevelSettings : MonoBehaviour {
 
 	// A suit at a VIP pickup point gets into the limo waiting at its spot, if one is there.
 	public static bool AddPersonToVehicle(int vipPointIndex) {
-		LimoVIP limo = level.vipCarsWaiting[vipPointIndex];
+		LimoVIP limo = vipPointIndex < 0 ? null : level.vipCarsWaiting[vipPointIndex];
 		if (limo == null) {
 			return false;
 		}

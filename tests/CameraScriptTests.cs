@@ -62,6 +62,9 @@ public class CameraScriptTests {
 		if (t == typeof(LocalHighScore)) {
 			go.AddComponent<exSpriteFont>();
 		}
+		if (name.StartsWith("DropCurrent")) { // the current loot's icon
+			go.AddComponent<UISprite>();
+		}
 		return t == typeof(Transform) ? go.transform : go.AddComponent(t);
 	}
 

@@ -13,6 +13,9 @@ public class JobTests {
 		Play p = new Play("OWS", returning: true);
 		p.Run(0.3f);
 		Assert.True(Play.Fist < 0.5f);
+		Assert.Equal("0", Play.Score); // the HUD shows the reset score, full health and the first loot from the start
+		Assert.Equal(0.93f, Play.Health, 3);
+		Assert.Equal("ui_loot_coin.png", Play.Find("DropCurrent0").GetComponent<UISprite>().spriteName);
 		Assert.Equal("level1_music", Scenes.Music());
 		Assert.True(p.RunUntil(() => Play.People >= 2 && Play.Vehicles >= 1, 10));
 		GameObject walker = Play.Live.First(o => PeopleByClass.IsPersonTag(o.tag));
@@ -40,6 +43,15 @@ public class JobTests {
 		p.Tap(new Vector3(100, 0, -100));
 		p.Run(0.1f);
 		Assert.True(Play.Fist < 0.9f);
+		GameObject limo = null; // the VIP limo leaves a smashed limo with its paint
+		Assert.True(p.RunUntil(() => (limo = Play.OnScreen("limo")) != null && Play.Fist == 1, 20));
+		int score = CameraScript.CurrentScore;
+		p.Tap(limo.transform.position);
+		Assert.False(limo.active);
+		Assert.True(p.RunUntil(() => CameraScript.CurrentScore > score, 2)); // the VIPs thrown out
+		GameObject wreck = Play.Live.Single(o => o.name == "LimoWreck(Clone)");
+		Assert.True(wreck.GetComponent<LimoVIP>().isSmashed);
+		Assert.Equal(limo.renderer.material.mainTextureOffset, wreck.renderer.material.mainTextureOffset);
 	}
 
 	// 13. The store: a token bought with cash (paid here by hand: the billing stand-in answers unpaid) is
@@ -140,7 +152,7 @@ public class JobTests {
 	[Fact]
 	public void Shield() {
 		Play p = new Play("OWS", returning: true);
-		Assert.True(p.RunUntil(() => Play.Health < 0.93f, 40)); // the police are shooting
+		Assert.True(p.RunUntil(() => Play.Health < 0.925f, 40)); // the police are shooting
 		float health = Play.Health;
 		p.In("block").Run(0.5f);
 		Assert.True(Play.Find("ArmShield").renderer.enabled);
@@ -156,7 +168,7 @@ public class JobTests {
 	[Fact]
 	public void EnemyFire() {
 		Play p = new Play("OWS", returning: true);
-		Assert.True(p.RunUntil(() => Play.Health < 0.93f, 40));
+		Assert.True(p.RunUntil(() => Play.Health < 0.925f, 40));
 		Assert.True(p.RunUntil(() => Play.Find("CameraShakeAnim").GetComponent<Animation>().IsPlaying("camera_shake"), 40));
 		Assert.True(p.RunUntil(() => Play.Find("heartbeatSprite").renderer.enabled, 60));
 		Assert.True(p.RunUntil(() => Play.Live.Any(o => o.name == "Ambulance(Clone)"), 30));
@@ -166,6 +178,7 @@ public class JobTests {
 	[Fact]
 	public void DropsAndLoot() {
 		Play p = new Play("OWS", returning: true);
+		Play.Find("FoodDrops").GetComponent<DropWaveSpawner>().drops = new[] { Play.Find("Doughnut") }; // food the cops come for
 		GameObject loot = null;
 		Assert.True(p.RunUntil(() => (loot = Play.Live.FirstOrDefault(o => o.GetComponent<Drop>() != null && o.GetComponent<Drop>().Points > 0 && Play.Visible(o.transform.position))) != null, 10));
 		int points = loot.GetComponent<Drop>().Points;
@@ -203,6 +216,19 @@ public class JobTests {
 				: name == "Plastique" ? Host.Objects.Any(o => o.name == "Blast(Clone)")
 				: name == "PhishingScam" ? pu.GetComponent<Drop>().HasBeenCollected
 				: Scenes.PowerUpIcons().Any(), 2), name);
+			if (name == "Magnetron") { // it runs out: every car it pulled, wrecks too, goes free
+				System.IO.StringWriter log = new System.IO.StringWriter();
+				System.IO.TextWriter stdout = System.Console.Out;
+				System.Console.SetOut(log);
+				try {
+					Assert.True(p.RunUntil(() => !Scenes.PowerUpIcons().Any(), PurchaseStorage.MagnetronTimespan + 1));
+					p.Run(1);
+				} finally {
+					System.Console.SetOut(stdout);
+				}
+				Assert.DoesNotContain("Error:", log.ToString());
+				Assert.DoesNotContain(Play.Live, o => o.GetComponent<GroundVehicle>() != null && o.GetComponent<GroundVehicle>().isMagnetronned);
+			}
 		}
 	}
 
@@ -259,6 +285,7 @@ public class JobTests {
 		p.Run(2);
 		p.In("click HideGameOver");
 		Assert.True(p.RunUntil(() => Play.Banner.Contains("wrap-up"), 10));
+		Assert.DoesNotContain("GAME OVER", Play.Banner); // the last game-over screen is gone with its button
 		Assert.True(p.RunUntil(() => Play.Find("wrapUpButtons0").GetComponent<UISprite>().enabled, 30));
 		Assert.StartsWith("SCORE:", Scenes.Text("end_score_text"));
 		Assert.Equal("Use your shield", Scenes.Text("ObjectiveText0"));
