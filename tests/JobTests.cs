@@ -352,10 +352,10 @@ public class JobTests {
 		GameObject car = null;
 		Assert.True(p.RunUntil(() => (car = Car()) != null && Play.Fist == 1, 40));
 		p.Tap(car.transform.position);
-		GameObject wreck = Play.Live.FirstOrDefault(o => o.name == "Wreck(Clone)" || o.name == "PintoWreck(Clone)");
+		GameObject wreck = Play.Live.FirstOrDefault(o => o.name.EndsWith("Wreck(Clone)"));
 		Assert.NotNull(wreck);
 		Assert.True(Playing("LargeExplosion"));
-		if (wreck.name == "Wreck(Clone)") {
+		if (wreck.name != "PintoWreck(Clone)") {
 			Assert.Contains(Play.Live, o => o.name == "Tire(Clone)");
 			Assert.True(p.RunUntil(() => wreck.renderer.material.color.a < 1, 20));
 			Assert.True(p.RunUntil(() => !wreck.active, 2));
