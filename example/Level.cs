@@ -280,7 +280,10 @@ public static partial class Scenes {
 		Hud(script);
 		Button(typeof(PauseIcon), hud);
 		Button(typeof(Unpause), script.pauseScreen);
-		Button(typeof(RestartButton), script.WrapUpHolder.transform);
+		GameObject restart = script.wrapUpButtonColliders[0].gameObject; // Restart takes a touch once the game turns its collider on
+		restart.name = "Restart";
+		restart.transform.parent = script.WrapUpHolder.transform;
+		restart.AddComponent<RestartButton>();
 		Button(typeof(RebootButton), script.gameOverScreen);
 		Button(typeof(HideGameOverButton), script.gameOverScreen, script.gameOverNoRebootsScreen);
 		Button(typeof(DismissWaveUpButton), script.waveCompParent);

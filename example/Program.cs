@@ -6,8 +6,8 @@
  * host built. Debug lines are printed by the stand-in itself. Progress (PlayerPrefs) is kept in
  * playerprefs.txt beside the built program, as on a device.
  *   dotnet run --project example -- SCENE [SECONDS] [INPUT-FILE]
- * Input lines: TIME ACTION ARGS, with tap X Y, drag X1 Y1 X2 Y2, block, unblock, click OBJECT,
- * pause, load SCENE (X and Y in screen pixels, 960x640, origin bottom left).
+ * Input lines: TIME ACTION ARGS, with tap X Y, drag X1 Y1 X2 Y2, block, unblock, click OBJECT (shown,
+ * its collider if any on), pause, load SCENE (X and Y in screen pixels, 960x640, origin bottom left).
  */
 using System;
 using System.Collections.Generic;
@@ -108,7 +108,7 @@ public static class Program {
 				case "click":
 					string name = w[2];
 					At(f, () => {
-						GameObject go = Host.Objects.FirstOrDefault(o => o.name == name && o.active);
+						GameObject go = Host.Objects.FirstOrDefault(o => o.name == name && o.active && (o.collider == null || o.collider.enabled));
 						if (go == null) {
 							Console.WriteLine("no object to click: " + name);
 						} else {

@@ -286,6 +286,8 @@ public class JobTests {
 		p.In("click HideGameOver");
 		Assert.True(p.RunUntil(() => Play.Banner.Contains("wrap-up"), 10));
 		Assert.DoesNotContain("GAME OVER", Play.Banner); // the last game-over screen is gone with its button
+		p.In("click Restart").Run(4); // refused while the tally counts
+		Assert.Contains("wrap-up", Play.Banner);
 		Assert.True(p.RunUntil(() => Play.Find("wrapUpButtons0").GetComponent<UISprite>().enabled, 30));
 		Assert.StartsWith("SCORE:", Scenes.Text("end_score_text"));
 		Assert.Equal("Use your shield", Scenes.Text("ObjectiveText0"));
