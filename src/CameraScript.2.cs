@@ -48,8 +48,9 @@ public partial class CameraScript: MonoBehaviour, IRevMobListener {
 			}
 		}
 
-		if (triggerSuddenDeath && Time.timeScale == 1 && Time.timeSinceLevelLoad > 3) {
-			Health -= 5;	//meant to simulate 5 hits per second, which will kill in 10.
+		if (triggerSuddenDeath && Time.timeScale == 1 && Time.timeSinceLevelLoad > 3 && Time.time - lastSuddenDeathHit >= 0.2f) {
+			lastSuddenDeathHit = Time.time;
+			Health -= 10;	//simulates 5 hits per second, which will kill in 10.
 			UpdateHealth();
 		}
 
@@ -328,7 +329,7 @@ public partial class CameraScript: MonoBehaviour, IRevMobListener {
 				pauseScreen.position = new Vector3(pauseScreen.position.x, newY, pauseScreen.position.z);
 
 				if (UnityEngine.Time.timeScale > 0) {
-					float newTimeScale = 1.0f - elapsedTime;
+					float newTimeScale = System.Math.Max(0f, 1.0f - elapsedTime);
 					UnityEngine.Time.timeScale = newTimeScale;
 					audio.volume = System.Math.Min(originalMusicVolume, originalMusicVolume * newTimeScale);
 					ambienceAudio.volume = System.Math.Max(0.1f, 0.2f * newTimeScale);

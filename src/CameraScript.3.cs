@@ -522,9 +522,6 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 	public static void ActivateStockMarketCrash() 
 	{
 		GameObject[] sContainer = GameObject.FindGameObjectsWithTag(TagType.suitperson.ToString());
-		if (sContainer.Length == 0) {
-			return;
-		}
 			
 		Person sCharacter;
 		foreach (GameObject gSuit in sContainer) {

@@ -129,6 +129,7 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 	public int rebootsRemaining = 1;
 	public bool hasGoldenPiggyBank;
 	public bool triggerSuddenDeath;
+	private float lastSuddenDeathHit;
 	public bool triggerYouWin;
 
 	// Static copies of the inspector references.

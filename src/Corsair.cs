@@ -15,6 +15,7 @@ public class Corsair : AirVehicle {
         sideAngleChange = 1.5f * Time.deltaTime;
         rotateSideAngleChange = -1.5f * Time.deltaTime;
 
+        randomNegativeSwitcher = 1;
         if (Random.Range(0f, 1f) > .5) {
             randomNegativeSwitcher = -1;
             sideAngleChange *= -1f;

@@ -81,6 +81,7 @@ public class CyclicSyncroPrefabSpawner : MonoBehaviour {
 	
 	private void SetupNextWave() {
 		this.waveReady = false;
+		this.currentWave = null;
 
 		foreach(CyclicSpawnerSpecifics possibleWave in this.waveSpecifics) {
 			if (possibleWave.SpawnLevelNumber == LevelSettings.CurrentLevel && possibleWave.SpawnWaveNumber == LevelSettings.CurrentLevelWave) {

@@ -49,7 +49,7 @@ public class Debris : MonoBehaviour {
 			Transform spawnedDrop;
 
 			if(this.SpawnInFourCorners) {
-				spawnedDrop = DTUtility.SpawnFromPool(this.Debris_Prefab.transform, cornerList[i], this.transform.rotation);
+				spawnedDrop = DTUtility.SpawnFromPool(this.Debris_Prefab.transform, cornerList[i % cornerList.Count], this.transform.rotation);
 			}
 			else {
 				spawnedDrop = DTUtility.SpawnFromPool(this.Debris_Prefab.transform, this.transform.position, this.transform.rotation);

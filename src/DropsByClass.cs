@@ -387,7 +387,7 @@ public class DropsByClass : MonoBehaviour
     public bool SpawnRandomHealthDrop(Vector3 spawnParent)
     {
         // Unity's integer Random.Range never returns its upper bound.
-        int lootIndex = UnityEngine.Random.Range(0,HealthDrops.Length-1);
+        int lootIndex = UnityEngine.Random.Range(0,HealthDrops.Length);
         return SpawnDropTransformByIndex(lootIndex, DropClass.Health, spawnParent);
     }
 
@@ -429,7 +429,7 @@ public class DropsByClass : MonoBehaviour
             CameraScript.CalculateNextPowerUpTime();
             
             List<string> powerUpPool = PowerUpPool;
-            int powerUpIndex = UnityEngine.Random.Range(0, powerUpPool.Count-1);
+            int powerUpIndex = UnityEngine.Random.Range(0, powerUpPool.Count);
             // The pool property reads and parses PlayerPrefs on every access, so this is a fresh
             // copy with the same contents as powerUpPool.
             string powerUp = PowerUpPool[powerUpIndex];

@@ -132,7 +132,7 @@ public class FacebookHelper
 				break;
 			string userId = scoresJSON.Substring(idKeyPos + idKey.Length, idEndDelimiterPos-(idKeyPos+idKey.Length));
 			
-			int nextScoreKeyPos = scoresJSON.IndexOf(scoreKey, nameEndDelimiterPos);
+			int nextScoreKeyPos = scoresJSON.IndexOf(scoreKey, idEndDelimiterPos);
 			if (nextScoreKeyPos < 0)
 				break;
 			scoresJSON = scoresJSON.Substring(nextScoreKeyPos + scoreKey.Length);

@@ -41,9 +41,7 @@ public class HeliMissile : Killable {
 		this.trans.localScale = ORIGINAL_SIZE;
 		this.Fire();
 		this.gravityMove = 0.4f;
-		if(Random.Range(0, 2) >= 1) {
-			arcRight = true;
-		}
+		arcRight = Random.Range(0, 2) >= 1;
 		this.currentTurnSpeed = 0.05f;
         this.isEMPd = false;
 		this.prekillFired = false;

@@ -21,6 +21,7 @@ public class Helicopter : AirVehicle {
         downAngleChange = 1f * Time.deltaTime;
         var rotor = trans.Find("rotor");
 
+        randomNegativeSwitcher = 1;
         if (UnityEngine.Random.Range(0f, 1f) > .5f) {
             sideAngleChange *= -1f;
             downAngleChange *= -1f;

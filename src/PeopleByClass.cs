@@ -21,6 +21,7 @@ public class PeopleByClass : MonoBehaviour {
         AddPeopleOfType(DTUtility.PersonClass.Police, policePeople);
         AddPeopleOfType(DTUtility.PersonClass.Military, militaryPeople);
         AddPeopleOfType(DTUtility.PersonClass.OWS, owsPeople);
+        allCivilianTags.Clear();
         allCivilianTags.Add(DTUtility.TagType.civperson.ToString());
         allCivilianTags.Add(DTUtility.TagType.policeperson.ToString());
         allCivilianTags.Add(DTUtility.TagType.armyperson.ToString());
@@ -41,7 +42,7 @@ public class PeopleByClass : MonoBehaviour {
 
             if (person.weight < 1) {
 				Debug.Log("weight is less than 1 for prefab: " + person.prefabToSpawn.name); 
-				return;	
+				continue;	
 			}
 
 			for (int i = 0; i < person.weight; i++) {

@@ -695,7 +695,7 @@ public class Person : Killable {
 	public void StopChasingDonut() {
 		isChasingDonut = false;
 		AcquireMoveTarget();
-		runStartTime = Time.time + UnityEngine.Random.Range(-1, 0);
+		runStartTime = Time.time + UnityEngine.Random.Range(-1f, 0f);
 	}
 
 	public void GarageSale() {

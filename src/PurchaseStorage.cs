@@ -920,6 +920,8 @@ public static class PurchaseStorage {
 					return 0.5f;
 				case 2:
 					return 0.25f;
+				case 3:
+					return 0f;
 				default:
 					Debug.LogError("illegal missile repellent damage percent: " + MissileRepellentLevel);
 					return -1f;

@@ -38,7 +38,7 @@ public class ScaleOut : MonoBehaviour {
  			return;
 		}
 		
-        if (Time.time - spawnTime > showTime) {
+        if (Time.time - spawnTime > showTime && trans.localScale.x >= sizeToShrinkOneFrame.x) {
             var scale = trans.localScale;
             scale -= sizeToShrinkOneFrame;
 			

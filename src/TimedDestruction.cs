@@ -6,6 +6,7 @@ public class TimedDestruction : MonoBehaviour {
     public float Optional_Life_Seconds_Max = 0f;
     public bool Start_Timer_OnSpawn = false;
     private float startTime;
+    private float minLifeSeconds;
     private bool isTimerStarted;
     private Killable killable;
 	
@@ -31,7 +32,10 @@ public class TimedDestruction : MonoBehaviour {
         killable = gameObject.GetComponent("Killable") as Killable;
 
 		if (Optional_Life_Seconds_Max != 0f) {
-			Life_Seconds = Random.Range(Life_Seconds, Optional_Life_Seconds_Max);
+			if (minLifeSeconds == 0f) {
+				minLifeSeconds = Life_Seconds;
+			}
+			Life_Seconds = Random.Range(minLifeSeconds, Optional_Life_Seconds_Max);
 		}
     }
 

@@ -71,6 +71,7 @@ public class WavePrefabSpawner : MonoBehaviour {
                 if (newObj == null) {
                     // Returning here skips the count and timer update, so the same slot is tried
                     // again next frame.
+                    spawnPosition -= randomSpawnPosAddition;
                     return;
                 }
                 AfterSpawn(newObj);

@@ -113,6 +113,8 @@ public class CameraScriptTests {
 		Assert.Equal(health -= 10, Health(cs));
 		CameraScript.HitByEnemy(DTUtility.TagType.policeperson, DTUtility.PersonType.BluePolice);
 		Assert.Equal(health -= 4, Health(cs));
+		PurchaseStorage.MissileRepellentLevel = 3; // the top level lets nothing of a missile through
+		Assert.Equal(0f, PurchaseStorage.MissileRepellentDamagePercentage);
 	}
 
 	[Fact]

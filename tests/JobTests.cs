@@ -277,6 +277,8 @@ public class JobTests {
 		Assert.True(p.RunUntil(() => Play.OnScreen("suitperson") != null && Play.Fist == 1, 15));
 		p.Tap(Play.OnScreen("suitperson").transform.position);
 		Play.Find("Main Camera").GetComponent<CameraScript>().triggerSuddenDeath = true;
+		p.Run(2);
+		Assert.True(Play.Health > 0.5f); // sudden death takes 50 a second: ten seconds to die
 		Assert.True(p.RunUntil(() => Play.Banner.Contains("GAME OVER (reboots 1)"), 20));
 		p.Run(2);
 		p.In("click Reboot");
@@ -331,9 +333,9 @@ public class JobTests {
 		new Play("OWS", returning: true);
 		FacebookHelper.FacebookUserID = "2";
 		FacebookHelper.FacebookUserName = "Me";
-		FacebookHelper.GrabScoresFromJSON("{\"data\":[{\"user\":{\"name\":\"Ann\",\"id\":\"1\"},\"score\":300,\"application\":{}},"
+		FacebookHelper.GrabScoresFromJSON("{\"data\":[{\"user\":{\"name\":\"Ann Fitzgerald-Holloway\",\"id\":\"1\"},\"score\":300,\"application\":{}},"
 			+ "{\"user\":{\"name\":\"Me\",\"id\":\"2\"},\"score\":100,\"application\":{}}]}");
-		Assert.Equal(new[] { "Ann=300", "Me=100" }, FacebookHelper.FriendScores.Select(s => s.PlayerName + "=" + s.Score));
+		Assert.Equal(new[] { "Ann Fitzgerald-Holloway=300", "Me=100" }, FacebookHelper.FriendScores.Select(s => s.PlayerName + "=" + s.Score));
 		FacebookHelper.PersistCurrentPlayerFBScore(500);
 		Assert.Equal(500, FacebookHelper.CurrentPlayerFBHighScore.Score);
 		Assert.Equal("Me", FacebookHelper.FriendScores[0].PlayerName);
@@ -348,6 +350,10 @@ public class JobTests {
 	[Fact]
 	public void EffectsAndSound() {
 		Play p = new Play("OWS", returning: true);
+		GameObject smash = Play.Find("Smash"); // a smash left in place stays shrunk to nothing
+		smash.GetComponent<ScaleOut>().DespawnAtEnd = false;
+		smash.GetComponent<TimedDestruction>().Life_Seconds = 60;
+		Transform shrunk = DTUtility.SpawnFromPool(smash.transform, Vector3.zero, Quaternion.identity);
 		p.Run(0.5f);
 		Assert.NotNull(Play.Find("CityBlock").GetComponent<SkinnedMeshRenderer>());
 		Assert.Equal(3, Play.Find("CityBlock").GetComponent<SkinnedMeshRenderer>().bones.Length);
@@ -379,5 +385,6 @@ public class JobTests {
 			variations.UnionWith(Play.Live.Where(o => o.name.StartsWith("GroundHitAudio") && o.GetComponent<AudioSource>() != null && o.GetComponent<AudioSource>().isPlaying).Select(o => o.name));
 		}
 		Assert.True(variations.Count >= 2);
+		Assert.InRange(shrunk.localScale.x, 0f, 2f);
 	}
 }

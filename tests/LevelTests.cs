@@ -96,6 +96,14 @@ public class LevelTests {
 		Assert.False(Rambo());
 		Assert.True(p.RunUntil(() => LevelSettings.CurrentLevelWave == 1, 10));
 		Assert.True(p.RunUntil(Rambo, 3));
+		// the next level's first wave has no sniper: a despawned one does not come back
+		Assert.True(p.RunUntil(() => LevelSettings.CurrentLevel == 2, 10));
+		foreach (GameObject rambo in Play.Live.Where(o => o.GetComponent<Person>() != null && o.GetComponent<Person>().PersonType == DTUtility.PersonType.ArmyRambo).ToList()) {
+			DTUtility.DespawnIntoPool(rambo.transform);
+		}
+		float despawned = Time.time;
+		Assert.True(p.RunUntil(() => Time.time > despawned + 3.5f, 20));
+		Assert.False(Rambo());
 
 		// the last wave of the last level ends in the win, and nothing follows
 		Assert.True(p.RunUntil(() => Play.Banner.Contains("YOU WIN"), 40));

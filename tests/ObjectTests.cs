@@ -1,6 +1,7 @@
 /*
  * Drops, aircraft and the synchronized wave spawner inside a level scene: a drop gives its effect
- * when it reaches its HUD spot (a power-up, loot raised by the cash cow, health), a crashing
+ * when it reaches its HUD spot (a power-up, loot raised by the cash cow, health), random drops and
+ * pooled copies draw from their whole range, the stock market crash stops the rich cars, a crashing
  * helicopter falls and dies on the ground, and a spawner releases the wave of the current level
  * and wave number.
  */
@@ -63,6 +64,50 @@ public class ObjectTests {
 		Host.Run(0.6f);
 		Assert.Equal(health + hotDog.HealthPoints, Health(cs));
 		Assert.Equal(score + (int)(bux.Points * PurchaseStorage.CashCowMultiplier), CameraScript.CurrentScore);
+	}
+
+	[Fact]
+	public void RandomChoicesReachTheirWholeRangeOnEachSpawn() {
+		CameraScript cs = Level();
+		DropsByClass drops = cs.GetComponent<DropsByClass>();
+		// The last food and the last power-up of the saved pool are drawn too.
+		bool lastPowerUp = false;
+		for (int i = 0; i < 20; i++) {
+			drops.SpawnRandomHealthDrop(new Vector3(20 * i - 200, 0, 0));
+			DropsByClass.PowerUpPool = new System.Collections.Generic.List<string> { "Kevlon", "Nanobot" };
+			drops.SpawnRandomDrop(Vector3.zero, DropsByClass.DropClass.PowerUp);
+			lastPowerUp |= DropsByClass.PowerUpPool[0] == "Kevlon";
+		}
+		Assert.True(Live(drops.HealthDrops[drops.HealthDrops.Length - 1].name) > 0);
+		Assert.True(lastPowerUp);
+
+		// A pooled missile and a pooled timer choose afresh on each spawn, not from their last choice.
+		Scenes.Find("Smash").GetComponent<TimedDestruction>().Optional_Life_Seconds_Max = 3;
+		bool right = false, leftAfterRight = false, shorter = false;
+		float life = 0;
+		for (int i = 0; i < 10; i++) {
+			HeliMissile missile = Spawn(Scenes.Find("HeliMissile"), new Vector3(0, 60, 0)).GetComponent<HeliMissile>();
+			leftAfterRight |= right && !missile.ArcRight;
+			right |= missile.ArcRight;
+			DTUtility.DespawnIntoPool(missile.transform);
+			TimedDestruction timer = Spawn(Scenes.Find("Smash"), Vector3.zero).GetComponent<TimedDestruction>();
+			shorter |= timer.Life_Seconds < life;
+			life = timer.Life_Seconds;
+			DTUtility.DespawnIntoPool(timer.transform);
+		}
+		Assert.True(leftAfterRight);
+		Assert.True(shorter);
+	}
+
+	[Fact]
+	public void TheStockMarketCrashStopsTheRichCarsOnScreenWithNoSuitAbout() {
+		Level();
+		GroundVehicle mclaren = Spawn(Scenes.Find("McLaren"), Vector3.zero).GetComponent<GroundVehicle>();
+		Host.Step();
+		int people = Host.Objects.Count(o => o.active && PeopleByClass.IsPersonTag(o.tag));
+		CameraScript.ActivateStockMarketCrash();
+		Assert.True(mclaren.isStationary);
+		Assert.Equal(people + 1, Host.Objects.Count(o => o.active && PeopleByClass.IsPersonTag(o.tag)));
 	}
 
 	[Fact]

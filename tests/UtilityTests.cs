@@ -132,7 +132,7 @@ public class UtilityTests {
 	}
 
 	[Fact]
-	public void RandomVehiclesComeOnlyFromActiveChoicesWithWeight() {
+	public void RandomVehiclesAndPeopleComeOnlyFromActiveChoicesWithWeight() {
 		Host.Reset(null, 1);
 		Transform sedan = Prefab("sedan").transform, taxi = Prefab("taxi").transform, bus = Prefab("bus").transform;
 		GameObject holder = Prefab("VehiclesByClass");
@@ -147,6 +147,14 @@ public class UtilityTests {
 		for (int i = 0; i < 20; i++) {
 			Assert.Same(sedan, vehicles.GetRandomVehicleOfClass(DTUtility.VehicleClass.CivilianGround));
 		}
+
+		// People skip a choice without weight as well, and keep the rest of its class.
+		GameObject peopleHolder = Prefab("PeopleByClass");
+		PeopleByClass people = peopleHolder.AddComponent<PeopleByClass>();
+		people.suitPeople = people.policePeople = people.militaryPeople = people.owsPeople = new SpawnChoiceWithWeight[0];
+		people.civPeople = new[] { new SpawnChoiceWithWeight { prefabToSpawn = taxi, weight = 0 }, new SpawnChoiceWithWeight { prefabToSpawn = sedan, weight = 2 } };
+		peopleHolder.active = true;
+		Assert.Same(sedan, people.GetRandomPersonOfClass(DTUtility.PersonClass.Civilian));
 	}
 
 	[Fact]
