@@ -199,7 +199,7 @@ public class FacebookHelper
 			{
 				if (sb.Length > 0)
 					sb.Append("~");
-				sb.Append(playerScore.PlayerName + "=" + playerScore.Score + "=" + playerScore.PlayerId);
+				sb.Append(playerScore.PlayerName.Replace('~', ' ').Replace('=', ' ') + "=" + playerScore.Score + "=" + playerScore.PlayerId);
 			}			
 			PlayerPrefs.SetString(FB_FRIEND_SCORES_KEY, sb.ToString());
 		}
