@@ -608,7 +608,7 @@ public partial class CameraScript: MonoBehaviour, IRevMobListener {
 		bool isMissile = false;
 		switch (tagType) {
 			case DTUtility.TagType.tank:
-				missileAmount = RETIREMENT_BONUS_PERCENTAGE;
+				missileAmount = 75;
 				ShakeCamera();
 				isMissile = true;
 				break;
@@ -642,7 +642,7 @@ public partial class CameraScript: MonoBehaviour, IRevMobListener {
 						healthAmount = 5;
 						break;
 					case DTUtility.PersonType.SWAT:
-						healthAmount = SQUISH_REACTOR_MISS_DECREASE;
+						healthAmount = 10;
 						break;
 					default:
 						Debug.Log("You have been shot by Unknown person type: " + personType);
@@ -742,7 +742,7 @@ public partial class CameraScript: MonoBehaviour, IRevMobListener {
 	public static void AddDeadSuit(Vector3 deadSuit) {
 		MasterAudio.SuitKilled();
 		if (retirementBonusActive) {
-			int randRoll = UnityEngine.Random.Range(0, FREE_AMBULANCE_HEALTH_LEVEL);
+			int randRoll = UnityEngine.Random.Range(0, 100);
 			if ( randRoll < RETIREMENT_BONUS_PERCENTAGE ) {
 				dropsByClass.SpawnLootDrop(deadSuit);
 			}
@@ -773,7 +773,7 @@ public partial class CameraScript: MonoBehaviour, IRevMobListener {
 
 	public static void TankSmashed() {
 		tanksSmashed++;
-		if (tanksSmashed >= SQUISH_REACTOR_MISS_DECREASE) {
+		if (tanksSmashed >= 10) {
 			AchievementHelper.ReportAchievement(AchievementHelper.AchievementType._tanks_you_are_welcome);
 		}
 	}

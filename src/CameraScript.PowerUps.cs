@@ -637,11 +637,11 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 			return false;
 		}
 		
-		return UnityEngine.Random.Range(0, FREE_AMBULANCE_HEALTH_LEVEL) < 50;
+		return UnityEngine.Random.Range(0, 100) < 50;
 	}
 	
 	public static void MaybeSpawnLotteryTicket(Vector3 trans) {
-		if (UnityEngine.Random.Range(0, SQUISH_REACTOR_MISS_DECREASE) <= 4) {
+		if (UnityEngine.Random.Range(0, 10) <= 4) {
 			return;
 		}
 		
@@ -666,7 +666,7 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 				continue;
 			}
 			
-			if (UnityEngine.Random.Range(0, FREE_AMBULANCE_HEALTH_LEVEL) <= PurchaseStorage.PiggyBankPercentageToSpawn) {
+			if (UnityEngine.Random.Range(0, 100) <= PurchaseStorage.PiggyBankPercentageToSpawn) {
 				continue;
 			}
 			

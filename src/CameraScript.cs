@@ -1211,7 +1211,7 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 			{
 				numTile = 0;
 			}
-			tileOffset.x = BULLET_TIME_SPEED * numTile;
+			tileOffset.x = 0.25f * numTile;
 		}
 		else
 		{
@@ -1219,15 +1219,15 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 				numTile++;
 			}
 			
-			tileOffset.x = (numTile % 4) * BULLET_TIME_SPEED;
-			tileOffset.y = 1f - ((int) (numTile * BULLET_TIME_SPEED) * BULLET_TIME_SPEED);
+			tileOffset.x = (numTile % 4) * 0.25f;
+			tileOffset.y = 1f - ((int) (numTile * 0.25f) * 0.25f);
 		}
 		cogMaterials[cogIndex].mainTextureOffset = tileOffset;
 		cogTileCount[cogIndex] = numTile;
 	}
 	
 	private static void UpdateHealth() {
-		float healthModifier = (float) Health / 500f;
+		float healthModifier = (float) Health / MAX_HEALTH;
 		float adjustedHealth = (healthModifier * 0.78f) + 0.15f;
 		healthBar.fillAmount = adjustedHealth;
 		isHeartbeatActive = Health <= HEARTBEAT_HEALTH_MAX;

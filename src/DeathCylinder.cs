@@ -459,7 +459,7 @@ public class DeathCylinder : MonoBehaviour
 
         if (personCount > 0) {
             AchievementHelper.PunchDrunkPersonSmashed();
-            if (personCount >= NORMAL_CYLINDER_WIDTH) {
+            if (personCount >= 20) {
                 AchievementHelper.ReportAchievement(AchievementHelper.AchievementType._graphic_display);
             }
         } else {

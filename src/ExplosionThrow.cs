@@ -52,7 +52,7 @@ public class ExplosionThrow
 				{
 					person = (Person)killable;
 					// figure speed based on distance
-					throwDir = new Vector3(killableObj.transform.position.x-explosionPos.x, 2, 
+					throwDir = new Vector3(killableObj.transform.position.x-explosionPos.x, Person.PERSON_THROW_UP_VECTOR, 
 						killableObj.transform.position.z-explosionPos.z);
 					
 					throwDir.x /= 20;

@@ -301,7 +301,7 @@ public class Killable : MonoBehaviour {
             Person p = (Person)gameObject.GetComponent(typeof(Person));
           
             dragDistance = dragDistance * -.02f;
-			dragDistance.y = 2;
+			dragDistance.y = Person.PERSON_THROW_UP_VECTOR;
 
 			if (CameraScript.IsFrequentFlyer) {
 				dragDistance.z *= 3;
@@ -519,7 +519,7 @@ public class Killable : MonoBehaviour {
 					per.TerminalVelocityReached = true;
 				}
 				
-                Vector3 throwVector = new Vector3(UnityEngine.Random.Range(-.6f, .6f), 2, UnityEngine.Random.Range(-.4f, .8f));
+                Vector3 throwVector = new Vector3(UnityEngine.Random.Range(-.6f, .6f), Person.PERSON_THROW_UP_VECTOR, UnityEngine.Random.Range(-.4f, .8f));
 				per.ThrowDirection = throwVector;
 				per.Throw(false);
 			} else {

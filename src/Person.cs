@@ -671,7 +671,7 @@ public class Person : Killable {
 		pepperTime = Time.time;
 		pepperFrameCount = 0;
 		origPepperPos = trans.position;
-		pepperAltPos = origPepperPos + new Vector3(UnityEngine.Random.Range(WINDOW_MOVE_DISTANCE, 0.3f), 0f, UnityEngine.Random.Range(0.1f, WINDOW_MOVE_DISTANCE));
+		pepperAltPos = origPepperPos + new Vector3(UnityEngine.Random.Range(0.2f, 0.3f), 0f, UnityEngine.Random.Range(0.1f, 0.2f));
 		pepperTimeToLive = Math.Min(1f, 2.5f * distRatio);
 		Immobilize();
 

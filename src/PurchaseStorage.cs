@@ -18,8 +18,7 @@ using UnityEngine;
 public static class PurchaseStorage {
 
 	/// <summary>
-	/// Used as the multiplier in MaxCogHealth and also returned as PepperDistance below pepper
-	/// spray level 2.
+	/// Used as the multiplier in MaxCogHealth.
 	/// </summary>
 	private const int HEALTH_PER_COG = 1000;
 	/// <summary>
@@ -713,9 +712,9 @@ public static class PurchaseStorage {
 	{
 		get
 		{
-			// This is a threshold test, not a switch. Levels below 2 give 1000 (the HEALTH_PER_COG
-			// value), and every level from 2 up, including values above the cap, gives 2000.
-			return PepperSprayLevel < 2 ? HEALTH_PER_COG : 2000;
+			// This is a threshold test, not a switch. Levels below 2 give 1000, and every level
+			// from 2 up, including values above the cap, gives 2000.
+			return PepperSprayLevel < 2 ? 1000 : 2000;
 		}
 	}
 
