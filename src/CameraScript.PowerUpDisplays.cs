@@ -171,7 +171,7 @@ public partial class CameraScript : MonoBehaviour , IRevMobListener
         puDisplay.powerUpDepletionSprite.enabled = false;
 
 		//move all of the remaining elements to the right-most power up
-        for (int i = 1; i < (int)powerUpDisplays.Length; i++)
+        for (int i = 1; i < powerUpDisplays.Length; i++)
          {
             puDisplay = powerUpDisplays[i];
 			
@@ -286,10 +286,10 @@ public partial class CameraScript : MonoBehaviour , IRevMobListener
 	{
 		displayIndex++;
 		
-		if (displayIndex >= (int)powerUpDisplays.Length)
+		if (displayIndex >= powerUpDisplays.Length)
 			return;
 		
-		for ( ; displayIndex < (int)powerUpDisplays.Length; displayIndex++)
+		for ( ; displayIndex < powerUpDisplays.Length; displayIndex++)
 		{
             PowerUpDisplay puDisplay = powerUpDisplays[displayIndex];
 

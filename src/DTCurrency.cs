@@ -52,10 +52,8 @@ public class DTCurrency
 			return;
 		}
 		
-		int fluxCubesGained = FLUXONIUM_PER_DARKTOKEN;
-		
 		DarkTokenQty -= 1;
-		FluxCubeQty += fluxCubesGained;
+		FluxCubeQty += FLUXONIUM_PER_DARKTOKEN;
 		
 		MilkmanCameraScript.UpdateCurrencyDisplay();
 	}

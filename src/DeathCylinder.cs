@@ -626,7 +626,7 @@ public class DeathCylinder : MonoBehaviour
             }
 
             //ignore the max item if this item is greater than it.
-            if ((int) maxItem.priority > (int) item.priority) {
+            if (maxItem.priority > item.priority) {
                 maxItem = item;
             }
         }

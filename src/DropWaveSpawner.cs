@@ -6,7 +6,6 @@ public class DropWaveSpawner : WavePrefabSpawner {
 	
 	protected override Transform GetRandomSpawnable() {
         int rando = Random.Range(0, this.drops.Length);
-        GameObject droppable = this.drops[rando];
-        return droppable.transform;
+        return this.drops[rando].transform;
     }
 }

@@ -485,8 +485,7 @@ public class DropsByClass : MonoBehaviour
     /// </summary>
     public void SpawnTankReticle(Transform transTank)
     {
-        Vector3 spawnPosition = transTank.position;
-        Transform transReticle = DTUtility.SpawnFromPool(tankReticle.transform, spawnPosition, Quaternion.identity);
+        Transform transReticle = DTUtility.SpawnFromPool(tankReticle.transform, transTank.position, Quaternion.identity);
         if (transReticle == null)
         {
             Debug.Log("could not tank reticle");
@@ -731,8 +730,7 @@ public class DropsByClass : MonoBehaviour
             // Splitting with RemoveEmptyEntries drops the empty piece after the trailing
             // separator. For example, "Nanobot;Nanobot;Kevlon;" gives Nanobot, Nanobot, Kevlon.
             string[] poolAsArray = serializedPool.Split(new []{SEPARATOR}, StringSplitOptions.RemoveEmptyEntries);
-            List<string> pwrUpPool = new List<string>(poolAsArray);
-            return pwrUpPool;
+            return new List<string>(poolAsArray);
         }
         set
         {

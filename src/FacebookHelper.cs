@@ -98,8 +98,7 @@ public class FacebookHelper
 		}
 		if (!scoreAltered)
 		{
-			PlayerScore newPlayerScore = new PlayerScore(score, FacebookUserName, FacebookUserID);
-			scores.Add(newPlayerScore);
+			scores.Add(new PlayerScore(score, FacebookUserName, FacebookUserID));
 		}
 		scores.Sort();
 		FriendScores = scores;
@@ -184,10 +183,9 @@ public class FacebookHelper
 					if (string.IsNullOrEmpty(playerInfoText))
 						continue;
 					string[] playerInfo = playerInfoText.Split('=');
-					PlayerScore playerScoreFromStr = new PlayerScore(int.Parse(playerInfo[1]), 
+					friendScores.Add(new PlayerScore(int.Parse(playerInfo[1]), 
 																	playerInfo[0],
-																	playerInfo[2]);
-					friendScores.Add(playerScoreFromStr);
+																	playerInfo[2]));
 				}
 			}
 			return friendScores;

@@ -72,7 +72,7 @@ public class HeliMissile : Killable {
 	protected override void FirstFrameCheck() {
 			base.FirstFrameCheck();
 			
-			this.smokeTrail = ((Transform)DTUtility.SpawnFromPool(this.Smoke_Trail_Prefab.transform, this.trans.position, this.trans.rotation)).transform; // better smoke trail
+			this.smokeTrail = DTUtility.SpawnFromPool(this.Smoke_Trail_Prefab.transform, this.trans.position, this.trans.rotation).transform; // better smoke trail
 			this.smokeTrail.particleEmitter.emit = true;
 			this.smokeTrail.parent = this.trans;
 	}

@@ -512,8 +512,7 @@ public class Killable : MonoBehaviour {
                 continue;
             }
 
-            Transform p = personIns;
-            Person per = p.GetComponent<Person>();
+            Person per = personIns.GetComponent<Person>();
 			if (isFlyingSpawn) {
 				if (isLethalSpawn) {
 					per.TerminalVelocityReached = true;
@@ -796,7 +795,7 @@ public class Killable : MonoBehaviour {
     }
 
     protected void PickRandomPaintOption() {
-        PaintOptionIndex = (int) UnityEngine.Random.Range(0, paintOptions.Length);
+        PaintOptionIndex = UnityEngine.Random.Range(0, paintOptions.Length);
     }
 
     protected void SetMoveTarget(Vector3 targetPosition) {

@@ -19,8 +19,8 @@ public class LimoVIP : Limo, VIPVehicle {
     public override void AfterDeathSpawn(Transform deadTransform, Transform deathSpawn) {
         base.AfterDeathSpawn(deadTransform, deathSpawn);
 
-        var deadVehicle = (GroundVehicle)deadTransform.GetComponent<GroundVehicle>();
-        var spawnVehicle = (GroundVehicle)deathSpawn.GetComponent<GroundVehicle>();
+        var deadVehicle = deadTransform.GetComponent<GroundVehicle>();
+        var spawnVehicle = deathSpawn.GetComponent<GroundVehicle>();
 
         // don't change the people count if they are random.
         if (spawnVehicle.isSmashed) {
@@ -90,7 +90,7 @@ public class LimoVIP : Limo, VIPVehicle {
 
         // The squared distance is compared, so 50 means the limo has been shoved roughly 7.1 units
         // from the pickup spot.
-        var diff = (float)(trans.position - pickupLocation).sqrMagnitude;
+        var diff = (trans.position - pickupLocation).sqrMagnitude;
         bool pushedTooFar = diff >= MAX_PUSHED_DISTANCE;
 
         // Any of three conditions ends the wait: pushed too far, full, or 6 s elapsed. The exit

@@ -390,7 +390,7 @@ public class Person : Killable {
 				if (hasFiftyCal) {
 					HitPoints = 0; // kill ourselves for 0.50 cal part
 					if (projectile != null) {
-						var projKillable = (Killable)projectile.GetComponent<Killable>();
+						var projKillable = projectile.GetComponent<Killable>();
 						projKillable.HitPoints = 0; // kill the sub-projectile for 0.50 cal part
 					}
 				}

@@ -59,8 +59,7 @@ public class TankShell : MonoBehaviour {
 			return;
 		}
 		
-		Vector3 spin = Vector3.down * 100f * Time.deltaTime;
-		this.trans.Rotate(spin);
+		this.trans.Rotate(Vector3.down * 100f * Time.deltaTime);
 		
 		if(isRepelled) {
 			return;

@@ -119,13 +119,13 @@ public class WavePrefabSpawner : MonoBehaviour {
     void SetupNextWave() {
 		// Example: WaveMinSize 1, increase 3, wavesPerPhase 3 and wavesSpawned 2 give 1 + (int)(1
 		// × 2) = 3 members.
-		currentWaveSize = WaveMinSize + (int)(((float)waveSizeIncreasePerPhase/(float)this.wavesPerPhase) * wavesSpawned);
+		currentWaveSize = WaveMinSize + (int)(((float)waveSizeIncreasePerPhase/this.wavesPerPhase) * wavesSpawned);
         waveFinishedSpawning = false;
         countSpawned = 0;
 
         // Whole-wave time split by member count, e.g. 3 seconds over 3 members spawns one per
         // second.
-        singleSpawnTime = (TimeToSpawnWholeWave + (((float)waveSpawnTimeIncreasePerPhase / (float)this.wavesPerPhase) * (float)wavesSpawned)) / currentWaveSize;
+        singleSpawnTime = (TimeToSpawnWholeWave + (((float)waveSpawnTimeIncreasePerPhase / this.wavesPerPhase) * wavesSpawned)) / currentWaveSize;
 
         float riseOffset = UnityEngine.Random.Range(0, X_RandomOffsetMax);
         float runOffset = UnityEngine.Random.Range(0, Z_RandomOffsetMax);
