@@ -739,12 +739,12 @@ public partial class CameraScript: MonoBehaviour, IRevMobListener {
 		healthLostInOneSecond = 0;
 	}
 
-	public static void AddDeadSuit(Vector3 deadSuit) {
+	public static void AddDeadSuit(Vector3 deadSuitPosition) {
 		MasterAudio.SuitKilled();
 		if (retirementBonusActive) {
 			int randRoll = UnityEngine.Random.Range(0, 100);
 			if ( randRoll < RETIREMENT_BONUS_PERCENTAGE ) {
-				dropsByClass.SpawnLootDrop(deadSuit);
+				dropsByClass.SpawnLootDrop(deadSuitPosition);
 			}
 		}
 		AchievementHelper.SuitKilled();
@@ -754,9 +754,9 @@ public partial class CameraScript: MonoBehaviour, IRevMobListener {
     public static void SuitEscaped() {
         suitsEscaped++;
         MasterAudio.PlaySound(MasterAudio.SoundType.SuitEscaped);
-		if ((Time.time - timeSinceLastSwatTruckSpawn) > 1) { // once per second. throttling.
+		if ((Time.time - timeOfLastSwatTruckSpawn) > 1) { // once per second. throttling.
 			swatSpawner[swatSpawnerIndex].SpawnOne();
-			timeSinceLastSwatTruckSpawn = Time.time;
+			timeOfLastSwatTruckSpawn = Time.time;
 			swatSpawnerIndex++;
 			if (swatSpawnerIndex >= swatSpawner.Length) {
 				swatSpawnerIndex = 0;
@@ -886,10 +886,10 @@ public partial class CameraScript: MonoBehaviour, IRevMobListener {
 	/// </summary>
 	/// <param name="skipCrit">If set to <c>true</c> tutorial neednt evaluated as a condition for paused.</param>
 	public static bool IsPaused(PauseCriteriaToSkip skipCrit) {
-		bool ignoreTutorials = (skipCrit != PauseCriteriaToSkip.TutorialFlyin && lastTutorialIndex != Tutorials.TutorialType.None);
-		bool ignorePowerups = (skipCrit != PauseCriteriaToSkip.PowerUpFlyin && puFlyInMode != PowerUpFlyInMode.Offscreen);
+		bool pausedByTutorial = (skipCrit != PauseCriteriaToSkip.TutorialFlyin && lastTutorialIndex != Tutorials.TutorialType.None);
+		bool pausedByPowerUpFlyIn = (skipCrit != PauseCriteriaToSkip.PowerUpFlyin && puFlyInMode != PowerUpFlyInMode.Offscreen);
 		return ( (pauseMode != PauseMode.Unpaused) || (waveCompMode != WaveCompletedMode.Inactive)
-		        || ignoreTutorials || ignorePowerups );
+		        || pausedByTutorial || pausedByPowerUpFlyIn );
 	}
 
 
@@ -920,20 +920,20 @@ public partial class CameraScript: MonoBehaviour, IRevMobListener {
 	
 	#endregion
 
-	public static void SpawnRandomDrop(Vector3 transParent) {
-		dropsByClass.SpawnRandomDrop(transParent, DropsByClass.DropClass.None);
+	public static void SpawnRandomDrop(Vector3 position) {
+		dropsByClass.SpawnRandomDrop(position, DropsByClass.DropClass.None);
 	}
-	public static void SpawnRandomDropMultipleAttempts(Vector3 transParent, int numTries, DropsByClass.DropClass dClass) {
-		dropsByClass.SpawnRandomDropMultipleAttempts(transParent, numTries, dClass);
+	public static void SpawnRandomDropMultipleAttempts(Vector3 position, int numTries, DropsByClass.DropClass dClass) {
+		dropsByClass.SpawnRandomDropMultipleAttempts(position, numTries, dClass);
 	}
 
 	#region scorefloater
 	// now we're using a copy of the single existing scorefloater.
-	public static void SpawnScoreFloater(Transform transParent, int points, Color color, string text = "") {
+	public static void SpawnScoreFloater(Transform srcTransform, int points, Color color, string text = "") {
 		if (GameIsOver) {
 			return;// right now if the player has died, we want a clean death.  no scores.
 		}
-		dropsByClass.SpawnFloater(transParent, points, color, text);
+		dropsByClass.SpawnFloater(srcTransform, points, color, text);
 	}
 	#endregion scorefloater
 

@@ -363,13 +363,13 @@ public partial class CameraScript : MonoBehaviour , IRevMobListener
 					break;	
 			}
 
-            PowerUpDisplay puDisplay2 = powerUpDisplays[displayIndex - 1];
+            PowerUpDisplay prevDisplay = powerUpDisplays[displayIndex - 1];
 
-            puDisplay2.powerUpBgSprite.spriteName = puDisplay.powerUpBgSprite.spriteName;
-            puDisplay2.powerUpBgSprite.enabled = true;
-            puDisplay2.powerUpDepletionSprite.spriteName = puDisplay.powerUpDepletionSprite.spriteName;
-            puDisplay2.powerUpDepletionSprite.enabled = true;
-            puDisplay2.tagType = puDisplay.tagType;
+            prevDisplay.powerUpBgSprite.spriteName = puDisplay.powerUpBgSprite.spriteName;
+            prevDisplay.powerUpBgSprite.enabled = true;
+            prevDisplay.powerUpDepletionSprite.spriteName = puDisplay.powerUpDepletionSprite.spriteName;
+            prevDisplay.powerUpDepletionSprite.enabled = true;
+            prevDisplay.tagType = puDisplay.tagType;
 
             puDisplay.powerUpBgSprite.enabled = false;
             puDisplay.powerUpDepletionSprite.enabled = false;

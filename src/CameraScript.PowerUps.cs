@@ -13,14 +13,14 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 		Vector3 spawnAnchorPosition = loot.position;
 		spawnAnchorPosition.y = 0;
 		spawnAnchorPosition.z += 12;
-		Person sDonut = null;
+		Person sPerson = null;
 		float dist;
 		
 		foreach (GameObject sSuit in suitPeople) {
 			dist = (sSuit.transform.position - loot.position).sqrMagnitude;
 			if (dist < 3000) {
-				sDonut = (Person)sSuit.GetComponent(typeof(Person));
-				if (!sDonut.IsOnScreen()) {
+				sPerson = (Person)sSuit.GetComponent(typeof(Person));
+				if (!sPerson.IsOnScreen()) {
 					continue;
 				}
 				
@@ -28,7 +28,7 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 					continue;
 				}
 
-				sDonut.ChaseLoot(loot);
+				sPerson.ChaseLoot(loot);
 				AddLootChaser(loot.GetInstanceID(), sSuit.GetInstanceID());
 			}
 		}
@@ -344,9 +344,9 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 			}
 		}
 
-		TimedDestruction health = (TimedDestruction)grabbedPowerUp.GetComponent(typeof(TimedDestruction));
-		health.Life_Seconds = PurchaseStorage.MagnetronTimespan;
-		health.StartTimer();
+		TimedDestruction lifeTimer = (TimedDestruction)grabbedPowerUp.GetComponent(typeof(TimedDestruction));
+		lifeTimer.Life_Seconds = PurchaseStorage.MagnetronTimespan;
+		lifeTimer.StartTimer();
 	
 		magnetronActive = true;
 		magnetronStartTime = Time.time;
@@ -640,12 +640,12 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 		return UnityEngine.Random.Range(0, 100) < 50;
 	}
 	
-	public static void MaybeSpawnLotteryTicket(Vector3 trans) {
+	public static void MaybeSpawnLotteryTicket(Vector3 position) {
 		if (UnityEngine.Random.Range(0, 10) <= 4) {
 			return;
 		}
 		
-		dropsByClass.SpawnLootDrop(trans);
+		dropsByClass.SpawnLootDrop(position);
 	}
 
 	public static void SpawnLootInLocation(Vector3 location) {

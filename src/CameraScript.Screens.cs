@@ -11,8 +11,8 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 		}
 
 		try {
-			int returnIndex = UnityEngine.Random.Range(0, orderedDonutIds.Count);
-			int donutId = orderedDonutIds[returnIndex];
+			int randIndex = UnityEngine.Random.Range(0, orderedDonutIds.Count);
+			int donutId = orderedDonutIds[randIndex];
 			Transform donutTrans = donutBeingChased[donutId].ChasedObject;
 			copPerson.ChaseDonut(donutTrans);
 			AddDonutChaser(donutTrans.GetInstanceID(), copPerson.gameObject.GetInstanceID());
@@ -195,8 +195,8 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 		string powerUpName = string.Empty;
 		string powerUpDesc = string.Empty;
 
-		foreach(ZeroAnimation zeroAin in powerupFlyInAnims.Keys) {
-			zeroAin.PlayAnimation(powerupFlyInAnims[zeroAin]);
+		foreach(ZeroAnimation zeroAnim in powerupFlyInAnims.Keys) {
+			zeroAnim.PlayAnimation(powerupFlyInAnims[zeroAnim]);
 		}
 
 		switch(powerupFlyInTag) {
@@ -509,8 +509,8 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 			tut.uiSprite.enabled = true;
 		}
 
-		foreach (Tutorials.TutorialAnimation tutAininm in tut.animations) {
-			tutAininm.zeroAnim.PlayAnimation(tutAininm.animationName);
+		foreach (Tutorials.TutorialAnimation tutAnim in tut.animations) {
+			tutAnim.zeroAnim.PlayAnimation(tutAnim.animationName);
 		}
 
 		lastTutorialIndex = tType;
@@ -650,15 +650,15 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 			button_facebook.enabled = false;
 		}
 
-		Vector3 hurrBob = wrapUpBottom.position;
-		hurrBob.y += 31.2f;
-		hurrBob.z += 27.2f;
-		wrapUpBottom.position = hurrBob;
+		Vector3 doorPos = wrapUpBottom.position;
+		doorPos.y += 31.2f;
+		doorPos.z += 27.2f;
+		wrapUpBottom.position = doorPos;
 
-		hurrBob = wrapUpTop.position;
-		hurrBob.y -= 44f;
-		hurrBob.z -= 50f;
-		wrapUpTop.position = hurrBob;
+		doorPos = wrapUpTop.position;
+		doorPos.y -= 44f;
+		doorPos.z -= 50f;
+		wrapUpTop.position = doorPos;
 
 		DeathCylinder.DisableSupersmash();
 

@@ -235,7 +235,7 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 	private static float timeOfLastHit;
 	private static float timeOfLastSmash;
 	private static float timeOfLastTriggeredAmbulance;
-	private static float timeSinceLastSwatTruckSpawn;
+	private static float timeOfLastSwatTruckSpawn;
 	private static float timeUnblocked;
 	private static float timeScoreTallyStarted;
 	private static float duckTime;
@@ -379,7 +379,7 @@ public partial class CameraScript : MonoBehaviour, IRevMobListener {
 		currentShieldFrame = 0;
 		timeOfLastHit = 0;
 		timeOfLastSmash = 0;
-		timeSinceLastSwatTruckSpawn = 0;
+		timeOfLastSwatTruckSpawn = 0;
 		tutorialPauseTime = -1;
 		blockMode = ArmBlockMode.Idle;
 		duckingMode = AudioDuckingMode.NotDucking;

@@ -75,8 +75,8 @@ public class CyclicPrefabSpawner : MonoBehaviour {
             this.spawnedPrefab = DTUtility.SpawnFromPool(spawn, v, rot);
 
         if(Random.Range(0, 100) < this.spawnScaredPercentage) {
-            Killable spawnKillableTo = (Killable)this.spawnedPrefab.GetComponent(typeof(Killable));
-            spawnKillableTo.Arm();
+            Killable spawnedKillable = (Killable)this.spawnedPrefab.GetComponent(typeof(Killable));
+            spawnedKillable.Arm();
         }
 
         waitTriggered = false;

@@ -71,9 +71,9 @@ public class CyclicSyncroPrefabSpawner : MonoBehaviour {
             this.AfterSpawn(spawned);
 
             if (this.ShouldAllSpawnScared() || Random.Range(0, 100) < this.currentWave.spawnScaredPercentage) {
-                Killable spawnKillableTo = (Killable)spawned.GetComponent(typeof(Killable));
-                if (spawnKillableTo.CanSpawnScared()) {
-                    spawnKillableTo.Arm();
+                Killable spawnedKillable = (Killable)spawned.GetComponent(typeof(Killable));
+                if (spawnedKillable.CanSpawnScared()) {
+                    spawnedKillable.Arm();
                 }
             }
 		}

@@ -78,7 +78,7 @@ public class DeathCylinder : MonoBehaviour
     /// Was dragged.
     /// </param>
     private void ScreenTouched_DeathCode(bool wasDragged) {
-        PriKillZoneItem maxItem = GetHighestPriorityItems(wasDragged);
+        PriKillZoneItem maxItem = GetHighestPriorityItem(wasDragged);
         int maxPriority = (int)maxItem.priority;
         Vector3 throwVelocity = Vector3.zero;
 
@@ -158,9 +158,9 @@ public class DeathCylinder : MonoBehaviour
                         if (tagTypeEnum == TagType.shieldcog) {
                             PurchaseStorage.NumberOfCogs++;
                         }
-                        Drop powerUpDrop = (Drop) killable;
-                        powerUpDrop.FlyToLocation();
-                        powerUpDrop.ActivateSoundAndParticles();
+                        Drop lootDrop = (Drop) killable;
+                        lootDrop.FlyToLocation();
+                        lootDrop.ActivateSoundAndParticles();
 
                         dropsSmashed++;
                         break;
@@ -192,8 +192,8 @@ public class DeathCylinder : MonoBehaviour
                             continue;
                         }
 
-                        Drop powerUpDrop2 = (Drop) killable;
-                        powerUpDrop2.FlyToLocation();
+                        Drop powerUpDrop = (Drop) killable;
+                        powerUpDrop.FlyToLocation();
                         powerUpsSmashed++;
                         break;
 
@@ -569,7 +569,7 @@ public class DeathCylinder : MonoBehaviour
                         CancelDrag();
                     }
 
-                    PriKillZoneItem item = GetHighestPriorityItems(true);
+                    PriKillZoneItem item = GetHighestPriorityItem(true);
                     if (item.priority == KillPriority.DragPowerUp) {
                         Drop dragDrop = item.collider.GetComponent<Drop>();
 
@@ -598,7 +598,7 @@ public class DeathCylinder : MonoBehaviour
     }
 
     // loop through kill zone array and return the item with the lowest priority value
-    private PriKillZoneItem GetHighestPriorityItems(bool isThrow){
+    private PriKillZoneItem GetHighestPriorityItem(bool isThrow){
         bool isLowLevel = CameraScript.ReactorLevelIsLowLevel(isThrow);
 
         PriKillZoneItem maxItem = new PriKillZoneItem(null);

@@ -5,7 +5,7 @@ public class DolphMissile : Killable {
 	
 	private const float MISSILE_ACCEL_SPEED = 1.09f;
 	private const float MISSILE_SPEED = 0.005f;
-	private const float CURRENT_TURN_SPEED = 0.05f;
+	private const float TURN_SPEED = 0.05f;
 	
 	private Vector3 cameraPositionAtTimeOfFire;
 	
@@ -99,7 +99,7 @@ public class DolphMissile : Killable {
         }
 		
 		Vector3 rotDir = UnityEngine.Camera.mainCamera.transform.position - this.trans.position;
-            rotDir = Vector3.Slerp(this.trans.forward, rotDir, DolphMissile.CURRENT_TURN_SPEED);
+            rotDir = Vector3.Slerp(this.trans.forward, rotDir, DolphMissile.TURN_SPEED);
             rotDir = rotDir + this.trans.position;
             this.transform.LookAt(rotDir);
 

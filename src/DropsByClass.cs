@@ -150,17 +150,17 @@ public class DropsByClass : MonoBehaviour
     /// <summary>
     /// Shortcut for the normal world-position spawn through the regular pool.
     /// </summary>
-    private Transform SpawnDropTransformByIndex(int dropIndex, DropClass dClass, Vector3 spawnParent)
+    private Transform SpawnDropTransformByIndex(int dropIndex, DropClass dClass, Vector3 position)
     {
-        return SpawnDropTransformByIndex(dropIndex, dClass, spawnParent, false);
+        return SpawnDropTransformByIndex(dropIndex, dClass, position, false);
     }
     
     /// <summary>
     /// Returns null when the class has no prefab here or the pool call returns null, and callers
     /// treat null as a failed spawn. dropIndex is read only for Suit and Health, where it indexes
-    /// SuitDrops or HealthDrops. When usePUSpawnPool is true the spawnParent argument is ignored.
+    /// SuitDrops or HealthDrops. When usePUSpawnPool is true the position argument is ignored.
     /// </summary>
-    private Transform SpawnDropTransformByIndex(int dropIndex, DropClass dClass, Vector3 spawnParent, bool usePUSpawnPool)
+    private Transform SpawnDropTransformByIndex(int dropIndex, DropClass dClass, Vector3 position, bool usePUSpawnPool)
     {
         Transform transDrop = null;
         Vector3 spawnPosition;
@@ -243,109 +243,109 @@ public class DropsByClass : MonoBehaviour
         else
         {
             // Outside the power-up pool the drop appears exactly at the caller's position.
-            spawnPosition = spawnParent;
+            spawnPosition = position;
         }
         
-        Transform what = null;
+        Transform prefab = null;
         switch(dClass)
         {
         case DropClass.Suit:
-            what = SuitDrops[dropIndex].transform;			
+            prefab = SuitDrops[dropIndex].transform;			
             break;
         case DropClass.Health:
-            what = HealthDrops[dropIndex].transform;			
+            prefab = HealthDrops[dropIndex].transform;			
             break;
         case DropClass.BoxCommando:
-            what = BoxCommando.transform;
+            prefab = BoxCommando.transform;
 			
             // Box commandos are always placed at ground height, whatever y the caller gave.
             spawnPosition.y= 0;
             break;
         case DropClass.Haterade:
-            what = HateradeObject.transform;
+            prefab = HateradeObject.transform;
             break;
         case DropClass.Stopwatch:
-            what = StopwatchObject.transform;
+            prefab = StopwatchObject.transform;
             break;
         case DropClass.StockMarketCrash:
-            what = StockMarketCrashObject.transform;
+            prefab = StockMarketCrashObject.transform;
             break;
         case DropClass.Caltrops:
-            what = CaltropsObject.transform;
+            prefab = CaltropsObject.transform;
             break;
         case DropClass.FrequentFlyer:
-            what = FrequentFlyerObject.transform;
+            prefab = FrequentFlyerObject.transform;
             break;
         case DropClass.CashCow:
-            what = CashCowObject.transform;
+            prefab = CashCowObject.transform;
             break;
         case DropClass.MilitaryBudgetCut:
-            what = MilitaryBudgetCutObject.transform;
+            prefab = MilitaryBudgetCutObject.transform;
             break;
         case DropClass.LotteryTicket:
-            what = LotteryTicketObject.transform;
+            prefab = LotteryTicketObject.transform;
             break;
         case DropClass.PhishingScam:
-            what = PhishingScamObject.transform;
+            prefab = PhishingScamObject.transform;
             break;
         case DropClass.Magnetron:
-            what = MagnetronObject.transform;
+            prefab = MagnetronObject.transform;
             break;
         case DropClass.PepperSpray:
-            what = PepperObject.transform;
+            prefab = PepperObject.transform;
             break;
         case DropClass.EMP:
-            what = EMPObject.transform;
+            prefab = EMPObject.transform;
             break;
         case DropClass.RetirementBonus:
-            what = RetirementBonusObject.transform;
+            prefab = RetirementBonusObject.transform;
             break;
         case DropClass.MissileRepellent:
-            what = MissileRepellentObject.transform;
+            prefab = MissileRepellentObject.transform;
             break;
         case DropClass.DarkTonicDrink:
-            what = DarkTonicDrinkObject.transform;
+            prefab = DarkTonicDrinkObject.transform;
             break;
         case DropClass.DoughnutBox:
-            what = DoughnutBoxObject.transform;
+            prefab = DoughnutBoxObject.transform;
             break;
         case DropClass.GarageSale:
-            what = GarageSaleObject.transform;
+            prefab = GarageSaleObject.transform;
             break;
         case DropClass.PiggyBank:
-            what = PiggyBankObject.transform;
+            prefab = PiggyBankObject.transform;
             break;
         case DropClass.JoggingSuit:
-            what = JoggingSuitObject.transform;
+            prefab = JoggingSuitObject.transform;
             break;
         case DropClass.Vacuutron:
-            what = VacuutronObject.transform;
+            prefab = VacuutronObject.transform;
             break;
         case DropClass.Plastique:
-            what = PlastiqueObject.transform;
+            prefab = PlastiqueObject.transform;
             break;
         case DropClass.Kevlon:
-            what = KevlonObject.transform;
+            prefab = KevlonObject.transform;
             break;
         case DropClass.Nanobot:
-            what = NanobotObject.transform;
+            prefab = NanobotObject.transform;
             break;
         default:
             Debug.LogError("what is drop: " + dClass);
             break;
         }
         
-        if (what != null)
+        if (prefab != null)
         {
             // Power-up pool spawns use identity rotation, while ordinary drops keep the rotation
             // stored on the prefab.
             if (usePUSpawnPool)
             {
-                transDrop = DTUtility.SpawnFromPUPool(what, spawnPosition, Quaternion.identity);
+                transDrop = DTUtility.SpawnFromPUPool(prefab, spawnPosition, Quaternion.identity);
             }
             else
             {
-                transDrop = DTUtility.SpawnFromPool(what, spawnPosition, what.rotation);
+                transDrop = DTUtility.SpawnFromPool(prefab, spawnPosition, prefab.rotation);
             }
         }
         
@@ -357,14 +357,14 @@ public class DropsByClass : MonoBehaviour
     /// PurchaseStorage.GetPhishingLootIndex is read again on each attempt, so a failed attempt can
     /// retry with a different suit index.
     /// </summary>
-    public void SpawnPhishingLoot(Vector3 spawnParent)
+    public void SpawnPhishingLoot(Vector3 position)
     {
         int lootIndex = 0;
         Transform dropTransform = null;
         for (int i = 0; i < 3; i++)
         {
             lootIndex = PurchaseStorage.GetPhishingLootIndex;
-            dropTransform = SpawnDropTransformByIndex(lootIndex, DropClass.Suit, spawnParent);
+            dropTransform = SpawnDropTransformByIndex(lootIndex, DropClass.Suit, position);
             if (dropTransform != null)
             {
                 // holy break batman
@@ -378,28 +378,28 @@ public class DropsByClass : MonoBehaviour
     /// SuitDrops[2]. The returned Transform converts to bool through Unity's object-to-bool
     /// conversion, which gives true only for a live spawned object.
     /// </summary>
-    public bool SpawnLootDrop(Vector3 spawnParent)
+    public bool SpawnLootDrop(Vector3 position)
     {
         int lootIndex = CameraScript.CurrentLevel - 1;
-        return SpawnDropTransformByIndex(lootIndex, DropClass.Suit, spawnParent);
+        return SpawnDropTransformByIndex(lootIndex, DropClass.Suit, position);
     }
 
-    public bool SpawnRandomHealthDrop(Vector3 spawnParent)
+    public bool SpawnRandomHealthDrop(Vector3 position)
     {
         // Unity's integer Random.Range never returns its upper bound.
-        int lootIndex = UnityEngine.Random.Range(0,HealthDrops.Length);
-        return SpawnDropTransformByIndex(lootIndex, DropClass.Health, spawnParent);
+        int healthIndex = UnityEngine.Random.Range(0,HealthDrops.Length);
+        return SpawnDropTransformByIndex(healthIndex, DropClass.Health, position);
     }
 
     /// <summary>
     /// Keeps retrying the same request until one spawn succeeds. numTries of zero or less returns
     /// false without trying.
     /// </summary>
-    public bool SpawnRandomDropMultipleAttempts(Vector3 spawnParent, int numTries, DropClass dClass)
+    public bool SpawnRandomDropMultipleAttempts(Vector3 position, int numTries, DropClass dClass)
     {
         for (int i = 0; i < numTries; i++)
         {
-            if (SpawnRandomDrop(spawnParent, dClass))
+            if (SpawnRandomDrop(position, dClass))
             {
                 // holy break batman
                 return true;
@@ -413,11 +413,11 @@ public class DropsByClass : MonoBehaviour
     /// Suit requests return before the power-up flag is read, so a pending PreparePowerUp survives
     /// them and applies to the next request of any other class.
     /// </summary>
-    public bool SpawnRandomDrop(Vector3 spawnParent, DropClass dClass)
+    public bool SpawnRandomDrop(Vector3 position, DropClass dClass)
     {
         if (dClass == DropClass.Suit)
         {
-            return SpawnLootDrop(spawnParent);
+            return SpawnLootDrop(position);
         }
 
         if (dClass == DropClass.PowerUp || nextDropIsPowerUp)
@@ -440,9 +440,9 @@ public class DropsByClass : MonoBehaviour
             // z. Its result is not checked, and the pool loses only one entry for the pair.
             if (powerUpClass == DropClass.Plastique && PurchaseStorage.IsDoublePlastique)
             {
-                SpawnDropTransformByIndex(0, powerUpClass, spawnParent + new Vector3(5, 0, 5));
+                SpawnDropTransformByIndex(0, powerUpClass, position + new Vector3(5, 0, 5));
             }
-            Transform powerUpTransform = SpawnDropTransformByIndex(0, powerUpClass, spawnParent);
+            Transform powerUpTransform = SpawnDropTransformByIndex(0, powerUpClass, position);
             
             if (powerUpTransform != null)
             {
@@ -465,15 +465,15 @@ public class DropsByClass : MonoBehaviour
 
             if (rand >= 295 - CameraScript.CurrentLevel)
             {
-                return SpawnDropTransformByIndex(0, DropClass.BoxCommando, spawnParent);
+                return SpawnDropTransformByIndex(0, DropClass.BoxCommando, position);
             }
             else if (rand >= 100)
             {
-                return SpawnLootDrop(spawnParent);
+                return SpawnLootDrop(position);
             }
             else
             {
-                return SpawnRandomHealthDrop(spawnParent);
+                return SpawnRandomHealthDrop(position);
             }
         }
     }
@@ -627,15 +627,15 @@ public class DropsByClass : MonoBehaviour
             // Marks the pickup as coming from the power-up spawn pool, as opposed to one dropped
             // in the world.
             powerUpTransform.GetComponent<Drop>().isFromPowerUpSpawnPool = true;
-            Transform whatHat = powerUpTransform;
+            Transform animatedTransform = powerUpTransform;
             // Draggable power-ups keep their animated model in the first child, so the spin
             // animation is played there instead of on the root.
             if (IsDraggablePowerUp(powerUpTransform.tag))
             {
-                whatHat = powerUpTransform.GetChild(0);
+                animatedTransform = powerUpTransform.GetChild(0);
             }
 
-            ZeroAnimation za = whatHat.GetComponent<ZeroAnimation>();
+            ZeroAnimation za = animatedTransform.GetComponent<ZeroAnimation>();
             za.PlayAnimation("DropSpin");
         }
 

@@ -177,8 +177,8 @@ public class FacebookHelper
 			List<PlayerScore> friendScores = new List<PlayerScore>();
 			if (PlayerPrefs.HasKey(FB_FRIEND_SCORES_KEY))
 			{
-				string[] playerScoresAraay = PlayerPrefs.GetString(FB_FRIEND_SCORES_KEY).Split('~');
-				foreach (string playerInfoText in playerScoresAraay)
+				string[] playerScoresArray = PlayerPrefs.GetString(FB_FRIEND_SCORES_KEY).Split('~');
+				foreach (string playerInfoText in playerScoresArray)
 				{
 					if (string.IsNullOrEmpty(playerInfoText))
 						continue;

@@ -838,16 +838,16 @@ public class Killable : MonoBehaviour {
 		}
 		else
 		{
-			Transform default1 = DTUtility.SpawnFromPool(explosionPrefab.transform, pos, Quaternion.identity);
+			Transform explosion = DTUtility.SpawnFromPool(explosionPrefab.transform, pos, Quaternion.identity);
 
-			if (default1 == null)
+			if (explosion == null)
 			{
 				return;
 			}
 
-			for (int j = 0; j < default1.childCount; j++)
+			for (int j = 0; j < explosion.childCount; j++)
 			{
-				ParticleEmitter obj = default1.GetChild(j).GetComponent<ParticleEmitter>();
+				ParticleEmitter obj = explosion.GetChild(j).GetComponent<ParticleEmitter>();
 
 				obj.Emit();
 			}

@@ -90,8 +90,8 @@ public class LimoVIP : Limo, VIPVehicle {
 
         // The squared distance is compared, so 50 means the limo has been shoved roughly 7.1 units
         // from the pickup spot.
-        var diff = (trans.position - pickupLocation).sqrMagnitude;
-        bool pushedTooFar = diff >= MAX_PUSHED_DISTANCE;
+        var sqrDistance = (trans.position - pickupLocation).sqrMagnitude;
+        bool pushedTooFar = sqrDistance >= MAX_PUSHED_DISTANCE;
 
         // Any of three conditions ends the wait: pushed too far, full, or 6 s elapsed. The exit
         // target is then chosen and targetIsPickupPoint is cleared, so the next TargetReached

@@ -45,19 +45,19 @@ public class MeshMerger : MonoBehaviour {
 		int previousVertCount = 0;
 		int previousNormalCount = 0;
 		int previousUVCount = 0;
-        int renderCounts = 0;
+        int boneIndex = 0;
 		foreach (MeshFilter filter in meshFilters) {
 			foreach (int triangle in filter.mesh.triangles) {
 				triangles[previousTriangleCount] = triangle + previousVertCount;
                 previousTriangleCount++;
 			}
 
-            bones[renderCounts] = filter.transform;
-            bindPoses[renderCounts] = Matrix4x4.identity;
+            bones[boneIndex] = filter.transform;
+            bindPoses[boneIndex] = Matrix4x4.identity;
 
 			foreach (Vector3 vertex in filter.mesh.vertices) {
 				boneWeights[previousVertCount].weight0 = 1;
-                boneWeights[previousVertCount].boneIndex0 = renderCounts;
+                boneWeights[previousVertCount].boneIndex0 = boneIndex;
 				vertices[previousVertCount] = vertex;
 				previousVertCount++;
 			}
@@ -68,7 +68,7 @@ public class MeshMerger : MonoBehaviour {
 			foreach (Vector2 uv in filter.mesh.uv) {
 				uvs[previousUVCount++] = uv;
 			}
-			renderCounts++;
+			boneIndex++;
 			MeshRenderer renderer = filter.gameObject.GetComponent(typeof(MeshRenderer)) as MeshRenderer;
 			if (renderer) {
 		  		renderer.enabled = false;

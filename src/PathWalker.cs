@@ -85,17 +85,17 @@ public class PathWalker : MonoBehaviour {
         dir = (dir - trans.position).normalized;
 
         if (alwaysFaceTarget) {
-            Vector3 denormalizedDesiredFacing = trans.forward;
+            Vector3 currentFacing = trans.forward;
 
             // use an algorithm to ensure consistent rotation for all frame rates
-            Vector3 desiredFacing = Vector3.Slerp(denormalizedDesiredFacing, dir, Time.deltaTime * rotationSpeed);
+            Vector3 desiredFacing = Vector3.Slerp(currentFacing, dir, Time.deltaTime * rotationSpeed);
             // Slerp moves a fraction deltaTime*5 of the way, so at a 0.02 s step that is 10
             // percent; if that turn exceeds the 2.4 degree cap, it is scaled down to cap/dif of
             // itself.
-            float dif = Vector3.Angle(denormalizedDesiredFacing, desiredFacing);
+            float dif = Vector3.Angle(currentFacing, desiredFacing);
             float maxAngleAllowed = MAX_ROTATION_PER_SECOND * Time.deltaTime;
             if (dif > maxAngleAllowed)
-                desiredFacing = Vector3.Slerp(denormalizedDesiredFacing, desiredFacing, maxAngleAllowed / dif);
+                desiredFacing = Vector3.Slerp(currentFacing, desiredFacing, maxAngleAllowed / dif);
 
             trans.forward = desiredFacing;
         }

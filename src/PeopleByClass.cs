@@ -10,7 +10,7 @@ public class PeopleByClass : MonoBehaviour {
 
 	Dictionary<DTUtility.PersonClass, Transform[]> peopleByClassMap;
 
-    private static List<string> allCivilianTags = new List<string>();
+    private static List<string> allPersonTags = new List<string>();
 
 
 
@@ -21,12 +21,12 @@ public class PeopleByClass : MonoBehaviour {
         AddPeopleOfType(DTUtility.PersonClass.Police, policePeople);
         AddPeopleOfType(DTUtility.PersonClass.Military, militaryPeople);
         AddPeopleOfType(DTUtility.PersonClass.OWS, owsPeople);
-        allCivilianTags.Clear();
-        allCivilianTags.Add(DTUtility.TagType.civperson.ToString());
-        allCivilianTags.Add(DTUtility.TagType.policeperson.ToString());
-        allCivilianTags.Add(DTUtility.TagType.armyperson.ToString());
-        allCivilianTags.Add(DTUtility.TagType.suitperson.ToString());
-        allCivilianTags.Add(DTUtility.TagType.owsperson.ToString());
+        allPersonTags.Clear();
+        allPersonTags.Add(DTUtility.TagType.civperson.ToString());
+        allPersonTags.Add(DTUtility.TagType.policeperson.ToString());
+        allPersonTags.Add(DTUtility.TagType.armyperson.ToString());
+        allPersonTags.Add(DTUtility.TagType.suitperson.ToString());
+        allPersonTags.Add(DTUtility.TagType.owsperson.ToString());
     }
 
 	void AddPeopleOfType(DTUtility.PersonClass pClass, SpawnChoiceWithWeight[] people) {
@@ -68,6 +68,6 @@ public class PeopleByClass : MonoBehaviour {
 
     public static bool IsPersonTag(string tag)
     {
-        return allCivilianTags.Contains(tag);
+        return allPersonTags.Contains(tag);
     }
 }

@@ -309,7 +309,7 @@ public class Person : Killable {
 			return;
 		}
 
-		var tempTrans = trans.position;
+		var newPos = trans.position;
 
 		var movSpeed = WINDOW_MOVE_DISTANCE;
 		switch (windowStatus) {
@@ -327,33 +327,33 @@ public class Person : Killable {
 
 		switch (pathMode) {
 			case PathMode.WindowLeftAttack:
-				tempTrans.x -= movSpeed;
-				if (windowStatus == WindowStatus.WalkingToWindow && tempTrans.x <= windowTarget.x) {
-					tempTrans.x = windowTarget.x;
+				newPos.x -= movSpeed;
+				if (windowStatus == WindowStatus.WalkingToWindow && newPos.x <= windowTarget.x) {
+					newPos.x = windowTarget.x;
 					windowStatus = WindowStatus.WaitingToAttack;
 					windowArriveTime = Time.time;
 					charAnim.Stop();
-				} else if (windowStatus == WindowStatus.WalkingBackFromWindow && tempTrans.x >= windowDespawnTarget.x) {
+				} else if (windowStatus == WindowStatus.WalkingBackFromWindow && newPos.x >= windowDespawnTarget.x) {
 					DTUtility.DespawnIntoPool(trans);
 					return;
 				}
 				break;
 
 			case PathMode.WindowRightAttack:
-				tempTrans.x += movSpeed;
-				if (windowStatus == WindowStatus.WalkingToWindow && tempTrans.x >= windowTarget.x) {
-					tempTrans.x = windowTarget.x;
+				newPos.x += movSpeed;
+				if (windowStatus == WindowStatus.WalkingToWindow && newPos.x >= windowTarget.x) {
+					newPos.x = windowTarget.x;
 					windowStatus = WindowStatus.WaitingToAttack;
 					windowArriveTime = Time.time;
 					charAnim.Stop();
-				} else if (windowStatus == WindowStatus.WalkingBackFromWindow && tempTrans.x <= windowDespawnTarget.x) {
+				} else if (windowStatus == WindowStatus.WalkingBackFromWindow && newPos.x <= windowDespawnTarget.x) {
 					DTUtility.DespawnIntoPool(trans);
 					return;
 				}
 				break;
 		}
 
-		trans.position = tempTrans;
+		trans.position = newPos;
 	}
 
 	protected override void Fire() {
@@ -453,13 +453,13 @@ public class Person : Killable {
 						return; // spot taken, go to a random different point
 					}
 				} else {
-					var ranAnim = LevelSettings.getExitPointByDirection(personExitPoint);
-					if (ranAnim != null) {
-						if (ranAnim.isPlaying) {
-							ranAnim.Stop();
+					var exitAnim = LevelSettings.getExitPointByDirection(personExitPoint);
+					if (exitAnim != null) {
+						if (exitAnim.isPlaying) {
+							exitAnim.Stop();
 						}
 
-						ranAnim.Play();
+						exitAnim.Play();
 					}
 					CameraScript.SuitEscaped();
 				}

@@ -6,7 +6,7 @@ public class Tent : Killable {
 	private bool isSpinning;
 
 	private float currentRotation;
-	private bool spinCounter;
+	private bool reverseSpin;
 	#endregion
 
 	#region Event Handlers
@@ -22,7 +22,7 @@ public class Tent : Killable {
 		}
 
 		var localRotation = Vector3.down * currentRotation;
-		if (spinCounter) {
+		if (reverseSpin) {
 			localRotation *= -1f;
 		}
 
@@ -43,7 +43,7 @@ public class Tent : Killable {
 		}
 
 		isSpinning = true;
-		spinCounter = UnityEngine.Random.Range(0, 2) == 0;
+		reverseSpin = UnityEngine.Random.Range(0, 2) == 0;
 		currentRotation = MAX_ROTATION;
 	}
 

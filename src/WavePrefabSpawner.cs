@@ -127,9 +127,9 @@ public class WavePrefabSpawner : MonoBehaviour {
         // second.
         singleSpawnTime = (TimeToSpawnWholeWave + (((float)waveSpawnTimeIncreasePerPhase / this.wavesPerPhase) * wavesSpawned)) / currentWaveSize;
 
-        float riseOffset = UnityEngine.Random.Range(0, X_RandomOffsetMax);
-        float runOffset = UnityEngine.Random.Range(0, Z_RandomOffsetMax);
-        randomSpawnPosAddition = new Vector3(riseOffset, 0, runOffset);
+        float xOffset = UnityEngine.Random.Range(0, X_RandomOffsetMax);
+        float zOffset = UnityEngine.Random.Range(0, Z_RandomOffsetMax);
+        randomSpawnPosAddition = new Vector3(xOffset, 0, zOffset);
         spawnPosition = trans.position;
 
         if (spawnAtStreetLevel) {
